@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Scrolls the main texture on the chosen axes by 0.01 per fixed step and wraps from just over 1
+/// back to 0.
+/// </summary>
+public class ScrollTexture : MonoBehaviour
+{
+	public float fScrollSpeed = 0.3f;
+	public bool bScrollY = true;
+	public bool bScrollX;
+	private float fScrollY;
+	private float fScrollX;
+	private float i;
+	private void FixedUpdate()
+	{
+		i += 0.01f;
+		if (i > 1f)
+		{
+			i = 0f;
+		}
+		if (bScrollY)
+		{
+			fScrollY = i;
+		}
+		if (bScrollX)
+		{
+			fScrollX = i;
+		}
+		base.renderer.material.SetTextureOffset("_MainTex", new Vector2(fScrollX, fScrollY));
+	}
+}

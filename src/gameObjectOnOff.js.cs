@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class gameObjectOnOff : MonoBehaviour
+{
+	public GameObject[] gameObjects;
+	/// <summary>
+	/// Deactivates every listed object whatever value is passed.
+	/// </summary>
+	public void ToggleGameObjects(bool toggle)
+	{
+		GameObject[] array = gameObjects;
+		foreach (GameObject gameObject in array)
+		{
+			gameObject.SetActive(false);
+		}
+	}
+}

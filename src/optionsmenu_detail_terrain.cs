@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class optionsmenu_detail_terrain : optionsmenu_detail_base {
+	
+	// Use this for initialization
+	void Start () {
+		base.Start();
+		// USES THE BASE ULTRA TO LOW LIST, SO A MISSING PREF READS AS ULTRA.
+		textmesh.text = options[PlayerPrefs.GetInt("TerrainDetail")];
+		currentSelection = PlayerPrefs.GetInt("TerrainDetail");
+	}
+	
+	protected new void OnMouseDown() {
+		base.OnMouseDown();
+		PlayerPrefs.SetInt("TerrainDetail", currentSelection);
+	}
+	
+	
+}
