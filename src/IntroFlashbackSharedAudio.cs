@@ -15,8 +15,8 @@ public class IntroFlashbackSharedAudio : AudioEngine {
 		base.Awake();
 
 		// Setup Audio Busses and Channels
-		JarringEffects		= new AudioBus (maxVoices:20, masterVolume:1.0f, 
-			parentAudioBus:ambientsounds, maxDistance:20, minDistance:500, loop: true);
+		JarringEffects		= new AudioBus (amaxVoices:20, abusVolume:1.0f, 
+			achannelTarget:ambientsounds, amaxDistance:20, aminDistance:500);
 
 
 		doorHandle 			= new ClipContainer(

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using DebugScript;
+using static DebugScript;
 
 /// <summary>
 /// Turns on every inactive child of "Level Design" one per frame, then every disabled Behaviour in

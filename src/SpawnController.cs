@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using DebugScript;
+using static DebugScript;
 
 /// <summary>
 /// Places landmarks and pages at tagged spawn points, positions the player and strips effects in

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Runtime.CompilerServices;
-using DebugScript;
+using static DebugScript;
 using UnityEngine;
 
 /// <summary>

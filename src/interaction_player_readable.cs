@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using DebugScript;
+using static DebugScript;
 
 /// <summary>
 /// Full-screen note that fades in over black when clicked and fades out on a click or menu key once
@@ -133,7 +133,7 @@ public class interaction_player_readable : interaction_player_object
       }
       else if (scrapBook != null)
       {
-        scrapBook.audio.PlayOneShot(scrapBook.disp[UnityEngine.Random.Range(0, scrapBook.disp.Length)]);
+        scrapBook.audio.PlayOneShot((AudioClip)scrapBook.disp[UnityEngine.Random.Range(0, scrapBook.disp.Length)]);
       }
       
       // Starts just above zero so the fade-out check does not disable the component on the first
@@ -172,7 +172,7 @@ public class interaction_player_readable : interaction_player_object
         }
         else if (scrapBook != null)
         {
-          scrapBook.audio.PlayOneShot(scrapBook.disp[UnityEngine.Random.Range(0, scrapBook.disp.Length)]);
+          scrapBook.audio.PlayOneShot((AudioClip)scrapBook.disp[UnityEngine.Random.Range(0, scrapBook.disp.Length)]);
         }
         
         direction = false;

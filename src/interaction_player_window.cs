@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using DebugScript;
+using static DebugScript;
 
 /// <summary>
 /// Window sash that the player drags vertically with the mouse; closing an objective window

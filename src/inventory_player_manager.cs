@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DebugScript;
+using static DebugScript;
 
 /// <summary>
 /// Inventory held as a flat list of names; duplicates count as multiple items.

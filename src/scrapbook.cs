@@ -154,7 +154,7 @@ public class scrapbook_manager : MonoBehaviour
 		}
 		item=temp.GetComponent<interaction_player_readable>();
 		Vector3 position;
-		if(Application.loadedLevel==(int)GameManager.levels.MENU){
+		if(Application.loadedLevel==GameManager.lvl_mainMenu){
 			position=item.scrapbookPositionMenu;
 		}
 		else{
@@ -165,7 +165,7 @@ public class scrapbook_manager : MonoBehaviour
 		focused= Instantiate(temp, target.position + position, Quaternion.Euler(item.scrapbookRotation)) as GameObject;
 		// Inside the game levels the item goes on layer 15, is scaled to 0.14 and tweens in world
 		// space while ignoring timescale, so it still animates when the game is paused.
-		if(Application.loadedLevel==(int)GameManager.levels.INTRO || Application.loadedLevel==(int)GameManager.levels.FOREST || Application.loadedLevel==(int)GameManager.levels.FACTORY || Application.loadedLevel==(int)GameManager.levels.FLASHBACK || Application.loadedLevel==(int)GameManager.levels.MOUNTAIN){
+		if(Application.loadedLevel==GameManager.lvl_intro || Application.loadedLevel==GameManager.lvl_forest || Application.loadedLevel==GameManager.lvl_facility || Application.loadedLevel==GameManager.lvl_flashback || Application.loadedLevel==GameManager.lvl_mountains){
 			focused.layer=15;
 			focused.transform.localScale=(focused.transform.localScale+item.scrapbookScale)*0.14f;
 			if(anim){
@@ -194,7 +194,7 @@ public class scrapbook_manager : MonoBehaviour
 		iTween.StopByName("focused");
 		gone=focused;
 		gone.GetComponent<Collider>().enabled=false;
-		if(Application.loadedLevel==(int)GameManager.levels.INTRO || Application.loadedLevel==(int)GameManager.levels.FOREST || Application.loadedLevel==(int)GameManager.levels.FACTORY || Application.loadedLevel==(int)GameManager.levels.FLASHBACK || Application.loadedLevel==(int)GameManager.levels.MOUNTAIN){
+		if(Application.loadedLevel==GameManager.lvl_intro || Application.loadedLevel==GameManager.lvl_forest || Application.loadedLevel==GameManager.lvl_facility || Application.loadedLevel==GameManager.lvl_flashback || Application.loadedLevel==GameManager.lvl_mountains){
 			iTween.MoveTo(gone, iTween.Hash("name","moveout","x",dir.position.x,"islocal",false,"time",0.2f,"oncomplete","Gone","oncompletetarget",gameObject,"ignoretimescale",true));
 		}
 		else{

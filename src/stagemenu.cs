@@ -45,14 +45,14 @@ public class stagemenu_base : menu_base
 public class stagemenu_factory : stagemenu_base
 {
 	protected void Awake(){
-		if(BaseScript.IntToBool(PlayerPrefs.GetInt(((int)GameManager.levels.FACTORY).ToString()))){
+		if(BaseScript.IntToBool(PlayerPrefs.GetInt(GameManager.lvl_facility.ToString()))){
 			isEnabled=true;
 		}
 	}
 	void OnMouseDown(){
 		if(GameManager.loading)
 			return;
-		Load((int)GameManager.levels.FACTORY);
+		Load(GameManager.lvl_facility);
 	}
 }
 
@@ -60,14 +60,14 @@ public class stagemenu_factory : stagemenu_base
 public class stagemenu_final : stagemenu_base
 {
 	protected void Awake(){
-		if(BaseScript.IntToBool(PlayerPrefs.GetInt(((int)GameManager.levels.MOUNTAIN).ToString()))){
+		if(BaseScript.IntToBool(PlayerPrefs.GetInt(GameManager.lvl_mountains.ToString()))){
 			isEnabled=true;
 		}
 	}
 	void OnMouseDown(){
 		if(GameManager.loading)
 			return;
-		Load((int)GameManager.levels.MOUNTAIN, LoadingScreen.loadScreens.MOUNTAINS);
+		Load(GameManager.lvl_mountains, LoadingScreen.loadScreens.MOUNTAINS);
 	}
 }
 
@@ -75,14 +75,14 @@ public class stagemenu_final : stagemenu_base
 public class stagemenu_flashback : stagemenu_base
 {
 	protected void Awake(){
-		if(BaseScript.IntToBool(PlayerPrefs.GetInt(((int)GameManager.levels.FLASHBACK).ToString()))){
+		if(BaseScript.IntToBool(PlayerPrefs.GetInt(GameManager.lvl_flashback.ToString()))){
 			isEnabled=true;
 		}
 	}
 	void OnMouseDown(){
 		if(GameManager.loading)
 			return;
-		Load((int)GameManager.levels.FLASHBACK);
+		Load(GameManager.lvl_flashback);
 	}
 }
 
@@ -90,14 +90,14 @@ public class stagemenu_flashback : stagemenu_base
 public class stagemenu_forest : stagemenu_base
 {
 	protected void Awake(){
-		if(BaseScript.IntToBool(PlayerPrefs.GetInt(((int)GameManager.levels.FOREST).ToString()))){
+		if(BaseScript.IntToBool(PlayerPrefs.GetInt(GameManager.lvl_forest.ToString()))){
 			isEnabled=true;
 		}
 	}
 	void OnMouseDown(){
 		if(GameManager.loading)
 			return;
-		Load((int)GameManager.levels.FOREST, LoadingScreen.loadScreens.FOREST);
+		Load(GameManager.lvl_forest, LoadingScreen.loadScreens.FOREST);
 	}
 }
 
@@ -105,13 +105,13 @@ public class stagemenu_forest : stagemenu_base
 public class stagemenu_intro : stagemenu_base
 {
 	protected void Awake(){
-		if(BaseScript.IntToBool(PlayerPrefs.GetInt(((int)GameManager.levels.INTRO).ToString()))){
+		if(BaseScript.IntToBool(PlayerPrefs.GetInt(GameManager.lvl_intro.ToString()))){
 			isEnabled=true;
 		}
 	}
 	void OnMouseDown(){
 		if(GameManager.loading)
 			return;
-		Load((int)GameManager.levels.INTRO);
+		Load(GameManager.lvl_intro);
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class menu_credits : menu_base 
 {
 	void OnMouseDown(){
-		Application.LoadLevel((int)GameManager.levels.CREDITS);
+		Application.LoadLevel(GameManager.lvl_credits);
 	}
 }
 
@@ -45,7 +45,7 @@ public class menu_start : menu_base
 			return;
 		// The "1" key records that a save exists.
 		PlayerPrefs.SetInt("1",1); //save file
-		loader.Load((int)GameManager.levels.INTRO);
+		loader.Load(GameManager.lvl_intro);
 	}
 }
 
