@@ -61,6 +61,7 @@ namespace UnityEngine
 		internal static void Reset() { held.Clear(); last.Clear(); queued.Clear(); releaseNext.Clear(); axes.Clear(); mouse = new bool[3]; mouseLast = new bool[3]; inputString = ""; downThisFrame.Clear(); }
 		internal static void BeginFrame()
 		{
+			foreach (string k in releaseNext.Where(last.Contains).ToList()) { held.Remove(k); releaseNext.Remove(k); }
 			foreach (string k in queued) held.Add(k);
 			var pressedNow = held.Where(k => !last.Contains(k)).ToList();
 			queued.Clear();
@@ -70,7 +71,6 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			last = new HashSet<string>(held);
-			foreach (string k in releaseNext.Where(k => !downThisFrame.Contains(CodeOf(k))).ToList()) { held.Remove(k); releaseNext.Remove(k); }
 			mouseLast = (bool[])mouse.Clone();
 		}
 
