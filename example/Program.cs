@@ -122,8 +122,9 @@ public static class Program
 
 	static string Describe(object v)
 	{
+		if (v is Material m) return "(" + (m.mainTexture ? m.mainTexture.name : "no texture") + ", " + m.color + ")";
 		if (v is UnityEngine.Object o) return o ? o.name : "null";
-		if (v is Array a) return "[" + a.Length + "]";
+		if (v is Array a) return "[" + string.Join(", ", a.Cast<object>().Take(8).Select(Describe)) + (a.Length > 8 ? ", ..." : "") + "]";
 		return v == null ? "null" : v.ToString();
 	}
 }

@@ -50,8 +50,8 @@ public static partial class Setups
 		Tabs(book, true);
 		Add<AudioSource>(book.gameObject).playOnAwake = false;
 		scrapbook_manager manager = Add<scrapbook_manager>(book.gameObject);
-		Add<scrapbook_arrow>(Button("Button - ArrowLeft", book, "Textures/Menu/arrow", new Vector3(-3, 0, 0)), a => a.scrapbook = manager);
-		Add<scrapbook_arrow>(Button("Button - ArrowRight", book, "Textures/Menu/arrow", new Vector3(3, 0, 0)), a => { a.scrapbook = manager; a.direction = true; });
+		Add<scrapbook_arrow>(Button("Button - ArrowLeft", book, "Textures/Menu/arrow", new Vector3(-3, 0, 0)), a => { a.scrapbook = manager; a.direction = true; });
+		Add<scrapbook_arrow>(Button("Button - ArrowRight", book, "Textures/Menu/arrow", new Vector3(3, 0, 0)), a => a.scrapbook = manager);
 		GameObject view = Button("Button - View", book, "Textures/Menu/button", new Vector3(0, -3, 0));
 		Add<scrapbook_view>(view);
 		Add<MeshRenderer>(Obj("Label", view.transform));

@@ -13,6 +13,7 @@ public static class Play
 	public static void Start(int level, string prefsFolder = null)
 	{
 		prefs = prefsFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Engine.output = Console.WriteLine;
 		Engine.Reset(prefs);
 		GameManager.loading = GameManager.retry = GameManager.checkpoint = false;
 		Setups.Register();

@@ -367,6 +367,7 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			var made = new List<Component>();
 			GameObject root = CloneObject(src, null, map, made);
+			root.name = src.name + "(Clone)";
 			if (position.HasValue) { root.transform.position = position.Value; root.transform.rotation = rotation.Value; }
 			foreach (Component c in made) Remap(c, map);
 			foreach (Component c in made) c.Cloned();

@@ -130,7 +130,7 @@ namespace UnityEngine
 			Event.current = null;
 		}
 		public static void DrawTexture(Rect r, Texture t) { DrawTexture(r, t, ScaleMode.StretchToFill); }
-		public static void DrawTexture(Rect r, Texture t, ScaleMode m) { if (color.a > 0) drawing.Add("texture " + (t == null ? "null" : t.name) + " alpha " + color.a.ToString("0.00")); }
+		public static void DrawTexture(Rect r, Texture t, ScaleMode m) { if (color.a > 0) drawing.Add("texture " + (t == null ? "null" : t.name)); }
 		public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alphaBlend) { DrawTexture(r, t, m); }
 		public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alphaBlend, float aspect) { DrawTexture(r, t, m); }
 		public static void Label(Rect r, string text) { drawing.Add("label " + text); }
