@@ -5,15 +5,15 @@ using UnityEngine;
 
 public static partial class Setups
 {
-	static void OptionMenus()
+	static void OptionMenus(Transform parent)
 	{
-		Transform gameplay = Menu("Gameplay Menu");
+		Transform gameplay = Menu("Gameplay Menu", parent);
 		Tabs(gameplay, false);
 		Option<optionsmenu_mouseinvert>(gameplay, "Mouse Invert", 3);
 		Option<optionsmenu_detail_mousesensitivity>(gameplay, "Mouse Sensitivity", 2);
 		Option<optionsmenu_difficulty>(gameplay, "Difficulty", 1);
 
-		Transform graphics = Menu("Graphics Menu");
+		Transform graphics = Menu("Graphics Menu", parent);
 		Tabs(graphics, false);
 		Option<optionsmenu_resolution>(graphics, "Resolution", 4);
 		Option<optionsmenu_fullscreen>(graphics, "Fullscreen", 3.5f);
@@ -32,12 +32,12 @@ public static partial class Setups
 		Option<optionsmenu_shaders>(graphics, "Shaders", -3);
 		Slider<slider_gamma>(graphics, "Gamma", -3.5f);
 
-		Transform audio = Menu("Audio Menu");
+		Transform audio = Menu("Audio Menu", parent);
 		Tabs(audio, false);
 		Option<audiomenu_speakerconfig>(audio, "Speakers", 3);
 		Slider<slider_volume>(audio, "Volume", 2);
 
-		Transform bindings = Menu("KeyBindings Menu");
+		Transform bindings = Menu("KeyBindings Menu", parent);
 		Tabs(bindings, false);
 		for (int i = 0; i < input_manager.PREFS.Length; i++)
 		{

@@ -11,6 +11,7 @@ public static partial class Setups
 		Engine.levels[1] = Splash;
 		Engine.levels[2] = Movie;
 		Engine.levels[3] = TitleMenu;
+		RegisterLevels();
 		Engine.prefabs["Prefabs/Loader"] = Loader;
 		Engine.prefabs["Prefabs/Collectable/Note"] = () => Collectable("Note");
 		Engine.prefabs["Prefabs/Collectable/Photo"] = () => Collectable("Photo");

@@ -34,7 +34,7 @@ public static partial class Setups
 		Add<stagemenu_flashback>(Button("Button - Flashback", stage, "Textures/Menu/stagemenu", new Vector3(0, 0, 0)));
 		Add<stagemenu_final>(Button("Button - Final", stage, "Textures/Menu/stagemenu", new Vector3(0, -1, 0)));
 
-		OptionMenus();
+		OptionMenus(null);
 
 		Transform stats = Menu("Stats Menu");
 		Tabs(stats, true);
@@ -46,8 +46,14 @@ public static partial class Setups
 		Stat<statsmenu_gametime>(stats, "Game Time", -1);
 		Stat<statsmenu_failedpause>(stats, "Failed Pauses", -2);
 
-		Transform book = Menu("Scrapbook Menu");
-		Tabs(book, true);
+		Scrapbook(null);
+	}
+
+	/// <summary>The scrapbook menu with its arrows, view button, info text and "Empty" placeholder.</summary>
+	static void Scrapbook(Transform parent)
+	{
+		Transform book = Menu("Scrapbook Menu", parent);
+		if (parent == null) Tabs(book, true);
 		Add<AudioSource>(book.gameObject).playOnAwake = false;
 		scrapbook_manager manager = Add<scrapbook_manager>(book.gameObject);
 		Add<scrapbook_arrow>(Button("Button - ArrowLeft", book, "Textures/Menu/arrow", new Vector3(-3, 0, 0)), a => { a.scrapbook = manager; a.direction = true; });
@@ -60,9 +66,9 @@ public static partial class Setups
 	}
 
 	/// <summary>A menu with its back button.</summary>
-	static Transform Menu(string name)
+	static Transform Menu(string name, Transform parent = null)
 	{
-		Transform menu = Obj(name).transform;
+		Transform menu = Obj(name, parent).transform;
 		Add<menu_back>(Button("Button - Back", menu, "Textures/Menu/back", new Vector3(0, -4, 0)));
 		return menu;
 	}

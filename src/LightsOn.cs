@@ -56,8 +56,8 @@ public class LightsOn : BaseScript {
 			
 			if (child != null) child.light.intensity = intensity;
 			
-			// A ShadowQuality setting of 0 switches shadows off on the light and its first child.
-			if (PlayerPrefs.GetInt("ShadowQuality") == 0) {
+			// A ShadowQuality setting of 3 (off) switches shadows off on the light and its first child.
+			if (PlayerPrefs.GetInt("ShadowQuality") == 3) {
 				light.shadows = LightShadows.None;
 				if (child != null) child.light.shadows = LightShadows.None;
 			}

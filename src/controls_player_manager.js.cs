@@ -46,7 +46,7 @@ public class controls_player_manager : BaseScript
 				{
 					flashlight.ToggleFlashlight();
 				}
-				else if (Input.GetKeyDown(KeyCode.Tab))
+				else if (input_manager.CameraOverlayKeyDown())
 				{
 					guicam.camera.enabled = !guicam.camera.enabled;
 				}

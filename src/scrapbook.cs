@@ -273,8 +273,8 @@ public class slider_gamma : slider_base
 				gammaSettings=Game.values.textcam.GetComponent<GammaCorrectionEffect>();
 			}
 		}
-		// Gamma is position*ratio, so a saved gamma of 0.73 maps to x = 0.73/0.146 = 5.
-		slider.localPosition=new Vector3(Mathf.Clamp(PlayerPrefs.GetFloat("Gamma")/positionToSettingRatio,minPosition,maxPosition),slider.localPosition.y,slider.localPosition.z);
+		// The knob is placed as a drag places it: the position clamped, then offset added.
+		slider.localPosition=new Vector3(Mathf.Clamp(PlayerPrefs.GetFloat("Gamma")/positionToSettingRatio-offset,minPosition,maxPosition)+offset,slider.localPosition.y,slider.localPosition.z);
 	}
 	
 	private void OnMouseDrag(){

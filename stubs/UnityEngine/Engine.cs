@@ -45,7 +45,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in scene.ToList()) if (g.transform.parent == null) DestroyNow(g);
 			scene.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); delayedDestroy.Clear();
-			prefabCache.Clear(); touching.Clear(); pendingOps.Clear(); errors.Clear();
+			prefabCache.Clear(); touching.Clear(); pendingOps.Clear(); errors.Clear(); reported.Clear();
 			pendingLevel = -1; pointed = hovered = pressed = null;
 			Time.Reset(); Input.Reset(); GUI.Reset(); Resources.cache.Clear();
 			AudioListener.volume = 1f; Screen.lockCursor = false;
@@ -357,8 +357,10 @@ namespace UnityEngine
 		internal static void Report(Exception e)
 		{
 			errors.Add(e);
-			output(e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Take(4)));
+			string text = e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Take(2));
+			if (reported.Add(text)) output(text);
 		}
+		static HashSet<string> reported = new HashSet<string>();
 
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{

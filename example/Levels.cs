@@ -1,0 +1,43 @@
+// The host's setups of the gameplay levels: the player rig, then what each level's scripts look up.
+using System;
+using UnityEngine;
+
+public static partial class Setups
+{
+	static void RegisterLevels()
+	{
+		Engine.levels[4] = House;
+		Engine.levels[5] = Forest;
+		Engine.levels[6] = Facility;
+		Engine.levels[7] = Flashback;
+		Engine.levels[8] = Mountains;
+	}
+
+	static void House()
+	{
+		GameObject logic = Rig<IntroAudio>(new Vector3(0, 1, 0));
+		Add<DoorStates>(logic);
+		Add<camera_effects_tween>(Obj("Light Settings", logic.transform), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
+	}
+
+	static void Forest()
+	{
+		Rig<ForestAudio>(new Vector3(0, 1, 0));
+	}
+
+	static void Facility()
+	{
+		GameObject logic = Rig<FacilityAudio>(new Vector3(0, 1, 0));
+		Add<camera_effects_tween>(Obj("Light Settings", logic.transform), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
+	}
+
+	static void Flashback()
+	{
+		Rig<FlashbackAudio>(new Vector3(0, 1, 0));
+	}
+
+	static void Mountains()
+	{
+		Rig<MountainAudio>(new Vector3(0, 1, 0));
+	}
+}
