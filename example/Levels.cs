@@ -28,6 +28,7 @@ public static partial class Setups
 	static void Facility()
 	{
 		GameObject logic = Rig<FacilityAudio>(new Vector3(0, 1, 0));
+		Obj("Teleport", null, new Vector3(20, 1, 20));
 		Add<camera_effects_tween>(Obj("Light Settings", logic.transform), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
 	}
 
@@ -39,5 +40,6 @@ public static partial class Setups
 	static void Mountains()
 	{
 		Rig<MountainAudio>(new Vector3(0, 1, 0));
+		Add<Credits>(Obj("Credits", null, new Vector3(0, 1, 200)), c => c.activationDistance = 30);
 	}
 }

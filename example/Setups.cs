@@ -12,6 +12,7 @@ public static partial class Setups
 		Engine.levels[2] = Movie;
 		Engine.levels[3] = TitleMenu;
 		RegisterLevels();
+		Engine.levels[9] = CreditsMovie;
 		Engine.prefabs["Prefabs/Loader"] = Loader;
 		Engine.prefabs["Prefabs/Collectable/Note"] = () => Collectable("Note");
 		Engine.prefabs["Prefabs/Collectable/Photo"] = () => Collectable("Photo");
@@ -80,6 +81,13 @@ public static partial class Setups
 		Add<Camera>(g);
 		AudioSource sound = Add<AudioSource>(g, a => { a.playOnAwake = false; a.clip = Clip("Sounds/Scenes/Opening/opening"); });
 		Add<Video>(g, v => { v.video = new MovieTexture { name = "opening", duration = 5f }; v.audio = sound; });
+	}
+
+	static void CreditsMovie()
+	{
+		GameObject g = Obj("Credits");
+		Add<Camera>(g);
+		Add<Video>(g, v => v.video = new MovieTexture { name = "credits", duration = 5f });
 	}
 
 	static GameObject Loader()

@@ -114,8 +114,8 @@ public class LoadingScreen : MonoBehaviour
           GameManager.loading = true;
 	  enabled = true;
               iTween.Stop();
-	  // Records the level index as reached, keyed by its number.
-	  PlayerPrefs.SetInt(index.ToString(), 1);
+	  // The level index is recorded as reached by IntroScript.SetupScene on arrival, which also
+	  // shows the first-visit notice.
 	  
           GetComponent<Camera>().enabled = true;
           loading = true;

@@ -73,14 +73,14 @@ public class Video : MonoBehaviour
 			{
 				if (loadNext)
 				{
-					// From level 9 this requests level 3, but the following call also requests the
-					// next level; the last request made wins.
+					// From level 9 (the credits) this returns to the title menu; elsewhere it loads the
+					// next level.
 					if (Application.loadedLevel == 9)
 					{
 						Application.LoadLevel(3);
 					}
 					
-					if (loadNext)
+					else if (loadNext)
 						Application.LoadLevel(Application.loadedLevel + 1);
 				}
 

@@ -77,13 +77,21 @@ public class menu_manager : MonoBehaviour
 		enabled = false;
 	}
 	
+	// The frame in which the pause enabled this component: the key press that paused is not taken again.
+	private int enabledFrame = -1;
+
+	void OnEnable()
+	{
+		enabledFrame = Time.frameCount;
+	}
+
 	// Handles the menu key
 	public void OnGUI()
 	{
 		// OnGUI runs even while the component is disabled by Start, so the menu key still works;
 		// KeyDown filtering stops it firing once per GUI event pass.
 		if (Event.current.type == EventType.KeyDown &&
-			input_manager.MenuKeyDown())
+			input_manager.MenuKeyDown() && Time.frameCount != enabledFrame)
 		{
 			if (activeMenu == mainMenu)
 			{

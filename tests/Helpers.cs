@@ -16,13 +16,31 @@ public static class Play
 		Engine.output = Console.WriteLine;
 		Engine.Reset(prefs);
 		GameManager.loading = GameManager.retry = GameManager.checkpoint = false;
+		GameManager.ResetTimes();
+		GameManager.totalseconds = 0;
+		ObjectiveManager.objective = ObjectiveManager.objectives.NOTHING;
+		DebugScript.unlockscrapbook = false;
+		while (inventory_player_manager.HasItem("Flashlight")) inventory_player_manager.RemoveItem("Flashlight");
+		while (inventory_player_manager.HasItem("Key")) inventory_player_manager.RemoveItem("Key");
 		Setups.Register();
 		Engine.LoadLevelNow(level);
+	}
+
+	/// <summary>Starts a gameplay level, then, behind the licence check, cancels the pending kill as a test may.</summary>
+	public static void Behind(int level)
+	{
+		Start(level);
+		Engine.Step();
+		Get<GUIManager>("GUITextCam").CancelInvoke("KillPlayer");
 	}
 
 	public static void Do(params string[] commands) { foreach (string c in commands) Program.Command(c); }
 
 	public static GameObject Find(string path) { return Program.Find(path); }
+
+	public static string Text(string slot) { return Get<TextMesh>("GUITextCam/" + slot).text; }
+
+	public static float Alpha(string slot) { return Find("GUITextCam/" + slot).renderer.material.color.a; }
 
 	public static T Get<T>(string path) where T : Component { return Find(path).GetComponent<T>(); }
 }
