@@ -30,7 +30,7 @@ public static partial class Setups
 		Option<optionsmenu_camblur>(graphics, "CamBlur", -2);
 		Option<optionsmenu_reflections>(graphics, "Reflections", -2.5f);
 		Option<optionsmenu_shaders>(graphics, "Shaders", -3);
-		Slider<slider_gamma>(graphics, "Gamma", -3.5f);
+		Slider<slider_gamma>(graphics, "Gamma", -5);
 
 		Transform audio = Menu("Audio Menu", parent);
 		Tabs(audio, false);
@@ -69,9 +69,9 @@ public static partial class Setups
 	static void Slider<T>(Transform menu, string name, float y) where T : slider_base
 	{
 		GameObject bar = Button("Slider - " + name, menu, "Textures/Menu/slider", new Vector3(0, y, 0));
-		bar.GetComponent<BoxCollider>().size = new Vector3(30, 1, 1);
+		bar.GetComponent<BoxCollider>().size = new Vector3(30, 1, 0.01f);
 		GameObject knob = Button("Knob", bar.transform, "Textures/Menu/knob");
 		UnityEngine.Object.Destroy(knob.GetComponent<BoxCollider>());
-		Add<T>(bar, s => { s.slider = knob.transform; s.guiCAM = GameObject.Find("GUICam").camera; });
+		Add<T>(bar, s => { s.slider = knob.transform; s.guiCAM = menu.parent != null ? menu.parent.camera : GameObject.Find("GUICam").camera; });
 	}
 }

@@ -51,6 +51,10 @@ public static class Program
 				Input.SetMouseButton(0, true); Frames(Engine.step);
 				Input.SetMouseButton(0, false); Frames(Engine.step);
 				break;
+			case "drag":
+				int at = arg.LastIndexOf(' ');
+				Drag(Need(arg.Substring(0, at)), float.Parse(arg.Substring(at + 1)));
+				break;
 			case "look": Look(Need(arg).transform.position); Frames(Engine.step); break;
 			case "goto": Player().position = Need(arg).transform.position; Frames(Engine.step); break;
 			case "move":
@@ -98,6 +102,17 @@ public static class Program
 
 	static GameObject Need(string path) { GameObject g = Find(path); if (g == null) throw new ArgumentException("no object " + path); return g; }
 	static Transform Player() { return Need("FPS").transform; }
+
+	/// <summary>Presses on the object with the pointer at its local x, holds a frame and releases.</summary>
+	static void Drag(GameObject g, float x)
+	{
+		slider_base slider = g.GetComponent<slider_base>();
+		Camera cam = slider != null ? slider.guiCAM : Camera.main;
+		Input.mousePosition = cam.WorldToScreenPoint(g.transform.TransformPoint(new Vector3(x, 0, 0)));
+		Engine.pointed = g;
+		Input.SetMouseButton(0, true); Frames(2 * Engine.step);
+		Input.SetMouseButton(0, false); Frames(Engine.step);
+	}
 
 	static void Look(Vector3 target)
 	{

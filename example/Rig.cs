@@ -39,7 +39,7 @@ public static partial class Setups
 
 		GameObject pause = Obj("GUIPauseCam", null, new Vector3(0, 1300, 0));
 		Add<Camera>(pause).enabled = false;
-		Transform main = Obj("Main Menu", pause.transform).transform;
+		Transform main = Obj("Main Menu", pause.transform, new Vector3(0, 0, 10)).transform;
 		Add<pausemenu_return>(Button("Button - Return", main, "Textures/Menu/pausemenu", new Vector3(0, 2, 0)));
 		Add<pausemenu_options>(Button("Button - Options", main, "Textures/Menu/pausemenu", new Vector3(0, 1, 0)));
 		Add<pausemenu_scrapbook>(Button("Button - Scrapbook", main, "Textures/Menu/pausemenu", new Vector3(0, 0, 0)));
@@ -101,8 +101,10 @@ public static partial class Setups
 		Add<DebugScript>(intro);
 		Add<IntroScript>(intro);
 
-		Add<Light>(Obj("Sun"), l => l.type = LightType.Directional);
-		Ground("Terrain", new Vector3(0, -0.5f, 0), new Vector3(2000, 1, 2000));
+		Add<Light>(Obj("Sun"), l => { l.type = LightType.Directional; l.shadows = LightShadows.Soft; });
+		GameObject terrain = Ground("Terrain", new Vector3(0, -0.5f, 0), new Vector3(2000, 1, 2000));
+		Add<Terrain>(terrain);
+		Add<PlanarReflection>(Obj("Water", terrain.transform));
 		return logic;
 	}
 

@@ -19,7 +19,7 @@ public static partial class Setups
 		Add<DebugScript>(intro);
 		for (int i = 1; i <= 3; i++) { Obj("Tentacle" + i); Obj("Twirl" + i); }
 
-		Transform main = Obj("Main Menu").transform;
+		Transform main = Obj("Main Menu", null, new Vector3(0, 0, 10)).transform;
 		Add<menu_start>(Button("Button - Start", main, "Textures/Menu/titlemenu", new Vector3(0, 3, 0)));
 		Add<menu_stage>(Button("Button - Stage", main, "Textures/Menu/titlemenu", new Vector3(0, 2, 0)));
 		Add<menu_options>(Button("Button - Options", main, "Textures/Menu/titlemenu", new Vector3(0, 1, 0)));
@@ -68,7 +68,7 @@ public static partial class Setups
 	/// <summary>A menu with its back button.</summary>
 	static Transform Menu(string name, Transform parent = null)
 	{
-		Transform menu = Obj(name, parent).transform;
+		Transform menu = Obj(name, parent, new Vector3(0, 0, 10)).transform;
 		Add<menu_back>(Button("Button - Back", menu, "Textures/Menu/back", new Vector3(0, -4, 0)));
 		return menu;
 	}

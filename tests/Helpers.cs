@@ -23,6 +23,8 @@ public static class Play
 		while (inventory_player_manager.HasItem("Flashlight")) inventory_player_manager.RemoveItem("Flashlight");
 		while (inventory_player_manager.HasItem("Key")) inventory_player_manager.RemoveItem("Key");
 		Setups.Register();
+		// A gameplay level is reached after the opening level has seeded the settings.
+		if (level >= 4) GameManager.InitializePlayerPrefs();
 		Engine.LoadLevelNow(level);
 	}
 

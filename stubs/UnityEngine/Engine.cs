@@ -48,7 +48,7 @@ namespace UnityEngine
 			prefabCache.Clear(); touching.Clear(); pendingOps.Clear(); errors.Clear(); reported.Clear();
 			pendingLevel = -1; pointed = hovered = pressed = null;
 			Time.Reset(); Input.Reset(); GUI.Reset(); Resources.cache.Clear();
-			AudioListener.volume = 1f; Screen.lockCursor = false;
+			AudioListener.volume = 1f; Screen.lockCursor = false; Screen.SetResolution(1920, 1080, false);
 			Application.loadedLevel = 0; Application.isLoadingLevel = false;
 			PlayerPrefs.Open(prefsFolder);
 		}
