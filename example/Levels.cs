@@ -13,6 +13,17 @@ public static partial class Setups
 		Engine.levels[8] = Mountains;
 	}
 
+	/// <summary>A path network: AstarPath with a grid of nodes as its children.</summary>
+	static GameObject Network(string name, float half)
+	{
+		GameObject net = Obj(name);
+		for (float x = -half; x <= half; x += half / 3)
+			for (float z = -half; z <= half; z += half / 3)
+				Obj("Node", net.transform, new Vector3(x, 1, z));
+		Add<AstarPath>(net);
+		return net;
+	}
+
 	static void House()
 	{
 		GameObject logic = Rig<IntroAudio>(new Vector3(0, 1, 0));
@@ -23,6 +34,7 @@ public static partial class Setups
 	static void Forest()
 	{
 		Rig<ForestAudio>(new Vector3(0, 1, 0));
+		Network("Pathing Network", 60);
 	}
 
 	static void Facility()

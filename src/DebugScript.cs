@@ -323,8 +323,8 @@ public class DebugScript : BaseScript
 		for (int i = 0; i < list.Length; i++)
 		{
 			// Each collectable's pref key is its prefab name without the "(Clone)" suffix,
-			// matching instanced names.
-			PlayerPrefs.SetInt(list[i].name.Replace("(Clone)", string.Empty), 0);
+			// matching instanced names; the readers test only whether the key exists.
+			PlayerPrefs.DeleteKey(list[i].name.Replace("(Clone)", string.Empty));
 		}
 		Print("Reset the Scrapbook");
 	}

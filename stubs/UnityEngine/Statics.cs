@@ -154,7 +154,10 @@ namespace UnityEngine
 			var list = Engine.prefabs.Keys.Where(k => k.StartsWith(path + "/") || k == path).OrderBy(k => k).Select(Engine.LoadPrefab).ToList();
 			string dir = Path.Combine(folder, path);
 			if (Directory.Exists(dir)) list.AddRange(Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).Select(LoadFile));
-			return list.Where(type.IsInstanceOfType).ToArray();
+			Object[] found = list.Where(type.IsInstanceOfType).ToArray();
+			Array typed = Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return (Object[])typed;
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
