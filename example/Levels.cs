@@ -24,11 +24,91 @@ public static partial class Setups
 		return net;
 	}
 
+	/// <summary>A tagged object the player can look at and click: a box collider, a renderer and its script.</summary>
+	public static T Thing<T>(string name, string tag, Vector3 position, Transform parent = null) where T : Component
+	{
+		GameObject g = Button(name, parent, "Textures/World/" + name, position);
+		g.tag = tag;
+		return Add<T>(g);
+	}
+
+	/// <summary>A trigger box with its script.</summary>
+	public static T Trigger<T>(string name, Vector3 position, Vector3 size, Transform parent = null) where T : Component
+	{
+		GameObject g = Obj(name, parent, position);
+		BoxCollider box = Add<BoxCollider>(g);
+		box.size = size;
+		box.isTrigger = true;
+		return Add<T>(g);
+	}
+
+	/// <summary>A hinged door: Rigidbody, a child mesh 1.2 wide, a collider and interaction_player_door.</summary>
+	public static interaction_player_door Door(string name, Vector3 position, Action<interaction_player_door> init)
+	{
+		GameObject g = Obj(name, null, position);
+		g.tag = "Door";
+		Add<Rigidbody>(g).useGravity = false;
+		Add<BoxCollider>(g).size = new Vector3(0.1f, 2, 1.2f);
+		Add<MeshFilter>(Obj("Mesh", g.transform)).mesh.bounds = new Bounds(Vector3.zero, new Vector3(0.1f, 2, 1.2f));
+		return Add<interaction_player_door>(g, init);
+	}
+
+	/// <summary>The "Testing Object" the AI scripts use as their landing probe.</summary>
+	static void TestingObject()
+	{
+		GameObject probe = Obj("Testing Object", null, new Vector3(0, -100, 0));
+		Add<CharacterController>(probe);
+		Add<Seeker>(probe);
+		Add<MeshRenderer>(probe);
+		Add<MoveInstantly>(probe);
+		Add<TestingObject>(probe);
+	}
+
 	static void House()
 	{
 		GameObject logic = Rig<IntroAudio>(new Vector3(0, 1, 0));
-		Add<DoorStates>(logic);
 		Add<camera_effects_tween>(Obj("Light Settings", logic.transform), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
+		Add<Video>(Obj("Opening"), v => v.video = new MovieTexture { name = "opening", duration = 3f });
+
+		// Outside: the flashlight at one of its spawn points, the key's points, the intro page and the gate.
+		Thing<interaction_player_flashlight>("Flashlight", "Flashlight", new Vector3(0, 1, 6));
+		foreach (float x in new[] { -2f, 2f }) Obj("Flashlight Spawn", null, new Vector3(x, 1, 6)).tag = "Spawn";
+		Thing<interaction_player_key>("Key", "Key", new Vector3(0, -50, 0));
+		foreach (float x in new[] { 8f, 10f }) Obj("Key Spot", null, new Vector3(x, 1, 6)).tag = "Finish";
+		GameObject gate = Obj("Gate", null, new Vector3(0, 1, -30));
+		Thing<interaction_player_intropage>("IntroPage", "IntroPage", new Vector3(-6, 1, 6)).gate = gate;
+		Trigger<OpenGate>("Gate Trigger", new Vector3(0, 1, -28), new Vector3(6, 3, 2)).gate = gate.transform;
+		Trigger<IntroTransitionScript>("Transition", new Vector3(0, 1, -40), new Vector3(6, 3, 2));
+
+		// The house: its floor, the inside trigger, doors, a note, and what the scares use.
+		Ground("Floor", new Vector3(30, 0.01f, 0), new Vector3(20, 0.1f, 20));
+		GameObject car = Obj("Car"), tree = Obj("Tree"), fence = Obj("Fence");
+		fence.SetActive(false);
+		Trigger<HouseInterior>("House Interior", new Vector3(30, 1, 0), new Vector3(20, 4, 20), null).car = car;
+		HouseInterior inside = GameObject.Find("House Interior").GetComponent<HouseInterior>();
+		inside.tree = tree; inside.fence = fence;
+		Door("Front Door", new Vector3(20, 1, 0), d => { d.bExteriorDoor = true; d.bIsLocked = true; d.gate = gate.transform; });
+		Door("Cellar Door", new Vector3(30, 1, 9), d => d.bIsBarricaded = true);
+		Door("Kitchen Door", new Vector3(35, 1, 0), d => { });
+		Thing<interaction_player_readable>("Note", "Readable", new Vector3(25, 1, 5), Obj("Notes").transform).readingMaterial = Tex("Textures/Collectables/Note");
+		Add<DoorStates>(logic).randomBlockedExits = true;
+		MessWithPlayer mess = Add<MessWithPlayer>(logic);
+		mess.radio = Thing<interaction_player_radio>("Radio", "Radio", new Vector3(38, 1, 8)).gameObject;
+		mess.piano = Thing<interaction_player_piano>("Piano", "Piano", new Vector3(38, 1, -8)).gameObject;
+		mess.chimes = new[] { Obj("Chimes", null, new Vector3(40, 2, 0)) };
+		mess.doors = new[] { GameObject.Find("Kitchen Door") };
+		mess.largeKnockdowns = mess.smallKnockdowns = new GameObject[0];
+		Add<iSpawnController>(logic);
+
+		// The stalker of the house, its path network and the AI's probe.
+		GameObject path = Obj("Path Network");
+		foreach (float z in new[] { -6f, 0f, 6f }) Obj("Node", path.transform, new Vector3(26, 1, z));
+		TestingObject();
+		GameObject slender = Obj("SlenderIntro", null, new Vector3(26, 1, 6));
+		Add<CharacterController>(slender);
+		Add<SkinnedMeshRenderer>(Obj("Slender", slender.transform));
+		Obj("TentacleController", slender.transform);
+		Add<SlenderIntro>(slender).hiddenMask = -1;
 	}
 
 	static void Forest()

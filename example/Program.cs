@@ -55,6 +55,10 @@ public static class Program
 				int at = arg.LastIndexOf(' ');
 				Drag(Need(arg.Substring(0, at)), float.Parse(arg.Substring(at + 1)));
 				break;
+			case "mouse":
+				float[] m = arg.Split(' ').Select(float.Parse).ToArray();
+				Input.axes["Mouse X"] = m[0]; Input.axes["Mouse Y"] = m[1];
+				break;
 			case "look": Look(Need(arg).transform.position); Frames(Engine.step); break;
 			case "goto": Player().position = Need(arg).transform.position; Frames(Engine.step); break;
 			case "move":

@@ -175,9 +175,8 @@ public class interaction_player_door : interaction_player_doorState {
 				fLastMouseDif = mouseDif;
 			}
 			
-			// The rotation is only written in the else branch, so when auto-swing is off a direct
-			// drag changes fStoredRotation without moving the door.
-			if (bAutoSwing == false) 
+			// The rotation is written while the door auto-swings or the player drags it.
+			if (bAutoSwing == false && !bPlayerControllingObject) 
 			{
 				if (audioEngine.doorSqueak.isPlaying())
 					audioEngine.doorSqueak.Stop();

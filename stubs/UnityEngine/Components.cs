@@ -106,7 +106,21 @@ namespace UnityEngine
 		public Material material { get { return materials[0]; } set { materials[0] = value; } }
 		public Material sharedMaterial { get { return materials[0]; } set { materials[0] = value; } }
 		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		/// <summary>True when an enabled camera has the renderer's centre in front of it and inside its view.</summary>
+		public bool isVisible
+		{
+			get
+			{
+				if (!enabled || !gameObject.activeInHierarchy) return false;
+				foreach (Camera c in Object.FindObjectsOfType(typeof(Camera)))
+				{
+					if (!c.enabled) continue;
+					Vector3 v = c.WorldToViewportPoint(transform.position);
+					if (v.z > c.nearClipPlane && v.z < c.farClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1) return true;
+				}
+				return false;
+			}
+		}
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		internal override void Cloned() { materials = materials.Select(m => m == null ? null : new Material(m)).ToArray(); }
 	}

@@ -19,7 +19,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		static HashSet<string> held = new HashSet<string>(), last = new HashSet<string>(), queued = new HashSet<string>(), releaseNext = new HashSet<string>();
-		static bool[] mouse = new bool[3], mouseLast = new bool[3];
 		/// <summary>Axis values the host sets ("Mouse X", "Horizontal", ...).</summary>
 		public static Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
@@ -56,9 +55,9 @@ namespace UnityEngine
 		/// <summary>Host: press and release a key over two frames.</summary>
 		public static void Tap(string name) { Press(name); Release(name); }
 		/// <summary>Host: set a mouse button's state for the next frame.</summary>
-		public static void SetMouseButton(int button, bool down) { mouse[button] = down; }
+		public static void SetMouseButton(int button, bool down) { if (down) Press("mouse " + button); else Release("mouse " + button); }
 
-		internal static void Reset() { held.Clear(); last.Clear(); queued.Clear(); releaseNext.Clear(); axes.Clear(); mouse = new bool[3]; mouseLast = new bool[3]; inputString = ""; downThisFrame.Clear(); }
+		internal static void Reset() { held.Clear(); last.Clear(); queued.Clear(); releaseNext.Clear(); axes.Clear(); inputString = ""; downThisFrame.Clear(); }
 		internal static void BeginFrame()
 		{
 			foreach (string k in releaseNext.Where(last.Contains).ToList()) { held.Remove(k); releaseNext.Remove(k); }
@@ -71,7 +70,6 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			last = new HashSet<string>(held);
-			mouseLast = (bool[])mouse.Clone();
 		}
 
 		public static bool GetKey(string name) { return held.Contains(Check(name)); }
@@ -82,9 +80,9 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode k) { return GetKeyUp(NameOf(k)); }
 		public static bool anyKey { get { return held.Count > 0; } }
 		public static bool anyKeyDown { get { return downThisFrame.Count > 0; } }
-		public static bool GetMouseButton(int b) { return mouse[b]; }
-		public static bool GetMouseButtonDown(int b) { return mouse[b] && !mouseLast[b]; }
-		public static bool GetMouseButtonUp(int b) { return !mouse[b] && mouseLast[b]; }
+		public static bool GetMouseButton(int b) { return GetKey("mouse " + b); }
+		public static bool GetMouseButtonDown(int b) { return GetKeyDown("mouse " + b); }
+		public static bool GetMouseButtonUp(int b) { return GetKeyUp("mouse " + b); }
 		public static bool GetButton(string name) { return GetAxisRaw(name) != 0; }
 		public static bool GetButtonDown(string name) { return false; }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
@@ -117,7 +115,7 @@ namespace UnityEngine
 		internal static void Frame(List<Behaviour> guis)
 		{
 			if (guis.Count == 0) { drawn = new List<string>(); return; }
-			var events = Input.downThisFrame.Select(k => new Event { type = EventType.KeyDown, keyCode = k }).ToList();
+			var events = Input.downThisFrame.Select(k => new Event { type = k >= KeyCode.Mouse0 ? EventType.MouseDown : EventType.KeyDown, keyCode = k >= KeyCode.Mouse0 ? KeyCode.None : k }).ToList();
 			events.Add(new Event { type = EventType.Layout });
 			events.Add(new Event { type = EventType.Repaint });
 			foreach (Event e in events)
