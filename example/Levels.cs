@@ -67,7 +67,7 @@ public static partial class Setups
 	static void House()
 	{
 		GameObject logic = Rig<IntroAudio>(new Vector3(0, 1, 0));
-		Add<camera_effects_tween>(Obj("Light Settings", logic.transform), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
+		Add<camera_effects_tween>(Obj("Light Settings", logic.transform, new Vector3(0, 0, 60)), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
 		Add<Video>(Obj("Opening"), v => v.video = new MovieTexture { name = "opening", duration = 3f });
 
 		// Outside: the flashlight at one of its spawn points, the key's points, the intro page and the gate.
@@ -121,7 +121,7 @@ public static partial class Setups
 	{
 		GameObject logic = Rig<FacilityAudio>(new Vector3(0, 1, 0));
 		Obj("Teleport", null, new Vector3(20, 1, 20));
-		Add<camera_effects_tween>(Obj("Light Settings", logic.transform), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
+		Add<camera_effects_tween>(Obj("Light Settings", logic.transform, new Vector3(0, 0, 60)), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
 	}
 
 	static void Flashback()

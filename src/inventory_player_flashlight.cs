@@ -169,7 +169,8 @@ public class inventory_player_flashlight : BaseScript
 	  {
         ToggleFlashlight();
         fBatteryLife = 0;
-        CancelInvoke();
+        // Only the drain is cancelled, so the lowering that ToggleFlashlight scheduled still runs.
+        CancelInvoke("DrainLife");
 	  }
     }
 

@@ -17,6 +17,7 @@ public static class Play
 		Engine.Reset(prefs);
 		GameManager.loading = GameManager.retry = GameManager.checkpoint = false;
 		GameManager.ResetTimes();
+		UnityEngine.Random.seed = 1;
 		GameManager.totalseconds = 0;
 		ObjectiveManager.objective = ObjectiveManager.objectives.NOTHING;
 		DebugScript.unlockscrapbook = false;

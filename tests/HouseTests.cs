@@ -100,7 +100,7 @@ public class HouseTests
 	public void TheIntroPageBringsAScreamAndTheGateOpensForThePlayerWithTheFlashlight()
 	{
 		Play.Behind(4);
-		Play.Do("wait 4.5");
+		Play.Do("wait 10");
 		Reach("IntroPage", -6, 3);
 		Play.Do("click IntroPage");
 		Assert.True(Play.Find("IntroPage").transform.position.y < -400);

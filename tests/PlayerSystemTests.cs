@@ -1,0 +1,144 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PlayerSystemTests
+{
+	static void House() { Play.Behind(4); Play.Do("wait 4.5"); }
+
+	[Fact]
+	public void LookingAtATaggedObjectInReachHighlightsItAndTheButtonClicksIt()
+	{
+		House();
+		Vector3 at = Play.Find("Flashlight").transform.position;
+		Play.Do("move " + at.x + " 1 " + (at.z - 6), "look Flashlight", "click Flashlight");
+		Assert.Null(Play.Get<HighlightableObject>("Flashlight"));
+		Assert.False(inventory_player_manager.HasItem("Flashlight"));
+		Play.Find("Flashlight").tag = "Untagged";
+		Play.Do("move " + at.x + " 1 " + (at.z - 3), "look Flashlight", "click Flashlight");
+		Assert.False(inventory_player_manager.HasItem("Flashlight"));
+		Play.Find("Flashlight").tag = "Flashlight";
+		Play.Do("wait 0.1");
+		Assert.True(Play.Get<HighlightableObject>("Flashlight").highlighted);
+		Assert.True(Highlighting.initialized);
+		Play.Do("click Flashlight");
+		Assert.True(inventory_player_manager.HasItem("Flashlight"));
+	}
+
+	[Fact]
+	public void TheInventoryCountsAndRemovesItemsAndAUsedKeyBreaksOneTimeInSix()
+	{
+		inventory_player_manager.AddItem("Page");
+		inventory_player_manager.AddItem("Page");
+		Assert.Equal(2, inventory_player_manager.HasHowMany("Page"));
+		inventory_player_manager.RemoveItem("Page");
+		Assert.Equal(1, inventory_player_manager.HasHowMany("Page"));
+		inventory_player_manager.RemoveItem("Page");
+		Random.seed = 7;
+		int broken = 0;
+		for (int i = 0; i < 600; i++)
+		{
+			inventory_player_manager.AddItem("Key");
+			inventory_player_manager.UseItem("Key");
+			if (!inventory_player_manager.HasItem("Key")) broken++;
+			else inventory_player_manager.RemoveItem("Key");
+		}
+		Assert.InRange(broken, 70, 130);
+	}
+
+	[Fact]
+	public void TheFlashlightNeedsItsItemAndInHardcoreItsBatteryDrainsDimsAndDies()
+	{
+		House();
+		inventory_player_flashlight torch = Play.Get<inventory_player_flashlight>("FPS/Main Camera/Player Flashlight");
+		Play.Do("key f");
+		Assert.Equal("You don't have a flashlight", Play.Text("lower_center"));
+		PlayerPrefs.SetInt("Hardcore", 1);
+		inventory_player_manager.AddItem("Flashlight");
+		torch.fBatteryLife = 52;
+		Play.Do("key f", "wait 0.5");
+		Assert.True(torch.isOn());
+		Assert.True(Play.Get<vp_FPSPlayer>("FPS").weaponRaised);
+		Assert.Equal(1f, torch.light.intensity);
+		Play.Do("wait 7.1");
+		Assert.Equal(48f, torch.fBatteryLife);
+		Assert.True(torch.light.intensity < 1f);
+		torch.fBatteryLife = 1;
+		Play.Do("wait 2.1");
+		Assert.False(torch.isOn());
+		Assert.Equal(0f, torch.fBatteryLife);
+		Play.Do("wait 0.5", "key f");
+		Assert.Equal("Your flashlight is dead", Play.Text("lower_center"));
+		torch.ToggleMode();
+		Assert.True(torch.isLined());
+		Assert.Equal(15f, torch.light.spotAngle);
+		Assert.Equal(15f, torch.rVolumeLight.camera.fov);
+	}
+
+	[Fact]
+	public void ProgressShrinksTheRangesThickensTheFogAndBeingCaughtLoses()
+	{
+		Play.Behind(5);
+		PlayerScript view = Play.Get<PlayerScript>("FPS/Main Camera");
+		Play.Do("wait 0.1");
+		view.ProgressChange(1, 99);
+		Assert.Equal(100f - 100f / 12f, view.maxrange, 2);
+		Assert.Equal(70f, view.minrange, 2);
+		for (int i = 2; i <= 8; i++) view.ProgressChange(i, 99);
+		Assert.Equal(15f, view.minrange);
+		Assert.Equal(0.1f, Play.Get<DenserFog>("Intro").targetfog, 3);
+		float fog = RenderSettings.fogDensity;
+		Play.Do("wait 1");
+		Assert.Equal(fog + 0.01f, RenderSettings.fogDensity, 3);
+		view.Sanity = 0;
+		Play.Do("wait 0.1");
+		Assert.True(view.lost);
+	}
+
+	[Fact]
+	public void LowSanityGlitchesTheScreenAndRaisesTheSanitySounds()
+	{
+		Play.Behind(5);
+		PlayerScript view = Play.Get<PlayerScript>("FPS/Main Camera");
+		NoiseEffect noise = Play.Get<NoiseEffect>("GUICrossCam");
+		float calm = noise.grainIntensityMax;
+		Play.Do("wait 1");
+		Assert.Equal(calm, noise.grainIntensityMax);
+		view.Sanity = 5;
+		Play.Do("wait 1");
+		AudioEngine sound = Play.Get<AudioEngine>("Intro");
+		Assert.True(sound.san3.Volume() > 0.5f);
+		Assert.NotEqual(calm, noise.grainIntensityMax);
+	}
+
+	[Fact]
+	public void ABusPlaysOnItsTargetReusesVoicesAndTheFootstepsFollowTheGround()
+	{
+		Play.Behind(5);
+		Play.Do("wait 0.2");
+		AudioEngine sound = Play.Get<AudioEngine>("Intro");
+		GameObject target = new GameObject("Speaker");
+		sound.hurt.Play(0.5f, target);
+		AudioSource source = target.GetComponent<AudioSource>();
+		Assert.Equal("Hurt1", source.clip.name);
+		Assert.InRange(source.pitch, 1f, 1.1f);
+		Assert.True(sound.hurt.isPlaying());
+		Play.Do("wait 0.5");
+		Assert.False(sound.hurt.isPlaying());
+		sound.hurt.Play(0.5f, target);
+		Assert.Single(target.GetComponents<AudioSource>());
+		Assert.Equal("Terrain", sound.PhysMat(Play.Find("FPS")).name);
+		Assert.True(sound.footstepsDirt.isPlaying());
+	}
+
+	[Fact]
+	public void TheLightBlendFollowsThePlayersDistance()
+	{
+		Play.Behind(6);
+		Light sun = Play.Get<Light>("Sun");
+		Play.Do("wait 0.5");
+		Assert.Equal(1f, sun.intensity, 2);
+		Play.Do("move 0 1 15", "wait 0.2", "move 0 1 55", "wait 0.2");
+		Assert.True(sun.intensity < 0.5f);
+	}
+}
