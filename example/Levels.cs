@@ -6,6 +6,9 @@ public static partial class Setups
 {
 	static void RegisterLevels()
 	{
+		foreach (string l in new[] { "Landmark_L_InfoCentre", "Landmark_L_Church", "Landmark_L_Cabin" }) Engine.prefabs["Prefabs/ForestLandmarks/Large/" + l] = () => Landmark(l, true);
+		foreach (string l in new[] { "Landmark_S_Canoe", "Landmark_S_Car", "Landmark_S_Outhouse", "Landmark_S_ParkSign", "Landmark_S_Tent", "Landmark_S_Tower" }) Engine.prefabs["Prefabs/ForestLandmarks/Small/" + l] = () => Landmark(l, false);
+		for (int i = 1; i <= 8; i++) { string page = "Page" + i; Engine.prefabs["Prefabs/ForestPages/" + page] = () => Page(page); }
 		Engine.levels[4] = House;
 		Engine.levels[5] = Forest;
 		Engine.levels[6] = Facility;
@@ -14,9 +17,9 @@ public static partial class Setups
 	}
 
 	/// <summary>A path network: AstarPath with a grid of nodes as its children.</summary>
-	static GameObject Network(string name, float half)
+	static GameObject Network(string name, float half, Vector3 center = default(Vector3))
 	{
-		GameObject net = Obj(name);
+		GameObject net = Obj(name, null, center);
 		for (float x = -half; x <= half; x += half / 3)
 			for (float z = -half; z <= half; z += half / 3)
 				Obj("Node", net.transform, new Vector3(x, 1, z));
@@ -111,10 +114,62 @@ public static partial class Setups
 		Add<SlenderIntro>(slender).hiddenMask = -1;
 	}
 
+	static readonly Vector3 woods = new Vector3(300, 0, 280);
+
 	static void Forest()
 	{
-		Rig<ForestAudio>(new Vector3(0, 1, 0));
-		Network("Pathing Network", 60);
+		GameObject logic = Rig<ForestAudio>(woods + new Vector3(0, 1, 0), typeof(LoseScriptForest));
+		Network("Pathing Network", 60, woods);
+		TestingObject();
+		GameObject gate = Obj("Forest Gate", null, woods + new Vector3(0, 1, -60));
+		foreach (float x in new[] { -20f, 20f })
+		{
+			GameObject spawn = Obj("Player Spawn", null, woods + new Vector3(x, 1, -50));
+			spawn.tag = "PlayerSpawn";
+			Add<ForestSpawnSettings>(spawn).gate = gate;
+		}
+		foreach (float x in new[] { -40f, 40f }) Obj("Large Landmark Spot", null, woods + new Vector3(x, 0, 30)).tag = "Finish";
+		for (int i = 0; i < 6; i++) { GameObject spot = Obj("Small Landmark Spot", null, woods + new Vector3(-50 + i * 20, 0, -20)); spot.tag = "Spawn"; Add<SpawnSelector>(spot); }
+		for (int i = 0; i < 3; i++) { GameObject end = Obj("End Spawn", null, woods + new Vector3(-30 + i * 30, 1, 50)); end.tag = "EndSpawn"; }
+		GameObject fence = Obj("Forest Fence", null, woods + new Vector3(0, 1, -55));
+		Add<gameObjectOnOff>(Obj("Cleanup", logic.transform)).gameObjects = new[] { fence };
+		Trigger<POI_slide>("Slide", woods + new Vector3(10, 1, -10), new Vector3(3, 3, 3));
+		Trigger<POI_swingset>("Swingset", woods + new Vector3(-10, 1, -10), new Vector3(3, 3, 3));
+		Add<WaterZone>(Obj("Lake", null, woods + new Vector3(0, 0, 80)));
+		Add<FireSound>(Obj("Campfire", null, woods + new Vector3(30, 0, 0)));
+		Add<FlareSound>(Obj("Flare", null, woods + new Vector3(-30, 0, 0)));
+
+		GameObject slender = Obj("SlenderMan", null, woods + new Vector3(0, 1, 100));
+		Add<CharacterController>(slender);
+		Add<Seeker>(slender);
+		Add<MoveInstantly>(slender);
+		Add<MeshRenderer>(Obj("Distortion", slender.transform));
+		GameObject model = Obj("Slender", slender.transform);
+		Add<SkinnedMeshRenderer>(model);
+		Animation anim = Add<Animation>(model);
+		foreach (string clip in new[] { "idle", "idle2", "dramatic1", "dramatic2" }) anim.AddClip(new AnimationClip { length = 1f }, clip);
+		Obj("TentacleController", slender.transform);
+		Add<SlenderMan>(slender).hiddenMask = -1;
+
+		Add<SpawnController>(Obj("SpawnController", logic.transform));
+	}
+
+	static GameObject Landmark(string name, bool large)
+	{
+		GameObject g = Obj(name);
+		Add<BoxCollider>(g).size = large ? new Vector3(8, 6, 8) : new Vector3(3, 3, 3);
+		Add<Light>(Obj("Lamp", g.transform, new Vector3(0, 3, 0)));
+		Add<VLight>(Obj("Lamp Beam", g.transform, new Vector3(0, 3, 0)));
+		Obj("Page Spot", g.transform, new Vector3(0, 1, large ? -5 : -2.5f)).tag = "Finish";
+		return g;
+	}
+
+	static GameObject Page(string name)
+	{
+		GameObject g = Button(name, null, "Textures/World/Page");
+		g.tag = "Page";
+		Add<interaction_player_page>(g);
+		return g;
 	}
 
 	static void Facility()

@@ -8,7 +8,7 @@ public static partial class Setups
 	static readonly string[] slots = { "lower_center", "lower_left", "lower_right", "middle_center", "middle_left", "middle_right", "upper_center", "upper_left", "upper_right" };
 
 	/// <summary>Builds the rig, with the given sound engine on "Intro"; returns "Game Logic".</summary>
-	public static GameObject Rig<TAudio>(Vector3 start) where TAudio : AudioEngine
+	public static GameObject Rig<TAudio>(Vector3 start, Type lose = null) where TAudio : AudioEngine
 	{
 		GameObject text = Obj("GUITextCam", null, new Vector3(0, 1000, 0));
 		Add<Camera>(text);
@@ -78,18 +78,19 @@ public static partial class Setups
 
 		GameObject logic = Obj("Game Logic");
 
-		GameObject lose = Obj("YouLose", null, new Vector3(0, 1400, 0));
-		Add<Camera>(lose);
-		Add<LoseScript>(lose);
-		Add<Vignetting>(lose);
-		Add<NoiseEffect>(lose);
-		Add<Fisheye>(lose);
-		Add<DesaturateEffect>(lose);
-		Add<SunShafts>(lose);
-		Transform retry = Obj("RetryMenu", lose.transform).transform;
+		Type loseScript = lose;
+		GameObject loseObject = Obj("YouLose", null, new Vector3(0, 1400, 0));
+		Add<Camera>(loseObject);
+		loseObject.AddComponent(loseScript ?? typeof(LoseScript));
+		Add<Vignetting>(loseObject);
+		Add<NoiseEffect>(loseObject);
+		Add<Fisheye>(loseObject);
+		Add<DesaturateEffect>(loseObject);
+		Add<SunShafts>(loseObject);
+		Transform retry = Obj("RetryMenu", loseObject.transform).transform;
 		Add<retrymenu_retry>(Button("Button - Retry", retry, "Textures/Menu/retrymenu", new Vector3(0, 1, 0)));
 		Add<retrymenu_quit>(Button("Button - Quit", retry, "Textures/Menu/retrymenu", new Vector3(0, -1, 0)));
-		Add<Light>(Obj("Spotlight", lose.transform));
+		Add<Light>(Obj("Spotlight", loseObject.transform));
 
 		GameObject intro = Obj("Intro");
 		Add<Game>(intro);

@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal bool destroyed;
 		string objName;
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public HideFlags hideFlags;
+		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
