@@ -21,12 +21,17 @@ public static class Play
 		GameManager.totalseconds = 0;
 		ObjectiveManager.objective = ObjectiveManager.objectives.NOTHING;
 		DebugScript.unlockscrapbook = false;
-		while (inventory_player_manager.HasItem("Flashlight")) inventory_player_manager.RemoveItem("Flashlight");
-		while (inventory_player_manager.HasItem("Key")) inventory_player_manager.RemoveItem("Key");
+		ClearInventory();
 		Setups.Register();
 		// A gameplay level is reached after the opening level has seeded the settings.
 		if (level >= 4) GameManager.InitializePlayerPrefs();
 		Engine.LoadLevelNow(level);
+	}
+
+	public static void ClearInventory()
+	{
+		foreach (string item in new[] { "Flashlight", "Key", "Page", "Gas Canister" })
+			while (inventory_player_manager.HasItem(item)) inventory_player_manager.RemoveItem(item);
 	}
 
 	/// <summary>Starts a gameplay level, then, behind the licence check, cancels the pending kill as a test may.</summary>

@@ -81,7 +81,7 @@ public class InGameTests
 	[Fact]
 	public void TheMenuKeyOnTheLoseScreenReturnsToTheTitleMenu()
 	{
-		Play.Behind(5);
+		Play.Behind(6);
 		Play.Get<LoseScript>("YouLose").PlayerLost(false);
 		Play.Do("wait 0.2", "key escape", "wait 4");
 		Assert.Equal(3, Application.loadedLevel);

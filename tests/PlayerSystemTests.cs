@@ -28,6 +28,7 @@ public class PlayerSystemTests
 	[Fact]
 	public void TheInventoryCountsAndRemovesItemsAndAUsedKeyBreaksOneTimeInSix()
 	{
+		Play.ClearInventory();
 		inventory_player_manager.AddItem("Page");
 		inventory_player_manager.AddItem("Page");
 		Assert.Equal(2, inventory_player_manager.HasHowMany("Page"));
@@ -81,15 +82,16 @@ public class PlayerSystemTests
 		Play.Behind(5);
 		PlayerScript view = Play.Get<PlayerScript>("FPS/Main Camera");
 		Play.Do("wait 0.1");
+		float fog = RenderSettings.fogDensity;
 		view.ProgressChange(1, 99);
 		Assert.Equal(100f - 100f / 12f, view.maxrange, 2);
 		Assert.Equal(70f, view.minrange, 2);
 		for (int i = 2; i <= 8; i++) view.ProgressChange(i, 99);
 		Assert.Equal(15f, view.minrange);
 		Assert.Equal(0.1f, Play.Get<DenserFog>("Intro").targetfog, 3);
-		float fog = RenderSettings.fogDensity;
 		Play.Do("wait 1");
 		Assert.Equal(fog + 0.01f, RenderSettings.fogDensity, 3);
+		view.progress = 0;
 		view.Sanity = 0;
 		Play.Do("wait 0.1");
 		Assert.True(view.lost);
