@@ -17,12 +17,19 @@ public static partial class Setups
 	}
 
 	/// <summary>A path network: AstarPath with a grid of nodes as its children.</summary>
-	static GameObject Network(string name, float half, Vector3 center = default(Vector3))
+	static GameObject Network(string name, float half, Vector3 center = default(Vector3), bool rooms = false)
 	{
 		GameObject net = Obj(name, null, center);
 		for (float x = -half; x <= half; x += half / 3)
 			for (float z = -half; z <= half; z += half / 3)
+			{
 				Obj("Node", net.transform, new Vector3(x, 1, z));
+				// A room of walls around the node hides what stands there; the walls are on the
+				// "Ignore Raycast" layer, so the path graph goes through them.
+				if (rooms)
+					foreach (Vector3 side in new[] { Vector3.forward, Vector3.back, Vector3.left, Vector3.right })
+						Ground("Wall", center + new Vector3(x, 2, z) + side * 3, side.x != 0 ? new Vector3(0.2f, 4, 6) : new Vector3(6, 4, 0.2f)).layer = 2;
+			}
 		Add<AstarPath>(net);
 		return net;
 	}
@@ -172,11 +179,96 @@ public static partial class Setups
 		return g;
 	}
 
+	static readonly Vector3 plant = new Vector3(200, 0, 430);
+
+	/// <summary>The stalker of the forest, also looked up by the facility's chaser.</summary>
+	static void Slender(Vector3 at)
+	{
+		GameObject slender = Obj("SlenderMan", null, at);
+		Add<CharacterController>(slender);
+		Add<Seeker>(slender);
+		Add<MoveInstantly>(slender);
+		Add<MeshRenderer>(Obj("Distortion", slender.transform));
+		GameObject model = Obj("Slender", slender.transform);
+		Add<SkinnedMeshRenderer>(model);
+		Animation anim = Add<Animation>(model);
+		foreach (string clip in new[] { "idle", "idle2", "dramatic1", "dramatic2", "walk" }) anim.AddClip(new AnimationClip { length = 1f }, clip);
+		Obj("TentacleController", slender.transform);
+		Add<SlenderMan>(slender).hiddenMask = -1;
+	}
+
+	static AnimationClip Clip(float length, params object[] events)
+	{
+		AnimationClip c = new AnimationClip { length = length };
+		for (int i = 0; i + 1 < events.Length; i += 2) c.AddEvent(new AnimationEvent { time = Convert.ToSingle(events[i]), functionName = (string)events[i + 1] });
+		return c;
+	}
+
 	static void Facility()
 	{
-		GameObject logic = Rig<FacilityAudio>(new Vector3(0, 1, 0));
-		Obj("Teleport", null, new Vector3(20, 1, 20));
-		Add<camera_effects_tween>(Obj("Light Settings", logic.transform, new Vector3(0, 0, 60)), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
+		GameObject logic = Rig<FacilityAudio>(plant + new Vector3(0, 1, 0));
+		Obj("Teleport", null, plant + new Vector3(20, 1, 20));
+		GameObject.Find("FPS/Main Camera").GetComponent<PlayerScript>().necessaryprogress = 4;
+		Add<camera_effects_tween>(Obj("Light Settings", logic.transform, plant + new Vector3(0, 0, 60)), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
+		foreach (float x in new[] { -10f, 10f }) Obj("Player Spawn", null, plant + new Vector3(x, 0.5f, -5)).tag = "PlayerSpawn";
+		Add<PlayerSpawn>(Obj("Opening", logic.transform));
+		Network("Pathing Network", 60, plant, true);
+		TestingObject();
+		Slender(plant + new Vector3(0, 1, -100));
+
+		Transform facility = Obj("Facility", null, plant).transform;
+		Add<SlidingDoors>(Obj("Sliding Door 1", facility, new Vector3(0, 1, 10)), d => d.OpenDist = -6.5f);
+		Add<SlidingDoors>(Obj("Sliding Door 2", facility, new Vector3(10, 1, 10)), d => d.OpenDist = 3.5f);
+		Add<ClosingDoor>(Obj("Closing Door", facility, new Vector3(0, 1, -10))).closedDegrees = 90;
+		GameObject generator = Button("Generator", null, "Textures/World/Generator", plant + new Vector3(5, 1, 5));
+		generator.tag = "Switch";
+		Add<Light>(Obj("Generator Light", generator.transform)).color = Color.red;
+		GameObject can = Button("Gas Can", null, "Textures/World/GasCan", new Vector3(0, -200, 0));
+		can.tag = "GasCanister";
+		Add<interaction_player_canister>(can);
+		Add<interaction_player_switch>(generator, s => { s.consolelight = Add<Light>(Obj("Console Light", facility, new Vector3(5, 2, 5))); s.gascanister = can; });
+		foreach (float x in new[] { -60f, 0f, 60f }) Obj("Generator Spot", null, plant + new Vector3(x, 1, 75)).tag = "Spawn";
+		foreach (float x in new[] { -30f, 30f, 0f }) Obj("Gas Can Spot", null, plant + new Vector3(x, 1, -30)).tag = "GasCanSpawn";
+		Transform lamps = Obj("Lights", null, plant).transform;
+		for (int i = 0; i < 4; i++) Add<Light>(Obj("Hall Light " + i, lamps, new Vector3(i * 5, 4, 0)));
+		Add<LightsOn>(Obj("Triggers"), l => l.exceptions = new[] { GameObject.Find("Sun").light, GameObject.Find("FPS/Main Camera/Player Flashlight").light, GameObject.Find("YouLose/Spotlight").light });
+
+		GameObject elevator = Obj("Elevator", null, plant + new Vector3(-20, 0, 0));
+		Add<ElevatorScript>(elevator, e => { e.elevatorTop = 30; e.speed = 3; });
+		Ground("Elevator Floor", new Vector3(0, 0.05f, 0), new Vector3(4, 0.1f, 4), elevator.transform);
+		Thing<interaction_player_elevator>("Elevator Button", "Elevator", new Vector3(1.5f, 1, 1.5f), elevator.transform);
+		Transform lights = Obj("ElevatorLights", elevator.transform, new Vector3(0, 3, 0)).transform;
+		for (int i = 0; i < 4; i++) Add<Light>(Obj("Elevator Light " + i, lights, new Vector3(i * 0.3f, 0, 0))).color = Color.red;
+
+		GameObject chaser = Obj("Chaser", null, plant + new Vector3(-40, 1, 40));
+		Add<CharacterController>(chaser);
+		Add<Seeker>(chaser);
+		GameObject mesh = Obj("ChaserMesh", chaser.transform);
+		Add<SkinnedMeshRenderer>(mesh);
+		Animation anim = Add<Animation>(mesh);
+		anim.AddClip(Clip(1f), "idle"); anim.AddClip(Clip(1f), "idle2");
+		anim.AddClip(Clip(1f, 0.5f, "Footstep"), "walk"); anim.AddClip(Clip(0.6f, 0.3f, "Footstep"), "sprint");
+		anim.AddClip(Clip(0.5f), "stun_start"); anim.AddClip(Clip(1f), "stun_loop"); anim.AddClip(Clip(0.5f), "stun_end");
+		anim.AddClip(Clip(1f, 0.2f, "SwivelPlayer", 0.8f, "SyncPlayer"), "pounce_start");
+		anim.AddClip(Clip(3f, 0.5f, "Punch", 2.5f, "RunAway"), "pounce_attack_loop");
+		anim.AddClip(Clip(1f), "peek_left_loop"); anim.AddClip(Clip(0.5f), "peek_left_end");
+		Obj("Chaser_Rig:Head_Joint", Obj("Chaser_Rig:Neck_Joint", mesh.transform, new Vector3(0, 1.5f, 0)).transform);
+		Add<AIAnimationEvents>(mesh);
+		Obj("Detector", chaser.transform, new Vector3(0, 1.5f, 0.5f));
+		Add<MoveWithAnimation>(chaser);
+		Add<Chaser>(chaser).hiddenMask = -1;
+
+		GameObject stinger = Obj("Stinger", null, plant + new Vector3(30, 1, 0));
+		Add<MeshRenderer>(stinger);
+		Add<FactoryStinger>(stinger);
+		Trigger<InsideOutside>("Inside", plant + new Vector3(0, 1, -20), new Vector3(10, 4, 10));
+		FactoryPerformance_InsideOutside enter = Trigger<FactoryPerformance_InsideOutside>("Performance In", plant + new Vector3(-40, 1, 0), new Vector3(4, 4, 4));
+		FactoryPerformance_InsideOutside leave = Trigger<FactoryPerformance_InsideOutside>("Performance Out", plant + new Vector3(-50, 1, 0), new Vector3(4, 4, 4));
+		enter.pair = leave; leave.pair = enter; leave.onEnterSetTo = true;
+		enter.terrain1 = leave.terrain1 = GameObject.Find("Terrain").GetComponent<Terrain>();
+		enter.toggleAmbience = leave.toggleAmbience = true;
+		leave.collider.enabled = false;
+		Trigger<FactoryTransitionScript>("Transition", plant + new Vector3(-20, 31, 20), new Vector3(6, 3, 6));
 	}
 
 	static void Flashback()

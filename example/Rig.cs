@@ -102,7 +102,7 @@ public static partial class Setups
 		Add<DebugScript>(intro);
 		Add<IntroScript>(intro);
 
-		Add<Light>(Obj("Sun"), l => { l.type = LightType.Directional; l.shadows = LightShadows.Soft; });
+		Add<Light>(Obj("Sun", Obj("Environment").transform), l => { l.type = LightType.Directional; l.shadows = LightShadows.Soft; });
 		GameObject terrain = Ground("Terrain", new Vector3(0, -0.5f, 0), new Vector3(2000, 1, 2000));
 		Add<Terrain>(terrain);
 		Add<PlanarReflection>(Obj("Water", terrain.transform));

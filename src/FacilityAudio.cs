@@ -58,13 +58,11 @@ public class FacilityAudio : IntroFlashbackSharedAudio {
 		chaserchase			= new ClipContainer(
 			Resources.LoadAll("Sounds/NonPlayer/Chaser/Chasing"), NonPlayer,	1, 	new Vector2(-0.1f, 0.1f));
 
-		// The variable names and folders are crossed here and for chasercaught: chaserpunch loads
-		// "Caught" and chasercaught loads "Punch".
 		chaserpunch			= new ClipContainer(
-			Resources.LoadAll("Sounds/NonPlayer/Chaser/Caught"), NonPlayer,	1, 	new Vector2(-0.1f, 0.1f));
+			Resources.LoadAll("Sounds/NonPlayer/Chaser/Punch"), NonPlayer,	1, 	new Vector2(-0.1f, 0.1f));
 
 		chasercaught 		= new ClipContainer(
-			Resources.LoadAll("Sounds/NonPlayer/Chaser/Punch"), NonPlayer,	1, 	new Vector2(-0.1f, 0.1f));
+			Resources.LoadAll("Sounds/NonPlayer/Chaser/Caught"), NonPlayer,	1, 	new Vector2(-0.1f, 0.1f));
 
 		npfootstepsRunTile 	= new ClipContainer(
 			Resources.LoadAll("Sounds/Foley/Footsteps/Tile/Run"), NonPlayer,	3, 	new Vector2(-0.2f, 0.15f));

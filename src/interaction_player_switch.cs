@@ -90,7 +90,7 @@ public class interaction_player_switch : interaction_player_object
 		// Clearing the flag makes this switch usable only once.
 		bHighlightable = false;
 		
-		view.toolong = 15000;
+		view.toolongtimer = 15000;
 	    view.progress++;
 
 		gamegui.InitializeGUI("switch", 3f, GUIManager.displayanimations.FADEINOUT);
@@ -164,7 +164,8 @@ public class interaction_player_switch : interaction_player_object
         if (one != null)
         {
           amount++;
-		  Instantiate(self, one.transform.position, one.transform.rotation);
+		  // The copy is made after this switch was used, so it is made usable again.
+		  (Instantiate(self, one.transform.position, one.transform.rotation) as GameObject).GetComponent<interaction_player_switch>().bHighlightable = true;
 		  
           Destroy(one);
 			// Checked before the distance pass, so the last placed spawn does not clear its

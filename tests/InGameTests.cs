@@ -10,7 +10,7 @@ public class InGameTests
 		Play.Start(6);
 		Play.Do("wait 0.1");
 		Assert.StartsWith("This build has not been authorized", Play.Text("lower_center"));
-		PlayerScript view = Play.Get<PlayerScript>("FPS/Main Camera");
+		PlayerScript view = UnityEngine.Object.FindObjectOfType<PlayerScript>();
 		Play.Do("wait 4.5");
 		Assert.False(view.lost);
 		Play.Do("wait 1");

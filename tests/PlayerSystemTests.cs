@@ -136,7 +136,7 @@ public class PlayerSystemTests
 	[Fact]
 	public void TheLightBlendFollowsThePlayersDistance()
 	{
-		Play.Behind(6);
+		Play.Behind(4);
 		Light sun = Play.Get<Light>("Sun");
 		Play.Do("wait 0.5");
 		Assert.Equal(1f, sun.intensity, 2);

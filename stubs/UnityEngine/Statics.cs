@@ -197,7 +197,7 @@ namespace UnityEngine
 		public static Color fogColor, ambientLight;
 		public static float fogDensity, fogStartDistance, fogEndDistance = 300f, haloStrength, flareStrength;
 		public static FogMode fogMode = FogMode.ExponentialSquared;
-		public static Material skybox;
+		public static Material skybox = new Material((Shader)null);
 	}
 
 	public static class AudioListener { public static float volume = 1f; public static bool pause; }
