@@ -271,9 +271,89 @@ public static partial class Setups
 		Trigger<FactoryTransitionScript>("Transition", plant + new Vector3(-20, 31, 20), new Vector3(6, 3, 6));
 	}
 
+	static readonly Vector3 home = new Vector3(300, 0, 280);
+
+	/// <summary>A sash window: Rigidbody, a collider and interaction_player_window, its closed height where it stands.</summary>
+	static interaction_player_window Window(string name, Transform parent, Vector3 position, bool special = false)
+	{
+		GameObject g = Button(name, parent, "Textures/World/Window", position);
+		g.tag = "Window";
+		Add<Rigidbody>(g).useGravity = false;
+		return Add<interaction_player_window>(g, w => w.bSpecial = special);
+	}
+
 	static void Flashback()
 	{
-		Rig<FlashbackAudio>(new Vector3(0, 1, 0));
+		GameObject logic = Rig<FlashbackAudio>(home + new Vector3(0, 1, -40));
+		Obj("Teleport", null, home + new Vector3(0, 1, -35));
+		Obj("RainFallSystem", GameObject.Find("FPS").transform);
+		Network("Pathing Network", 30, home);
+		Network("Pathing Network Outside", 60, home + new Vector3(0, 0, 150));
+		TestingObject();
+
+		// Today: the TV that starts the flashback, and the cutscene's cameras, light and animation.
+		GameObject tv = Thing<interaction_player_flashback>("TV", "Flashback", home + new Vector3(0, 1, -45)).gameObject;
+		Obj("Screen", Obj("TVCam", null, home + new Vector3(0, 1, -44)).transform, new Vector3(0, 0, -1));
+		Add<Camera>(Obj("GirlCam", null, home + new Vector3(0, 2, 5))).enabled = false;
+		GameObject girl = Obj("GirlLight", null, home + new Vector3(0, 3, 5));
+		Add<Light>(girl);
+		Add<light_effects_flicker>(girl, f => { f.fMinSpeed = 0.05f; f.fMaxSpeed = 0.1f; f.fMaxIntensity = 1; }).enabled = false;
+		GameObject kate = Obj("Kate_Sequence", null, home + new Vector3(0, 1, 6));
+		Add<Animation>(kate).AddClip(Clip(2f, 0.5f, "FlickerSubtle", 1f, "EnableFlickerLight", 1.5f, "GrabCam"), "idle");
+		Add<CineAnimationEvents>(kate);
+		Add<iTweenPath>(Obj("Girl Cam Path"), p => { p.pathName = "GirlCamPath"; p.nodes.AddRange(new[] { home + new Vector3(0, 2, 5), home + new Vector3(0, 2, 2), home + new Vector3(0, 1.3f, 0) }); });
+		GameObject transition = Obj("Transition", null, home + new Vector3(0, 1, 0));
+		Add<camera_effects_tween>(Obj("Storm Settings", transition.transform), t => { t.activationDistance = 50; t.blendedLight = true; t.endingLight = 0.1f; });
+
+		// The flashback: the house with its yard, doors, windows and scares, and the stalker outside.
+		Add<Terrain>(Ground("House Terrain", home + new Vector3(0, -0.5f, 100), new Vector3(300, 1, 500)));
+		Transform house = Obj("House", null, home).transform;
+		Ground("Floor", new Vector3(0, 0.01f, 0), new Vector3(20, 0.1f, 20), house);
+		Door("Front Door", home + new Vector3(0, 1, 10), d => { d.bExteriorDoor = true; d.bIsBarricaded = true; }).transform.parent = house;
+		Door("Back Door", home + new Vector3(0, 1, -10), d => { d.bExteriorDoor = true; d.bIsBarricaded = true; }).transform.parent = house;
+		Door("Side Door", home + new Vector3(10, 1, 0), d => { d.bExteriorDoor = true; d.bIsBarricaded = true; }).transform.parent = house;
+		Door("Hall Door", home + new Vector3(3, 1, 3), d => { }).transform.parent = house;
+		for (int i = 0; i < 4; i++) Window("Window " + i, house, new Vector3(-10, 1, -6 + i * 4));
+		interaction_player_window escape = Window("Bedroom Window", house, new Vector3(6, 1, -9), true);
+		Thing<interaction_player_piano>("Piano", "Piano", new Vector3(-6, 1, 6), house);
+		Thing<interaction_player_radio>("Radio", "Radio", new Vector3(-6, 1, -6), house);
+		Thing<interaction_player_phone>("Phone", "Phone", new Vector3(6, 1, 6), house);
+		Trigger<KillPiano>("Piano Zone", new Vector3(-6, 1, 3), new Vector3(3, 3, 3), house);
+		Trigger<PlayExploreMusic>("Explore Music", new Vector3(0, 1, 8), new Vector3(3, 3, 3), house);
+		FlashbackTransitionLoad load = Trigger<FlashbackTransitionLoad>("Window Break", new Vector3(6, 1, -10), new Vector3(3, 3, 1), house);
+		GameObject bedroom = Obj("Bedroom", house, new Vector3(5, 1, -7));
+		BoxCollider zone = Add<BoxCollider>(bedroom);
+		zone.size = new Vector3(4, 3, 3);
+		zone.isTrigger = true;
+		Add<FlashbackTransitionScript>(bedroom, f =>
+		{
+			f.node = Obj("Stalker Spot", house, new Vector3(8, 1, -15));
+			f.window = escape.gameObject;
+			f.door = GameObject.Find("Back Door").GetComponent<interaction_player_door>();
+			f.flashbackload = load;
+		});
+
+		Add<DontLeaveHouse>(logic).enabled = false;
+		Add<DoorStates>(logic);
+		Add<WindowStates>(logic).windowOpenChance = 1;
+		Add<ToggleVisiblePlayRegion>(logic);
+		MessWithPlayer mess = Add<MessWithPlayer>(logic);
+		mess.radio = GameObject.Find("Radio"); mess.piano = GameObject.Find("Piano");
+		mess.chimes = new[] { Obj("Chimes", house, new Vector3(0, 2, 0)) };
+		mess.doors = new[] { GameObject.Find("Hall Door") };
+		mess.largeKnockdowns = mess.smallKnockdowns = new GameObject[0];
+
+		GameObject slender = Obj("SlenderMan", null, home + new Vector3(0, 1, 150));
+		Add<CharacterController>(slender);
+		Add<Seeker>(slender);
+		Add<MoveInstantly>(slender);
+		Add<MeshRenderer>(Obj("Distortion", slender.transform));
+		GameObject model = Obj("Slender", slender.transform);
+		Add<SkinnedMeshRenderer>(model);
+		Animation anim = Add<Animation>(model);
+		foreach (string clip in new[] { "idle", "idle2", "dramatic1", "dramatic2", "walk" }) anim.AddClip(new AnimationClip { length = 1f }, clip);
+		Obj("TentacleController", slender.transform);
+		Add<SlenderFlashback>(slender).hiddenMask = -1;
 	}
 
 	static void Mountains()
