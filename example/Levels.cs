@@ -356,9 +356,112 @@ public static partial class Setups
 		Add<SlenderFlashback>(slender).hiddenMask = -1;
 	}
 
+	static readonly Vector3 peak = new Vector3(300, 0, 280);
+
+	/// <summary>A fire volume: a trigger that burns the player standing in it.</summary>
+	static FireVolume Burn(string name, Vector3 position, Transform parent = null)
+	{
+		FireVolume f = Trigger<FireVolume>(name, position, new Vector3(4, 3, 4), parent);
+		f.fireDamage = 1; f.fireTickTime = 0.5f; f.fire_texture = Tex("Textures/Effects/fire");
+		return f;
+	}
+
 	static void Mountains()
 	{
-		Rig<MountainAudio>(new Vector3(0, 1, 0));
+		GameObject logic = Rig<MountainAudio>(peak + new Vector3(0, 1, 0));
+		Obj("Teleport", null, peak + new Vector3(0, 1, 50));
+		Add<camera_effects_tween>(Obj("Light Settings_Fire", null, peak + new Vector3(0, 0, 100)), t => { t.activationDistance = 40; t.blendedLight = true; t.endingLight = 0.3f; });
+		Network("Pathing Network", 60, peak);
+		TestingObject();
 		Add<Credits>(Obj("Credits", null, new Vector3(0, 1, 200)), c => c.activationDistance = 30);
+
+		// The signal fires and the flame they light, and the progress markers of the escape.
+		GameObject flame = Obj("Flame", null, new Vector3(0, -300, 0));
+		Add<MeshRenderer>(flame);
+		for (int i = 0; i < 2; i++) Thing<interaction_player_fire>("Signal Fire " + i, "Fire", peak + new Vector3(-10 + i * 20, 1, 10));
+		GameObject follower = Obj("Follower", null, peak + new Vector3(0, 1, -20));
+		Add<follow>(follower).enabled = false;
+		Trigger<ProgressMarker>("Marker 1", peak + new Vector3(0, 1, 30), new Vector3(6, 3, 2)).followplayer = follower.GetComponent<follow>();
+		Trigger<ProgressMarker>("Marker 2", peak + new Vector3(0, 1, 40), new Vector3(6, 3, 2));
+
+		// The collapse: rocks, fire emitters and their points, the trees, the fire wall and the maze.
+		GameObject tower = Obj("towerfirelight", null, peak + new Vector3(0, 10, 60));
+		Add<Light>(tower);
+		GameObject fireTemplate = Burn("Fire Volume", new Vector3(0, -300, 0)).gameObject;
+		Transform points = Obj("FirePoints", null, peak).transform;
+		foreach (string size in new[] { "Large", "Medium", "Small" })
+		{
+			Obj("Fire " + size, points, new Vector3(size.Length, 0, 70));
+			GameObject emitter = Obj("Fire Emitter " + size);
+			Add<EffectTrackerBehaviour>(emitter);
+			Add<FirePoints>(emitter, f => { f.firevol = fireTemplate; f.type = size == "Large" ? FirePoints.types.LARGE : size == "Medium" ? FirePoints.types.MEDIUM : FirePoints.types.SMALL; });
+		}
+		Obj("Barricade", null, peak + new Vector3(0, 1, 65));
+		Trigger<CollapseRocks>("Rockfall", peak + new Vector3(0, 1, 60), new Vector3(10, 3, 2)).towerfirelight = tower;
+		Burn("FireVolumeLarge", new Vector3(0, -300, 0));
+		GameObject trees = Obj("Falling Trees", null, peak + new Vector3(20, 0, 70));
+		BoxCollider zone = Add<BoxCollider>(trees);
+		zone.size = new Vector3(6, 4, 6); zone.isTrigger = true;
+		Add<BoxCollider>(Obj("Tree 1", trees.transform, new Vector3(2, 8, 0))).size = new Vector3(1, 10, 1);
+		Obj("Fire Medium", trees.transform, new Vector3(2, 0, 3));
+		Add<CollapseTrees>(trees);
+		GameObject wall = Obj("Fire Wall");
+		Add<EffectTrackerBehaviour>(wall);
+		Obj("Firewall LeftPoint", null, peak + new Vector3(-5, 1, 80)); Obj("Firewall RightPoint", null, peak + new Vector3(5, 1, 80));
+		Obj("Firewall LeftEndPoint", null, peak + new Vector3(-5, 1, 120)); Obj("Firewall RightEndPoint", null, peak + new Vector3(5, 1, 120));
+		Add<FireWall>(wall);
+		Transform maze = Obj("Maze", null, peak + new Vector3(0, 0, 90)).transform;
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject choke = Obj("Choke " + i, maze, new Vector3(-10 + i * 10, 0, 0));
+			Obj("Fire Medium", choke.transform); Obj("Fire Small", choke.transform);
+			int open = i;
+			Add<MazeChoke>(choke).DisabledForPath = new[] { open != 0, open != 1, open != 2 };
+		}
+		Add<MazeScript>(maze.gameObject);
+		Trigger<SmokeDetector>("Smoke Detector", peak + new Vector3(40, 1, 90), new Vector3(4, 3, 4));
+		Trigger<FlashlightDies>("Dark Path", peak + new Vector3(-40, 1, 90), new Vector3(4, 3, 4));
+
+		// The building at the end: its door and triggers, the camera, Charlie and the stalker's tentacles.
+		Transform building = Obj("Building", null, peak + new Vector3(0, 0, 150)).transform;
+		Ground("Building Floor", new Vector3(0, 0.01f, 0), new Vector3(20, 0.1f, 20), building);
+		GameObject hinge = Obj("Hinge", building, new Vector3(0, 1, -10));
+		interaction_player_door door = Door("Building Door", peak + new Vector3(0, 1, 140), d => { });
+		GameObject dust = Obj("Dust", building);
+		GameObject[] fires = { Obj("Fire 1", building), Obj("Fire 2", building), Obj("Fire 3", building) };
+		EnterBuilding entrance = Trigger<EnterBuilding>("Entrance", new Vector3(0, 1, -8), new Vector3(6, 3, 2), building);
+		entrance.dust = dust; entrance.hinge = hinge; entrance.fire1 = fires[0]; entrance.fire2 = fires[1]; entrance.fire3 = fires[2];
+		Add<camera_effects_tween>(entrance.gameObject, t => t.activationDistance = 20);
+		Trigger<End>("End", new Vector3(0, 1, -4), new Vector3(6, 3, 2), building).door = door.gameObject;
+		GameObject charlie = Obj("Charlie", null, peak + new Vector3(10, 1, 150));
+		BoxCollider charlieZone = Add<BoxCollider>(charlie);
+		charlieZone.size = new Vector3(3, 3, 3); charlieZone.isTrigger = true;
+		Add<Charlie>(charlie).ScaryImages = new Texture[] { Tex("Textures/Charlie/scary1"), Tex("Textures/Charlie/scary2") };
+		Add<CharliePathing>(charlie, c => c.nodes = new[] { Obj("Charlie Node 1", null, peak + new Vector3(30, 1, 150)), Obj("Charlie Node 2", null, peak + new Vector3(30, 1, 170)) });
+		Obj("Death", null, peak + new Vector3(0, 5, 150));
+		interaction_player_camera cam = Thing<interaction_player_camera>("Old Camera", "Camera", new Vector3(0, 1, 8), building);
+		cam.door = door.gameObject; cam.fire = fires[0]; cam.charlie = charlie.GetComponent<Charlie>(); cam.charliepath = charlie.GetComponent<CharliePathing>();
+
+		GameObject slender = Obj("SlenderMan", null, peak + new Vector3(0, 1, -100));
+		Add<CharacterController>(slender);
+		Add<Seeker>(slender);
+		Add<MoveInstantly>(slender);
+		Add<MeshRenderer>(Obj("Distortion", slender.transform));
+		GameObject model = Obj("Slender", slender.transform);
+		Add<SkinnedMeshRenderer>(model);
+		Animation anim = Add<Animation>(model);
+		foreach (string clip in new[] { "idle", "idle2", "dramatic1", "dramatic2", "walk" }) anim.AddClip(new AnimationClip { length = 1f }, clip);
+		Transform arms = Obj("TentacleController", slender.transform).transform;
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject t = Obj("Tentacle " + i, arms, new Vector3(i - 1.5f, 1, 0));
+			Add<BoxCollider>(t);
+			Add<Rigidbody>(t).isKinematic = true;
+			Add<TrailRenderer>(t);
+			Add<oscillator>(t).enabled = false;
+			Add<comehither>(t).enabled = false;
+			Add<TentacleGotcha>(t);
+		}
+		Add<SlenderMan>(slender).hiddenMask = -1;
 	}
 }

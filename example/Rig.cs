@@ -25,6 +25,7 @@ public static partial class Setups
 		Add<hud_player_batterylife>(gui);
 		Add<MeshRenderer>(Obj("Mesh", Obj("GUI_BatLife", gui.transform).transform));
 		Add<MeshRenderer>(Obj("GUI_Rec", gui.transform));
+		Add<MeshRenderer>(Obj("GUI_Bat", gui.transform));
 		Text("Clock", gui.transform);
 		GameObject battery = Obj("BatteryLife", gui.transform);
 		Add<MeshRenderer>(battery);

@@ -45,7 +45,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in scene.ToList()) if (g.transform.parent == null) DestroyNow(g);
 			scene.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); delayedDestroy.Clear();
-			prefabCache.Clear(); touching.Clear(); pendingOps.Clear(); errors.Clear(); reported.Clear();
+			prefabCache.Clear(); touching.Clear(); contacts.Clear(); pendingOps.Clear(); errors.Clear(); reported.Clear();
 			pendingLevel = -1; pointed = hovered = pressed = null;
 			Time.Reset(); Input.Reset(); GUI.Reset(); Resources.cache.Clear();
 			AudioListener.volume = 1f; Screen.lockCursor = false; Screen.SetResolution(1920, 1080, false);
@@ -57,7 +57,7 @@ namespace UnityEngine
 		public static void LoadLevelNow(int index)
 		{
 			foreach (GameObject g in scene.ToList()) if (!g.destroyed && g.transform.parent == null && !g.keep) DestroyNow(g);
-			touching.Clear();
+			touching.Clear(); contacts.Clear();
 			Application.loadedLevel = index;
 			Time.timeSinceLevelLoad = 0;
 			buildingLevel = true;
@@ -86,6 +86,7 @@ namespace UnityEngine
 			foreach (Behaviour b in live) if (!b.started && Alive(b)) { b.started = true; Call(b, "Start", null, false); }
 			foreach (Behaviour b in live) if (Alive(b)) Call(b, "FixedUpdate", null, false);
 			Triggers();
+			Bodies();
 			MouseEvents();
 			foreach (Behaviour b in live) if (Alive(b) && b.started) Call(b, "Update", null, false);
 			RunInvokes();
@@ -190,6 +191,47 @@ namespace UnityEngine
 			}
 			touching = now;
 		}
+
+		/// <summary>Rigid bodies fall under gravity until they touch another collider; touching pairs where one side
+		/// has a Rigidbody get OnCollisionEnter/Stay/Exit. No rotation, bounce or friction.</summary>
+		static void Bodies()
+		{
+			var colliders = components.OfType<Collider>().Where(c => !c.destroyed && c.enabled && !c.isTrigger && !c.gameObject.asset && c.gameObject.activeInHierarchy).ToList();
+			var bodies = colliders.Where(c => c.GetComponent<Rigidbody>() != null).ToList();
+			var now = new HashSet<(Collider, Collider)>();
+			foreach (Collider b in bodies)
+			{
+				Rigidbody body = b.GetComponent<Rigidbody>();
+				if (!body.isKinematic)
+				{
+					if (body.useGravity) body.velocity += Physics.gravity * step;
+					body.velocity *= Mathf.Clamp01(1f - body.drag * step);
+					body.transform.position += body.velocity * step;
+				}
+				foreach (Collider o in colliders)
+				{
+					if (o.transform.root == b.transform.root || !b.bounds.Intersects(o.bounds)) continue;
+					now.Add((b, o));
+					if (!body.isKinematic && body.velocity.sqrMagnitude > 0 && o.GetComponent<Rigidbody>() == null)
+					{
+						body.transform.position -= body.velocity * step;
+						body.velocity = Vector3.zero;
+					}
+				}
+			}
+			foreach (var p in now)
+			{
+				string msg = contacts.Contains(p) || contacts.Contains((p.Item2, p.Item1)) ? "OnCollisionStay" : "OnCollisionEnter";
+				Send(p.Item1.gameObject, msg, new Collision { collider = p.Item2 });
+				Send(p.Item2.gameObject, msg, new Collision { collider = p.Item1 });
+			}
+			foreach (var p in contacts.Where(p => !now.Contains(p)).ToList())
+			{
+				if (p.Item1 && p.Item2) { Send(p.Item1.gameObject, "OnCollisionExit", new Collision { collider = p.Item2 }); Send(p.Item2.gameObject, "OnCollisionExit", new Collision { collider = p.Item1 }); }
+			}
+			contacts = now;
+		}
+		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
 		static void MouseEvents()
 		{
