@@ -146,17 +146,7 @@ public static partial class Setups
 		Add<FireSound>(Obj("Campfire", null, woods + new Vector3(30, 0, 0)));
 		Add<FlareSound>(Obj("Flare", null, woods + new Vector3(-30, 0, 0)));
 
-		GameObject slender = Obj("SlenderMan", null, woods + new Vector3(0, 1, 100));
-		Add<CharacterController>(slender);
-		Add<Seeker>(slender);
-		Add<MoveInstantly>(slender);
-		Add<MeshRenderer>(Obj("Distortion", slender.transform));
-		GameObject model = Obj("Slender", slender.transform);
-		Add<SkinnedMeshRenderer>(model);
-		Animation anim = Add<Animation>(model);
-		foreach (string clip in new[] { "idle", "idle2", "dramatic1", "dramatic2" }) anim.AddClip(new AnimationClip { length = 1f }, clip);
-		Obj("TentacleController", slender.transform);
-		Add<SlenderMan>(slender).hiddenMask = -1;
+		Slender<SlenderMan>(woods + new Vector3(0, 1, 100));
 
 		Add<SpawnController>(Obj("SpawnController", logic.transform));
 	}
@@ -181,8 +171,8 @@ public static partial class Setups
 
 	static readonly Vector3 plant = new Vector3(200, 0, 430);
 
-	/// <summary>The stalker of the forest, also looked up by the facility's chaser.</summary>
-	static void Slender(Vector3 at)
+	/// <summary>The stalker: its controller, path seeker, mover, distortion, model with its clips and tentacle root.</summary>
+	static GameObject Slender<T>(Vector3 at) where T : SlenderMan
 	{
 		GameObject slender = Obj("SlenderMan", null, at);
 		Add<CharacterController>(slender);
@@ -194,7 +184,8 @@ public static partial class Setups
 		Animation anim = Add<Animation>(model);
 		foreach (string clip in new[] { "idle", "idle2", "dramatic1", "dramatic2", "walk" }) anim.AddClip(new AnimationClip { length = 1f }, clip);
 		Obj("TentacleController", slender.transform);
-		Add<SlenderMan>(slender).hiddenMask = -1;
+		Add<T>(slender).hiddenMask = -1;
+		return slender;
 	}
 
 	static AnimationClip Clip(float length, params object[] events)
@@ -214,7 +205,7 @@ public static partial class Setups
 		Add<PlayerSpawn>(Obj("Opening", logic.transform));
 		Network("Pathing Network", 60, plant, true);
 		TestingObject();
-		Slender(plant + new Vector3(0, 1, -100));
+		Slender<SlenderMan>(plant + new Vector3(0, 1, -100));
 
 		Transform facility = Obj("Facility", null, plant).transform;
 		Add<SlidingDoors>(Obj("Sliding Door 1", facility, new Vector3(0, 1, 10)), d => d.OpenDist = -6.5f);
@@ -230,7 +221,7 @@ public static partial class Setups
 		foreach (float x in new[] { -60f, 0f, 60f }) Obj("Generator Spot", null, plant + new Vector3(x, 1, 75)).tag = "Spawn";
 		foreach (float x in new[] { -30f, 30f, 0f }) Obj("Gas Can Spot", null, plant + new Vector3(x, 1, -30)).tag = "GasCanSpawn";
 		Transform lamps = Obj("Lights", null, plant).transform;
-		for (int i = 0; i < 4; i++) Add<Light>(Obj("Hall Light " + i, lamps, new Vector3(i * 5, 4, 0)));
+		for (int i = 0; i < 4; i++) Add<Light>(Obj("Hall Light " + i, lamps, new Vector3(i * 5, 4, 0))).shadows = LightShadows.Soft;
 		Add<LightsOn>(Obj("Triggers"), l => l.exceptions = new[] { GameObject.Find("Sun").light, GameObject.Find("FPS/Main Camera/Player Flashlight").light, GameObject.Find("YouLose/Spotlight").light });
 
 		GameObject elevator = Obj("Elevator", null, plant + new Vector3(-20, 0, 0));
@@ -343,17 +334,7 @@ public static partial class Setups
 		mess.doors = new[] { GameObject.Find("Hall Door") };
 		mess.largeKnockdowns = mess.smallKnockdowns = new GameObject[0];
 
-		GameObject slender = Obj("SlenderMan", null, home + new Vector3(0, 1, 150));
-		Add<CharacterController>(slender);
-		Add<Seeker>(slender);
-		Add<MoveInstantly>(slender);
-		Add<MeshRenderer>(Obj("Distortion", slender.transform));
-		GameObject model = Obj("Slender", slender.transform);
-		Add<SkinnedMeshRenderer>(model);
-		Animation anim = Add<Animation>(model);
-		foreach (string clip in new[] { "idle", "idle2", "dramatic1", "dramatic2", "walk" }) anim.AddClip(new AnimationClip { length = 1f }, clip);
-		Obj("TentacleController", slender.transform);
-		Add<SlenderFlashback>(slender).hiddenMask = -1;
+		Slender<SlenderFlashback>(home + new Vector3(0, 1, 150));
 	}
 
 	static readonly Vector3 peak = new Vector3(300, 0, 280);
@@ -442,16 +423,8 @@ public static partial class Setups
 		interaction_player_camera cam = Thing<interaction_player_camera>("Old Camera", "Camera", new Vector3(0, 1, 8), building);
 		cam.door = door.gameObject; cam.fire = fires[0]; cam.charlie = charlie.GetComponent<Charlie>(); cam.charliepath = charlie.GetComponent<CharliePathing>();
 
-		GameObject slender = Obj("SlenderMan", null, peak + new Vector3(0, 1, -100));
-		Add<CharacterController>(slender);
-		Add<Seeker>(slender);
-		Add<MoveInstantly>(slender);
-		Add<MeshRenderer>(Obj("Distortion", slender.transform));
-		GameObject model = Obj("Slender", slender.transform);
-		Add<SkinnedMeshRenderer>(model);
-		Animation anim = Add<Animation>(model);
-		foreach (string clip in new[] { "idle", "idle2", "dramatic1", "dramatic2", "walk" }) anim.AddClip(new AnimationClip { length = 1f }, clip);
-		Transform arms = Obj("TentacleController", slender.transform).transform;
+		GameObject slender = Slender<SlenderMan>(peak + new Vector3(0, 1, -100));
+		Transform arms = slender.transform.Find("TentacleController");
 		for (int i = 0; i < 4; i++)
 		{
 			GameObject t = Obj("Tentacle " + i, arms, new Vector3(i - 1.5f, 1, 0));
@@ -462,6 +435,5 @@ public static partial class Setups
 			Add<comehither>(t).enabled = false;
 			Add<TentacleGotcha>(t);
 		}
-		Add<SlenderMan>(slender).hiddenMask = -1;
 	}
 }

@@ -5,20 +5,9 @@ using Xunit;
 
 public class DebugTests
 {
-	static List<string> Log()
-	{
-		List<string> lines = new List<string>();
-		Engine.output = s => { lines.Add(s); Console.WriteLine(s); };
-		return lines;
-	}
-
 	static DebugScript Console5(bool debug)
 	{
-		Play.Start(0);
-		PlayerPrefs.SetInt("debug", debug ? 1 : 0);
-		Play.Start(5, Play.prefs);
-		Engine.Step();
-		Play.Get<GUIManager>("GUITextCam").CancelInvoke("KillPlayer");
+		Play.Behind(5, "debug", debug ? 1 : 0);
 		return DebugScript.DebugConsole;
 	}
 
@@ -26,7 +15,7 @@ public class DebugTests
 	public void TheDebugPrefDecidesAtAwakeAndToggleDebugFlipsSavesAndSwitchesPathLogging()
 	{
 		DebugScript console = Console5(false);
-		List<string> log = Log();
+		List<string> log = Play.Log();
 		Assert.False(console.enabled);
 		console.Print("hidden");
 		console.UnlockScenes();
@@ -95,7 +84,7 @@ public class DebugTests
 	public void PrefsPositionTimeAndFpsCommands()
 	{
 		DebugScript console = Console5(true);
-		List<string> log = Log();
+		List<string> log = Play.Log();
 		Play.Do("move 12 1 7");
 		console.SavePlayerPosition();
 		Play.Do("move 0 1 0");
@@ -132,7 +121,7 @@ public class DebugTests
 	public void TheLlamaRepliesInTurnAndTheSeventhLocksDebugOff()
 	{
 		DebugScript console = Console5(true);
-		List<string> log = Log();
+		List<string> log = Play.Log();
 		for (int i = 0; i < 7; i++) console.IamaLlama();
 		Assert.Contains("No you aren't.", log);
 		Assert.Contains("I'm going to make Slender's AI harder, just to spite you.", log);

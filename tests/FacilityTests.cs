@@ -53,17 +53,14 @@ public class FacilityTests
 		Assert.Equal(4, View().progress);
 		Play.Do("wait 6");
 		Assert.Equal(4, halls.Count(l => l.intensity > 0));
+		Assert.All(halls, l => Assert.Equal(LightShadows.None, l.shadows));
 		Assert.Equal(ObjectiveManager.objectives.ELEVATORESCAPE, ObjectiveManager.objective);
 	}
 
 	[Fact]
 	public void InHardcoreAGeneratorNeedsAGasCanisterWhichIsUsedUp()
 	{
-		Play.Start(0);
-		PlayerPrefs.SetInt("Hardcore", 1);
-		Play.Start(6, Play.prefs);
-		Engine.Step();
-		Play.Get<GUIManager>("GUITextCam").CancelInvoke("KillPlayer");
+		Play.Behind(6, "Hardcore");
 		Play.Do("wait 9");
 		UseSwitch(Play.Find("Generator"));
 		Assert.Equal("You must first pickup a gas canister", Play.Text("lower_center"));

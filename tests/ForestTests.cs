@@ -37,11 +37,7 @@ public class ForestTests
 	[Fact]
 	public void InHardcoreTheLandmarksLoseTheirLights()
 	{
-		Play.Start(0);
-		PlayerPrefs.SetInt("Hardcore", 1);
-		Play.Start(5, Play.prefs);
-		Engine.Step();
-		Play.Get<GUIManager>("GUITextCam").CancelInvoke("KillPlayer");
+		Play.Behind(5, "Hardcore");
 		Play.Do("wait 1");
 		Assert.All(Named("Landmark_"), l => Assert.Empty(l.GetComponentsInChildren<Light>()));
 		Assert.True(Play.Get<Light>("Sun").enabled || true);

@@ -35,11 +35,24 @@ public static class Play
 	}
 
 	/// <summary>Starts a gameplay level, then, behind the licence check, cancels the pending kill as a test may.</summary>
-	public static void Behind(int level)
+	public static void Behind(int level, string pref = null, int value = 1)
 	{
-		Start(level);
+		if (pref != null)
+		{
+			Start(0);
+			PlayerPrefs.SetInt(pref, value);
+		}
+		Start(level, pref != null ? prefs : null);
 		Engine.Step();
 		Get<GUIManager>("GUITextCam").CancelInvoke("KillPlayer");
+	}
+
+	/// <summary>Collects what the engine prints from now on.</summary>
+	public static System.Collections.Generic.List<string> Log()
+	{
+		var lines = new System.Collections.Generic.List<string>();
+		Engine.output = s => { lines.Add(s); Console.WriteLine(s); };
+		return lines;
 	}
 
 	public static void Do(params string[] commands) { foreach (string c in commands) Program.Command(c); }

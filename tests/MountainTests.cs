@@ -8,11 +8,7 @@ public class MountainTests
 
 	static void Mountains(bool hardcore = false)
 	{
-		Play.Start(0);
-		PlayerPrefs.SetInt("Hardcore", hardcore ? 1 : 0);
-		Play.Start(8, Play.prefs);
-		Engine.Step();
-		Play.Get<GUIManager>("GUITextCam").CancelInvoke("KillPlayer");
+		Play.Behind(8, "Hardcore", hardcore ? 1 : 0);
 		Play.Do("wait 1");
 	}
 

@@ -7,13 +7,6 @@ using Xunit;
 
 public class TitleMenuTests
 {
-	static List<string> Log()
-	{
-		List<string> lines = new List<string>();
-		Engine.output = s => { lines.Add(s); Console.WriteLine(s); };
-		return lines;
-	}
-
 	static Material Look(string path) { return Play.Find(path).renderer.material; }
 
 	[Fact]
@@ -32,7 +25,7 @@ public class TitleMenuTests
 	public void NewGameLoadsTheHouseThroughTheLoadingScreenOnce()
 	{
 		Play.Start(3);
-		List<string> log = Log();
+		List<string> log = Play.Log();
 		Play.Do("wait 0.1", "click Main Menu/Button - Start");
 		LoadingScreen loader = Play.Get<LoadingScreen>("Loader");
 		Assert.Equal(1, PlayerPrefs.GetInt("1"));
@@ -122,20 +115,26 @@ public class TitleMenuTests
 		Assert.Equal(9, Application.loadedLevel);
 	}
 
-	[Fact]
-	public void ExitEndsTheProgram()
+	static Process Start(int level, params string[] commands)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-exit-" + Guid.NewGuid().ToString("N"));
-		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "example.dll") + " 3")
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "example.dll") + " " + level)
 			{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-		start.Environment["GAME_PREFS_DIR"] = dir;
+		start.Environment["GAME_PREFS_DIR"] = Path.Combine(Path.GetTempPath(), "game-exit-" + Guid.NewGuid().ToString("N"));
 		Process p = Process.Start(start);
-		p.StandardInput.WriteLine("wait 0.1");
-		p.StandardInput.WriteLine("click Main Menu/Button - Exit");
+		foreach (string c in commands) p.StandardInput.WriteLine(c);
 		p.StandardInput.Flush();
-		string output = p.StandardOutput.ReadToEnd();
-		Assert.True(p.WaitForExit(20000));
-		Assert.Contains("Loaded level 3", output);
-		Assert.NotEqual(0, p.ExitCode);
+		return p;
+	}
+
+	[Fact]
+	public void ExitEndsTheProgramFromTheTitleMenuAndFromThePauseMenu()
+	{
+		foreach (Process p in new[] { Start(3, "wait 0.1", "click Main Menu/Button - Exit"), Start(5, "wait 0.5", "key escape", "click GUIPauseCam/Main Menu/Button - Exit") })
+		{
+			string output = p.StandardOutput.ReadToEnd();
+			Assert.True(p.WaitForExit(20000));
+			Assert.Contains("Loaded level", output);
+			Assert.NotEqual(0, p.ExitCode);
+		}
 	}
 }
