@@ -95,6 +95,23 @@ public class FlashbackTests
 	}
 
 	[Fact]
+	public void TheRainAtAnOpenWindowIsMuffledBehindAWall()
+	{
+		Flashback();
+		Transform window = Play.Find("House/Window 0").transform;
+		AudioSource rain = window.GetComponent<AudioSource>();
+		float loud = rain.volume;
+		Play.Do("move 293 1 276", "wait 1");
+		Assert.Equal(24000f, window.GetComponent<AudioLowPassFilter>().cutoffFrequency);
+		GameObject wall = new GameObject("Wall");
+		wall.transform.position = new Vector3(291.5f, 1.5f, 275);
+		wall.AddComponent<BoxCollider>().size = new Vector3(0.2f, 4, 4);
+		Play.Do("wait 2");
+		Assert.True(window.GetComponent<AudioLowPassFilter>().cutoffFrequency < 24000f);
+		Assert.True(rain.volume < loud);
+	}
+
+	[Fact]
 	public void LeavingTheHouseInTheStormDrainsSanityWithOneWarning()
 	{
 		Flashback();
