@@ -23,7 +23,7 @@ public static partial class Setups
 		for (float x = -half; x <= half; x += half / 3)
 			for (float z = -half; z <= half; z += half / 3)
 			{
-				Obj("Node", net.transform, new Vector3(x, 1, z));
+				Add<MeshRenderer>(Obj("Node", net.transform, new Vector3(x, 1, z)));
 				// A room of walls around the node hides what stands there; the walls are on the
 				// "Ignore Raycast" layer, so the path graph goes through them.
 				if (rooms)
@@ -31,6 +31,7 @@ public static partial class Setups
 						Ground("Wall", center + new Vector3(x, 2, z) + side * 3, side.x != 0 ? new Vector3(0.2f, 4, 6) : new Vector3(6, 4, 0.2f)).layer = 2;
 			}
 		Add<AstarPath>(net);
+		Add<CleanUpNodes>(net);
 		return net;
 	}
 
@@ -142,7 +143,12 @@ public static partial class Setups
 		Add<gameObjectOnOff>(Obj("Cleanup", logic.transform)).gameObjects = new[] { fence };
 		Trigger<POI_slide>("Slide", woods + new Vector3(10, 1, -10), new Vector3(3, 3, 3));
 		Trigger<POI_swingset>("Swingset", woods + new Vector3(-10, 1, -10), new Vector3(3, 3, 3));
-		Add<WaterZone>(Obj("Lake", null, woods + new Vector3(0, 0, 80)));
+		GameObject lake = Obj("Lake", null, woods + new Vector3(0, 0, 80));
+		Add<MeshRenderer>(lake);
+		Add<WaterZone>(lake);
+		Add<ScrollTexture>(lake);
+		Add<ParticleSystem>(Obj("Dust"));
+		Add<DustScript>(GameObject.Find("Dust"));
 		Add<FireSound>(Obj("Campfire", null, woods + new Vector3(30, 0, 0)));
 		Add<FlareSound>(Obj("Flare", null, woods + new Vector3(-30, 0, 0)));
 

@@ -134,6 +134,23 @@ public class PlayerSystemTests
 	}
 
 	[Fact]
+	public void TheHelpersDustScrollingNodesAndTheTooLongTimerDoTheirWork()
+	{
+		Play.Behind(5);
+		Play.Do("wait 0.5");
+		Assert.All(Play.Find("Pathing Network").GetComponentsInChildren<MeshRenderer>(), r => Assert.False(r.enabled));
+		Assert.NotEqual(Vector2.zero, Play.Find("Lake").renderer.material.mainTextureOffset);
+		PlayerScript view = Play.Get<PlayerScript>("FPS/Main Camera");
+		Assert.Equal(view.transform.position, Play.Find("Dust").transform.position);
+		view.ProgressChange(2, 99);
+		Assert.Equal(0.0625f + 2 * 0.045f, Play.Get<ParticleSystem>("Dust").startColor.a, 3);
+		view.toolongtimer = 1;
+		Play.Do("wait 0.1");
+		Assert.True(Play.Get<SlenderMan>("SlenderMan").enabled);
+		Assert.Equal(1, view.level);
+	}
+
+	[Fact]
 	public void TheLightBlendFollowsThePlayersDistance()
 	{
 		Play.Behind(4);
