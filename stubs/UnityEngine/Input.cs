@@ -40,13 +40,14 @@ namespace UnityEngine
 			if (k >= KeyCode.F1 && k <= KeyCode.F12) return "f" + (k - KeyCode.F1 + 1);
 			return k.ToString().ToLowerInvariant();
 		}
+		static readonly Dictionary<string, KeyCode> codes = Enum.GetValues(typeof(KeyCode)).Cast<KeyCode>().GroupBy(NameOf).ToDictionary(g => g.Key, g => g.First());
 		static string Check(string name)
 		{
-			if (name == null || !Enum.GetValues(typeof(KeyCode)).Cast<KeyCode>().Any(k => NameOf(k) == name) && name != "enter")
+			if (name == null || !codes.ContainsKey(name) && name != "enter")
 				throw new ArgumentException("Input Key named: " + name + " is unknown");
 			return name == "enter" ? "return" : name;
 		}
-		static KeyCode CodeOf(string name) { return Enum.GetValues(typeof(KeyCode)).Cast<KeyCode>().FirstOrDefault(k => NameOf(k) == name); }
+		static KeyCode CodeOf(string name) { KeyCode k; return codes.TryGetValue(name, out k) ? k : KeyCode.None; }
 
 		/// <summary>Host: press a key (down this frame, held until Release).</summary>
 		public static void Press(string name) { queued.Add(Check(name)); }
