@@ -29,7 +29,7 @@ namespace UnityEngine
 				if (was != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject, !was);
 			}
 		}
-		public void SetParentKeepLocal(Transform p) { if (parentT != null) parentT.children.Remove(this); parentT = p; if (p != null) p.children.Add(this); }
+		internal void SetParentKeepLocal(Transform p) { if (parentT != null) parentT.children.Remove(this); parentT = p; if (p != null) p.children.Add(this); }
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount { get { return children.Count; } }
 		public int GetChildCount() { return children.Count; }
