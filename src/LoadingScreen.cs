@@ -114,8 +114,6 @@ public class LoadingScreen : MonoBehaviour
           GameManager.loading = true;
 	  enabled = true;
               iTween.Stop();
-	  // The level index is recorded as reached by IntroScript.SetupScene on arrival, which also
-	  // shows the first-visit notice.
 	  
           GetComponent<Camera>().enabled = true;
           loading = true;

@@ -42,6 +42,9 @@ public class menu_manager : MonoBehaviour
 
 	TentacleSpinGUI twirls;
 
+	// The frame in which the pause enabled this component: the key press that paused is not taken again.
+	int enabledFrame = -1;
+
 	// Use this for initialization
 	void Start()
 	{
@@ -77,9 +80,6 @@ public class menu_manager : MonoBehaviour
 		enabled = false;
 	}
 	
-	// The frame in which the pause enabled this component: the key press that paused is not taken again.
-	private int enabledFrame = -1;
-
 	void OnEnable()
 	{
 		enabledFrame = Time.frameCount;

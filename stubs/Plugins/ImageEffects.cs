@@ -1,4 +1,4 @@
-// Replacements (plain stand-ins: they render, so they only hold what the game sets) for the image effects the
+// Replacements (plain stand-ins: the real effects render; these only hold what the game sets) for the image effects the
 // game puts on its cameras, the water's PlanarReflection, the volumetric VLight, the FPS counter, the highlighting
 // system and the fire emission tracker.
 using System.Collections.Generic;
@@ -7,7 +7,7 @@ using UnityEngine;
 public class PostEffectsBase : MonoBehaviour { }
 public class ImageEffectBase : MonoBehaviour { }
 
-public enum AAMode { FXAA2, FXAA3Console, FXAA1PresetA, FXAA1PresetB, NFAA, SSAA, DLAA }
+public enum AAMode { FXAA3Console, NFAA, SSAA, DLAA }
 public class AntialiasingAsPostEffect : PostEffectsBase
 {
 	public AAMode mode = AAMode.FXAA3Console;

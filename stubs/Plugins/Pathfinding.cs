@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Pathfinding;
 
-public enum PathLog { None, Normal, Heavy }
+public enum PathLog { None, Normal }
 
 public class AstarPath : MonoBehaviour
 {

@@ -7,17 +7,14 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3 }
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, aspect = 16f / 9f;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, aspect = 16f / 9f;
 		public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public DepthTextureMode depthTextureMode;
 		public static Camera main { get { return Engine.Scene.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
 		public Ray ScreenPointToRay(Vector3 p)
 		{
@@ -35,20 +32,16 @@ namespace UnityEngine
 		public Vector3 WorldToViewportPoint(Vector3 w) { Vector3 s = WorldToScreenPoint(w); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 	}
 
-	public enum LightType { Spot, Directional, Point, Area }
-	public enum LightShadows { None, Hard, Soft }
+	public enum LightType { Spot, Directional, Point }
+	public enum LightShadows { None, Soft }
 	public class Light : Behaviour
 	{
-		public float intensity = 1f, range = 10f, spotAngle = 30f, shadowStrength = 1f;
+		public float intensity = 1f, range = 10f, spotAngle = 30f;
 		public Color color = Color.white;
 		public int cullingMask = -1;
 		public LightType type = LightType.Point;
 		public LightShadows shadows;
 	}
-	public class LensFlare : Behaviour { public float brightness = 1f; public Color color = Color.white; }
-	public class Projector : Behaviour { public float fieldOfView = 30f; public Material material; }
-	public class Skybox : Behaviour { public Material material; }
-	public class Halo : Behaviour { }
 
 	public class Shader : Object
 	{
@@ -56,7 +49,7 @@ namespace UnityEngine
 		public static Shader Find(string name) { Shader s; if (!found.TryGetValue(name, out s)) found[name] = s = new Shader { name = name }; return s; }
 	}
 	public class Texture : Object { public int width = 1, height = 1; }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { ARGB32 = 5 }
 	public class Texture2D : Texture
 	{
 		public Texture2D(int w, int h) { width = w; height = h; name = ""; }
@@ -71,12 +64,9 @@ namespace UnityEngine
 		float startedAt = -1;
 		public bool isReadyToPlay { get { return true; } }
 		public bool isPlaying { get { return startedAt >= 0 && Time.realtimeSinceStartup < startedAt + duration; } }
-		public bool loop;
 		public void Play() { startedAt = Time.realtimeSinceStartup; }
 		public void Stop() { startedAt = -1; }
-		public void Pause() { }
 	}
-	public class RenderTexture : Texture { }
 
 	public class Material : Object
 	{
@@ -86,26 +76,20 @@ namespace UnityEngine
 		public Vector2 mainTextureScale = Vector2.one, mainTextureOffset;
 		public Material(Shader s) { shader = s; name = s == null ? "" : s.name; }
 		public Material(Material m) { shader = m.shader; color = m.color; mainTexture = m.mainTexture; mainTextureScale = m.mainTextureScale; mainTextureOffset = m.mainTextureOffset; name = m.name; values = new Dictionary<string, object>(m.values); }
-		public Material(string contents) { name = contents; }
 		Dictionary<string, object> values = new Dictionary<string, object>();
 		public void SetColor(string p, Color c) { if (p == "_Color") color = c; values[p] = c; }
-		public Color GetColor(string p) { object v; return p == "_Color" ? color : values.TryGetValue(p, out v) ? (Color)v : Color.clear; }
 		public void SetFloat(string p, float f) { values[p] = f; }
-		public float GetFloat(string p) { object v; return values.TryGetValue(p, out v) ? (float)v : 0f; }
 		public void SetTexture(string p, Texture t) { if (p == "_MainTex") mainTexture = t; values[p] = t; }
 		public Texture GetTexture(string p) { object v; return p == "_MainTex" ? mainTexture : values.TryGetValue(p, out v) ? v as Texture : null; }
 		public void SetTextureOffset(string p, Vector2 o) { if (p == "_MainTex") mainTextureOffset = o; values[p + "_ST_offset"] = o; }
 		public void SetTextureScale(string p, Vector2 s) { if (p == "_MainTex") mainTextureScale = s; values[p + "_ST_scale"] = s; }
-		public bool HasProperty(string p) { return true; }
 	}
 
 	public class Renderer : Component
 	{
-		public bool enabled = true, castShadows = true, receiveShadows = true;
+		public bool enabled = true;
 		public Material[] materials = { new Material((Shader)null) };
 		public Material material { get { return materials[0]; } set { materials[0] = value; } }
-		public Material sharedMaterial { get { return materials[0]; } set { materials[0] = value; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 		/// <summary>True when an enabled camera has the renderer's centre in front of it and inside its view.</summary>
 		public bool isVisible
 		{
@@ -121,70 +105,45 @@ namespace UnityEngine
 				return false;
 			}
 		}
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		internal override void Cloned() { materials = materials.Select(m => m == null ? null : new Material(m)).ToArray(); }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
-	public class TrailRenderer : Renderer { public float time = 5f, startWidth = 1f, endWidth; }
-	public class LineRenderer : Renderer { public void SetPosition(int i, Vector3 p) { } public void SetVertexCount(int n) { } }
-	public class ParticleRenderer : Renderer { }
+	public class TrailRenderer : Renderer { public float time = 5f; }
 
 	public class Mesh : Object
 	{
 		public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
-		public Vector3[] vertices = new Vector3[0];
 	}
-	public class MeshFilter : Component { public Mesh mesh = new Mesh(), sharedMesh; }
+	public class MeshFilter : Component { public Mesh mesh = new Mesh(); }
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-	public class Font : Object { }
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public float characterSize = 1f, offsetZ, lineSpacing = 1f;
-		public int fontSize;
-		public Color color = Color.white;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public Font font;
+		public float characterSize = 1f;
 	}
-	public class GUIText : Behaviour { public string text = ""; public Material material; }
-	public class GUITexture : Behaviour { public Texture texture; public Color color = Color.gray; }
 
 	public class ParticleSystem : Component
 	{
 		public Color startColor = Color.white;
-		public float emissionRate = 10f, startSize = 1f, startSpeed = 5f, startLifetime = 5f, playbackSpeed = 1f;
-		public bool enableEmission = true, loop = true, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Play(bool children) { Play(); }
-		public void Stop() { isPlaying = false; }
-		public void Clear() { }
-		public void Emit(int n) { }
 	}
-	public class ParticleEmitter : Component { public bool emit = true; public float minEmission, maxEmission; public void ClearParticles() { } }
-	public class ParticleAnimator : Component { public bool autodestruct; }
 
 	public class TerrainData : Object { public void RefreshPrototypes() { } }
 	public class Terrain : Component
 	{
 		public TerrainData terrainData = new TerrainData();
-		public float treeDistance = 5000f, treeBillboardDistance = 50f, detailObjectDensity = 1f, detailObjectDistance = 80f, heightmapPixelError = 5f, basemapDistance = 1000f;
+		public float treeDistance = 5000f, treeBillboardDistance = 50f, detailObjectDensity = 1f, detailObjectDistance = 80f, heightmapPixelError = 5f;
 		public int treeMaximumFullLODCount = 50;
-		public bool castShadows = true, enabled = true;
+		public bool castShadows = true;
 		public void Flush() { }
-		public static Terrain activeTerrain { get { return Object.FindObjectOfType(typeof(Terrain)) as Terrain; } }
-		public float SampleHeight(Vector3 p) { return transform.position.y; }
 	}
 
 	public class AudioClip : Object
 	{
 		public float length;
 		public int samples, frequency = 44100, channels = 1;
-		public bool isReadyToPlay { get { return true; } }
 		/// <summary>Reads a WAV file's header for the clip's length.</summary>
 		internal static AudioClip FromWav(string name, byte[] b)
 		{
@@ -200,16 +159,13 @@ namespace UnityEngine
 		}
 	}
 
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
-	public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
+	public enum FFTWindow { Triangle }
 	/// <summary>Keeps what is set; isPlaying is true from Play until the clip's length has passed (or Stop), unless it loops.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f, dopplerLevel = 1f, panLevel = 1f, spread, pan;
-		public bool loop, mute, playOnAwake = true, ignoreListenerVolume, ignoreListenerPause, bypassEffects;
-		public int priority = 128;
-		public AudioRolloffMode rolloffMode;
+		public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f, dopplerLevel = 1f;
+		public bool loop, playOnAwake = true;
 		float startedAt = -1;
 		bool paused;
 		public static Action<AudioSource, AudioClip> started;
@@ -234,30 +190,17 @@ namespace UnityEngine
 			paused = false;
 			if (clip != null) Tell(clip);
 		}
-		public void Play(ulong delay) { Play(); }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) Tell(c); }
 		public void Stop() { startedAt = -1; }
-		public void Pause() { paused = true; }
 		public void GetSpectrumData(float[] samples, int channel, FFTWindow window) { Array.Clear(samples, 0, samples.Length); }
-		public void GetOutputData(float[] samples, int channel) { Array.Clear(samples, 0, samples.Length); }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { PlayClipAtPoint(c, p, 1f); }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p, float v) { if (c != null) Engine.output("sound: " + c.name); }
 		void Tell(AudioClip c) { Engine.output("sound: " + c.name + " (" + gameObject.name + ")"); if (started != null) started(this, c); }
 	}
-	public class AudioLowPassFilter : Behaviour { public float cutoffFrequency = 5000f, lowpassResonaceQ = 1f; }
-	public class AudioHighPassFilter : Behaviour { public float cutoffFrequency = 5000f; }
-	public class AudioReverbFilter : Behaviour { }
-	public class AudioEchoFilter : Behaviour { }
-	public class AudioDistortionFilter : Behaviour { }
-	public class AudioChorusFilter : Behaviour { }
-	public class AudioReverbZone : Behaviour { }
-	public class AudioListenerComponent : Behaviour { }
+	public class AudioLowPassFilter : Behaviour { public float cutoffFrequency = 5000f; }
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum AnimationBlendMode { Blend, Additive }
-	public class AnimationEvent { public float time; public string functionName; public string stringParameter; public float floatParameter; public int intParameter; }
+	public class AnimationEvent { public float time; public string functionName; public string stringParameter; }
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
@@ -269,28 +212,22 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		public string name;
-		public float speed = 1f, weight = 1f, time;
+		public float speed = 1f, time;
 		public bool enabled;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 	}
 	/// <summary>Plays clips by name for their length (scaled time); sends each clip's events as messages when passed.</summary>
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		internal Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationState this[string name] { get { AnimationState s; return states.TryGetValue(name, out s) ? s : null; } }
 		public void AddClip(AnimationClip c, string name) { c.name = name; states[name] = new AnimationState { clip = c, name = name, wrapMode = c.wrapMode }; if (clip == null) clip = c; }
-		public int GetClipCount() { return states.Count; }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
-		public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 		public bool Play(string name, PlayMode mode)
 		{
@@ -302,13 +239,7 @@ namespace UnityEngine
 		}
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fade) { Play(name); }
-		public void CrossFade(string name, float fade, PlayMode mode) { Play(name, mode); }
-		public AnimationState PlayQueued(string name) { Play(name); return this[name]; }
-		public void Blend(string name, float weight = 1f, float fade = 0.3f) { Play(name); }
 		public void Stop() { foreach (AnimationState s in states.Values) s.enabled = false; }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
-		public void Sample() { }
 		void Update()
 		{
 			foreach (AnimationState s in states.Values.Where(s => s.enabled).ToList())
@@ -327,5 +258,4 @@ namespace UnityEngine
 		}
 		internal override void Cloned() { states = states.ToDictionary(kv => kv.Key, kv => new AnimationState { clip = kv.Value.clip, name = kv.Key, wrapMode = kv.Value.wrapMode, speed = kv.Value.speed }); }
 	}
-	public class Animator : Behaviour { public float speed = 1f; public void SetBool(string n, bool v) { } public void SetFloat(string n, float v) { } public void SetTrigger(string n) { } public void Play(string n) { } }
 }

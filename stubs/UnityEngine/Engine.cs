@@ -347,11 +347,6 @@ namespace UnityEngine
 			return (Object[])a;
 		}
 
-		internal static Type TypeByName(string name)
-		{
-			return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null);
-		}
-
 		internal static Object LoadPrefab(string path)
 		{
 			Object o;

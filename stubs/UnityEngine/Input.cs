@@ -76,31 +76,20 @@ namespace UnityEngine
 		public static bool GetKey(string name) { return held.Contains(Check(name)); }
 		public static bool GetKeyDown(string name) { name = Check(name); return held.Contains(name) && !last.Contains(name); }
 		public static bool GetKeyUp(string name) { name = Check(name); return !held.Contains(name) && last.Contains(name); }
-		public static bool GetKey(KeyCode k) { return GetKey(NameOf(k)); }
 		public static bool GetKeyDown(KeyCode k) { return GetKeyDown(NameOf(k)); }
-		public static bool GetKeyUp(KeyCode k) { return GetKeyUp(NameOf(k)); }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return downThisFrame.Count > 0; } }
 		public static bool GetMouseButton(int b) { return GetKey("mouse " + b); }
 		public static bool GetMouseButtonDown(int b) { return GetKeyDown("mouse " + b); }
 		public static bool GetMouseButtonUp(int b) { return GetKeyUp("mouse " + b); }
-		public static bool GetButton(string name) { return GetAxisRaw(name) != 0; }
-		public static bool GetButtonDown(string name) { return false; }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 	}
 
-	public enum EventType { MouseDown, MouseUp, MouseMove, MouseDrag, KeyDown, KeyUp, ScrollWheel, Repaint, Layout, DragUpdated, DragPerform, Ignore, Used, keyDown = KeyDown, keyUp = KeyUp, mouseDown = MouseDown, mouseUp = MouseUp, repaint = Repaint, layout = Layout }
+	public enum EventType { MouseDown, KeyDown, Repaint, Layout, keyDown = KeyDown }
 
 	public class Event
 	{
 		public static Event current { get; internal set; }
 		public EventType type;
 		public KeyCode keyCode;
-		public char character;
-		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp; } }
-		public void Use() { type = EventType.Used; }
 	}
 
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
@@ -108,7 +97,6 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static Color color = Color.white;
-		public static int depth;
 		static List<string> drawing = new List<string>();
 		/// <summary>What the last frame drew (texture names and text), for the host.</summary>
 		public static List<string> drawn = new List<string>();
@@ -130,8 +118,6 @@ namespace UnityEngine
 		}
 		public static void DrawTexture(Rect r, Texture t) { DrawTexture(r, t, ScaleMode.StretchToFill); }
 		public static void DrawTexture(Rect r, Texture t, ScaleMode m) { if (color.a > 0) drawing.Add("texture " + (t == null ? "null" : t.name)); }
-		public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alphaBlend) { DrawTexture(r, t, m); }
 		public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alphaBlend, float aspect) { DrawTexture(r, t, m); }
-		public static void Label(Rect r, string text) { drawing.Add("label " + text); }
 	}
 }

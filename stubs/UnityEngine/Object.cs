@@ -7,14 +7,12 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None, HideInHierarchy, HideInInspector, DontSave, NotEditable, HideAndDontSave }
 
 	public class Object
 	{
 		internal bool destroyed;
 		string objName;
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
@@ -36,24 +34,19 @@ namespace UnityEngine
 			else Engine.delayedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, o));
 		}
 		public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
-		public static void DestroyImmediate(Object o, bool allowAssets) { Engine.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.keep = true;
 		}
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 
 		public static Object FindObjectOfType(Type t) { return FindObjectsOfType(t).FirstOrDefault(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type t) { return Engine.FindOfType(t, false); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 		public static Object[] FindSceneObjectsOfType(Type t) { return Engine.FindOfType(t, false); }
 		public static Object[] FindObjectsOfTypeIncludingAssets(Type t) { return Engine.FindOfType(t, true); }
-		public static Object[] FindObjectsOfTypeAll(Type t) { return Engine.FindOfType(t, true); }
 
 		internal Object ShallowClone() { return (Object)MemberwiseClone(); }
 	}
@@ -66,7 +59,6 @@ namespace UnityEngine
 		public int layer;
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -83,8 +75,6 @@ namespace UnityEngine
 		public override string name { get { return base.name; } set { base.name = value; if (components != null) foreach (Component c in components) c.name = value; } }
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy { get { return activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeSelf; } set { SetActive(value); } }
-		public void SetActiveRecursively(bool v) { foreach (Transform t in transform.SelfAndDescendants()) t.gameObject.SetActive(v); }
 		public void SetActive(bool value)
 		{
 			if (activeSelfFlag == value) return;
@@ -92,7 +82,6 @@ namespace UnityEngine
 			activeSelfFlag = value;
 			if (was != activeInHierarchy) Engine.ActiveChanged(this, !was);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type t)
 		{
@@ -102,11 +91,9 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string className) { return AddComponent(Engine.TypeByName(className)); }
 
 		public Component GetComponent(Type t) { foreach (Component c in components) if (t.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string t) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == t); }
 		public Component[] GetComponents(Type t) { return components.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray(); }
 		public T[] GetComponents<T>() where T : Component { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 		public Component GetComponentInChildren(Type t)
@@ -129,14 +116,8 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray()) any |= Engine.Call(c, method, value, true);
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
-		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (Transform t in transform.SelfAndDescendants().ToArray()) if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static GameObject Find(string name) { return Engine.Find(name); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Scene.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 
@@ -147,7 +128,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
 	public class Component : Object
@@ -157,19 +137,11 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { base.name = value; } }
 		internal bool awoken, started;
-		public bool CompareTag(string t) { return gameObject.tag == t; }
-		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string t) { return gameObject.GetComponent(t); }
-		public Component[] GetComponents(Type t) { return gameObject.GetComponents(t); }
-		public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type t) { return gameObject.GetComponentInChildren(t); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return gameObject.GetComponentsInChildren(t, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(method, value, options); }
-		public void SendMessage(string method, SendMessageOptions options) { gameObject.SendMessage(method, null, options); }
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(method, value, options); }
 		public Light light { get { return gameObject.light; } }
 		public Camera camera { get { return gameObject.camera; } }
 		public AudioSource audio { get { return gameObject.audio; } }
@@ -177,7 +149,6 @@ namespace UnityEngine
 		public Collider collider { get { return gameObject.collider; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Animation animation { get { return gameObject.animation; } }
-		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 		// Called on a clone made by Instantiate, so that a component with its own collections copies them.
 		internal virtual void Cloned() { }
 	}
@@ -197,12 +168,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class AddComponentMenu : Attribute { public AddComponentMenu(string s) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	public class ExecuteInEditMode : Attribute { }
-	public class HideInInspector : Attribute { }
 	public class SerializeField : Attribute { }
-	public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-	public class TooltipAttribute : Attribute { public TooltipAttribute(string s) { } }
 }

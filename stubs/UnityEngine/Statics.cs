@@ -12,10 +12,8 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
-		public static float fixedTime { get { return time; } }
 		public static float timeScale = 1f;
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get; internal set; }
@@ -35,11 +33,8 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; }
-		public static string loadedLevelName { get { return loadedLevel.ToString(); } }
 		public static bool isLoadingLevel { get; internal set; }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static string dataPath { get { return Resources.folder; } }
 		public static void LoadLevel(int index) { Engine.pendingLevel = index; isLoadingLevel = true; }
 		public static AsyncOperation LoadLevelAsync(int index)
 		{
@@ -48,24 +43,13 @@ namespace UnityEngine
 			Engine.pendingOps.Add(op);
 			return op;
 		}
-		public static void Quit() { Engine.output("Application.Quit"); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.output(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Engine.output("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Engine.output("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void DrawRay(Vector3 a, Vector3 b) { }
-		public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void Break() { }
 	}
 
 	/// <summary>Real int/float/string storage, written through to a file in the folder the host names.</summary>
@@ -147,7 +131,6 @@ namespace UnityEngine
 			if (!Directory.Exists(dir)) return null;
 			return Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).Select(LoadFile).FirstOrDefault(type.IsInstanceOfType);
 		}
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		public static Object[] LoadAll(string path, Type type)
 		{
@@ -171,7 +154,6 @@ namespace UnityEngine
 		public static int width = 1920, height = 1080;
 		public static bool fullScreen;
 		public static bool lockCursor;
-		public static bool showCursor = true;
 		public static Resolution currentResolution = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
 		public static Resolution[] resolutions = {
 			new Resolution { width = 1280, height = 720, refreshRate = 60 },
@@ -183,34 +165,27 @@ namespace UnityEngine
 	public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
 	public static class QualitySettings
 	{
-		public static int masterTextureLimit, vSyncCount, shadowCascades = 4, pixelLightCount = 4, antiAliasing;
-		public static float shadowDistance = 150f, lodBias = 1f;
+		public static int masterTextureLimit, vSyncCount, shadowCascades = 4;
+		public static float shadowDistance = 150f;
 		public static AnisotropicFiltering anisotropicFiltering;
-		public static int GetQualityLevel() { return 0; }
-		public static void SetQualityLevel(int level) { }
 	}
 
-	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
 	public static class RenderSettings
 	{
-		public static bool fog;
 		public static Color fogColor, ambientLight;
-		public static float fogDensity, fogStartDistance, fogEndDistance = 300f, haloStrength, flareStrength;
-		public static FogMode fogMode = FogMode.ExponentialSquared;
+		public static float fogDensity, fogStartDistance, fogEndDistance = 300f;
 		public static Material skybox = new Material((Shader)null);
 	}
 
-	public static class AudioListener { public static float volume = 1f; public static bool pause; }
+	public static class AudioListener { public static float volume = 1f; }
 
-	public enum AudioSpeakerMode { Raw, Mono, Stereo, Quad, Surround, Mode5point1, Mode7point1, Prologic }
+	public enum AudioSpeakerMode { Stereo, Surround }
 	public static class AudioSettings { public static AudioSpeakerMode speakerMode = AudioSpeakerMode.Stereo; }
 
-	public enum RenderTextureFormat { ARGB32, Depth, ARGBHalf }
+	public enum RenderTextureFormat { Depth }
 	public static class SystemInfo
 	{
 		public static bool supportsImageEffects { get { return true; } }
-		public static bool supportsRenderTextures { get { return true; } }
 		public static bool SupportsRenderTextureFormat(RenderTextureFormat f) { return true; }
-		public static int graphicsShaderLevel { get { return 30; } }
 	}
 }
