@@ -9,6 +9,7 @@ public static partial class Setups
 		foreach (string l in new[] { "Landmark_L_InfoCentre", "Landmark_L_Church", "Landmark_L_Cabin" }) Engine.prefabs["Prefabs/ForestLandmarks/Large/" + l] = () => Landmark(l, true);
 		foreach (string l in new[] { "Landmark_S_Canoe", "Landmark_S_Car", "Landmark_S_Outhouse", "Landmark_S_ParkSign", "Landmark_S_Tent", "Landmark_S_Tower" }) Engine.prefabs["Prefabs/ForestLandmarks/Small/" + l] = () => Landmark(l, false);
 		for (int i = 1; i <= 8; i++) { string page = "Page" + i; Engine.prefabs["Prefabs/ForestPages/" + page] = () => Page(page); }
+		Engine.prefabs["Prefabs/Gas Can"] = GasCan;
 		Engine.levels[4] = House;
 		Engine.levels[5] = Forest;
 		Engine.levels[6] = Facility;
@@ -24,11 +25,11 @@ public static partial class Setups
 			for (float z = -half; z <= half; z += half / 3)
 			{
 				Add<MeshRenderer>(Obj("Node", net.transform, new Vector3(x, 1, z)));
-				// A room of walls around the node hides what stands there; the walls are on the
-				// "Ignore Raycast" layer, so the path graph goes through them.
+				// A room of walls around the node hides what stands there from every ray, the chaser's
+				// detector included; the walls are triggers, so the path graph goes through them.
 				if (rooms)
 					foreach (Vector3 side in new[] { Vector3.forward, Vector3.back, Vector3.left, Vector3.right })
-						Ground("Wall", center + new Vector3(x, 2, z) + side * 3, side.x != 0 ? new Vector3(0.2f, 4, 6) : new Vector3(6, 4, 0.2f)).layer = 2;
+						Ground("Wall", center + new Vector3(x, 4, z) + side * 3, side.x != 0 ? new Vector3(0.2f, 8, 6) : new Vector3(6, 8, 0.2f)).GetComponent<BoxCollider>().isTrigger = true;
 			}
 		Add<AstarPath>(net);
 		Add<CleanUpNodes>(net);
@@ -64,11 +65,12 @@ public static partial class Setups
 		return Add<interaction_player_door>(g, init);
 	}
 
-	/// <summary>The "Testing Object" the AI scripts use as their landing probe.</summary>
+	/// <summary>The "Testing Object" the AI scripts use as their landing probe and marker: small, so that it hides
+	/// neither the stalker from the player's rays nor the object it marks from the player's click.</summary>
 	static void TestingObject()
 	{
 		GameObject probe = Obj("Testing Object", null, new Vector3(0, -100, 0));
-		Add<CharacterController>(probe);
+		Add<CharacterController>(probe, c => { c.height = 0.2f; c.radius = 0.1f; });
 		Add<Seeker>(probe);
 		Add<MeshRenderer>(probe);
 		Add<MoveInstantly>(probe);
@@ -177,6 +179,15 @@ public static partial class Setups
 
 	static readonly Vector3 plant = new Vector3(200, 0, 430);
 
+	/// <summary>A gas canister the player picks up for a generator in hardcore.</summary>
+	static GameObject GasCan()
+	{
+		GameObject can = Button("Gas Can", null, "Textures/World/GasCan");
+		can.tag = "GasCanister";
+		Add<interaction_player_canister>(can);
+		return can;
+	}
+
 	/// <summary>The stalker: its controller, path seeker, mover, distortion, model with its clips and tentacle root.</summary>
 	static GameObject Slender<T>(Vector3 at) where T : SlenderMan
 	{
@@ -220,10 +231,9 @@ public static partial class Setups
 		GameObject generator = Button("Generator", null, "Textures/World/Generator", plant + new Vector3(5, 1, 5));
 		generator.tag = "Switch";
 		Add<Light>(Obj("Generator Light", generator.transform)).color = Color.red;
-		GameObject can = Button("Gas Can", null, "Textures/World/GasCan", new Vector3(0, -200, 0));
-		can.tag = "GasCanister";
-		Add<interaction_player_canister>(can);
-		Add<interaction_player_switch>(generator, s => { s.consolelight = Add<Light>(Obj("Console Light", facility, new Vector3(5, 2, 5))); s.gascanister = can; });
+		// In hardcore the first generator takes the can that lies in the plant; the switch spawns the others from its prefab.
+		GasCan().transform.position = plant + new Vector3(-5, 1, 5);
+		Add<interaction_player_switch>(generator, s => { s.consolelight = Add<Light>(Obj("Console Light", facility, new Vector3(5, 2, 5))); s.gascanister = (GameObject)Resources.Load("Prefabs/Gas Can"); });
 		foreach (float x in new[] { -60f, 0f, 60f }) Obj("Generator Spot", null, plant + new Vector3(x, 1, 75)).tag = "Spawn";
 		foreach (float x in new[] { -30f, 30f, 0f }) Obj("Gas Can Spot", null, plant + new Vector3(x, 1, -30)).tag = "GasCanSpawn";
 		Transform lamps = Obj("Lights", null, plant).transform;
@@ -255,7 +265,7 @@ public static partial class Setups
 		Add<MoveWithAnimation>(chaser);
 		Add<Chaser>(chaser).hiddenMask = -1;
 
-		GameObject stinger = Obj("Stinger", null, plant + new Vector3(30, 1, 0));
+		GameObject stinger = Obj("Stinger", null, plant + new Vector3(30, 1, -10));
 		Add<MeshRenderer>(stinger);
 		Add<FactoryStinger>(stinger);
 		Trigger<InsideOutside>("Inside", plant + new Vector3(0, 1, -20), new Vector3(10, 4, 10));
@@ -437,7 +447,7 @@ public static partial class Setups
 			Add<BoxCollider>(t);
 			Add<Rigidbody>(t).isKinematic = true;
 			Add<TrailRenderer>(t);
-			Add<oscillator>(t).enabled = false;
+			Add<oscillator>(t, o => o.amplitude = 0.02f).enabled = false;
 			Add<comehither>(t).enabled = false;
 			Add<TentacleGotcha>(t);
 		}

@@ -42,8 +42,11 @@ public static class Program
 			case "key": Input.Tap(arg); Frames(2 * Engine.step); break;
 			case "hold":
 				int cut = arg.LastIndexOf(' ');
-				Input.Press(arg.Substring(0, cut)); Frames(float.Parse(arg.Substring(cut + 1)));
-				Input.Release(arg.Substring(0, cut)); Frames(Engine.step);
+				string[] held = arg.Substring(0, cut).Split('+');
+				foreach (string k in held) Input.Press(k);
+				Frames(float.Parse(arg.Substring(cut + 1)));
+				foreach (string k in held) Input.Release(k);
+				Frames(Engine.step);
 				break;
 			case "hover": Engine.pointed = Need(arg); Frames(Engine.step); break;
 			case "click":
@@ -60,7 +63,7 @@ public static class Program
 				Input.axes["Mouse X"] = m[0]; Input.axes["Mouse Y"] = m[1];
 				break;
 			case "look": Look(Need(arg).transform.position); Frames(Engine.step); break;
-			case "goto": Player().position = Need(arg).transform.position; Frames(Engine.step); break;
+			case "goto": Player().position = Need(arg).transform.position + Vector3.up * Player().GetComponent<CharacterController>().height / 2; Frames(Engine.step); break;
 			case "move":
 				float[] v = arg.Split(' ').Select(float.Parse).ToArray();
 				Player().position = new Vector3(v[0], v[1], v[2]); Frames(Engine.step);

@@ -508,9 +508,7 @@ public class Chaser : AIBaseScript
 	private bool DetectorCanSeePlayer ()
 	{
 		var hit = new RaycastHit ();
-		// The ray points from the player through the detector and away from the player, and counts
-		// only a hit on the collider named "FPS".
-		if (Physics.Raycast(detector.position, detector.position - player.transform.position, out hit, 50.0f))
+		if (Physics.Raycast(detector.position, player.transform.position - detector.position, out hit, 50.0f))
 		{
 			if (hit.collider.name == "FPS")
 			{
@@ -542,7 +540,7 @@ public class Chaser : AIBaseScript
 	private bool CanSeeFlashlight ()
 	{
 		var hit = new RaycastHit ();
-		if (Physics.Raycast(player.transform.position, transform.forward, out hit))
+		if (Physics.Raycast(player.transform.position, cam.transform.forward, out hit))
 		{
 			tos.transform.position = hit.transform.position;
 

@@ -85,7 +85,7 @@ public class IntroScript : BaseScript
 				cam.camera.clearFlags = CameraClearFlags.Depth;
 				// Door setup needs gamelogic to carry a DoorStates component.
 				gamelogic.GetComponent<DoorStates>().Init();
-				inventory_player_manager.RemoveItem("Flashlight");
+				while (inventory_player_manager.HasItem("Flashlight")) inventory_player_manager.RemoveItem("Flashlight");
 				return;
 			case (5): //Forest
 				ObjectiveManager.SetObjective(ObjectiveManager.objectives.FINDCLUES);

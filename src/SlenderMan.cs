@@ -439,9 +439,9 @@ public class SlenderMan : AIBaseScript {
 				if (GameManager.isHardcore()) {
 					// Speed grows with progress share and is clamped to 4–6 on hardcore and 3–5
 					// otherwise.
-					c.speed = Mathf.Clamp(24 * (view.progress / view.necessaryprogress), 4, 6);
+					c.speed = Mathf.Clamp(24 * ((float)view.progress / view.necessaryprogress), 4, 6);
 				} else {
-					c.speed = Mathf.Clamp(24 * (view.progress / view.necessaryprogress), 3, 5);
+					c.speed = Mathf.Clamp(24 * ((float)view.progress / view.necessaryprogress), 3, 5);
 				}
 			}
 			foreach(TrailRenderer t in tentacleTrails) {

@@ -210,7 +210,7 @@ public class SpawnController : BaseScript {
 		if (GameManager.isHardcore()&&Application.loadedLevel==5){	
 			Light[] lights=FindObjectsOfType(typeof(Light)) as Light[];
 			foreach (Light light in lights) {
-				if (light.gameObject.name!="Sun"&&light.gameObject.name!="Flashlight"&& (light.transform.parent==null||light.transform.parent.name!="YouLose")){	
+				if (light.gameObject.name!="Sun"&&light.gameObject.name!="Player Flashlight"&& (light.transform.parent==null||light.transform.parent.name!="YouLose")){	
 					Destroy(light.gameObject);
 				}
 			}

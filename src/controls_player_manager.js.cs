@@ -46,6 +46,14 @@ public class controls_player_manager : BaseScript
 				{
 					flashlight.ToggleFlashlight();
 				}
+				else if (input_manager.ZoomInKeyDown() && flashlight.isOn() && !flashlight.isLined())
+				{
+					flashlight.ToggleMode();
+				}
+				else if (input_manager.ZoomOutKeyDown() && flashlight.isOn() && flashlight.isLined())
+				{
+					flashlight.ToggleMode();
+				}
 				else if (input_manager.CameraOverlayKeyDown())
 				{
 					guicam.camera.enabled = !guicam.camera.enabled;

@@ -49,7 +49,8 @@ public class interaction_player_page : interaction_player_object
 				{
 					// Second page cancels the pending delayed enable and enables slender right
 					// away.
-					CancelInvoke();
+					foreach (interaction_player_page page in FindObjectsOfType(typeof(interaction_player_page)))
+						page.CancelInvoke("EnableSlender");
 					slender.isEnabled(true);
 				}
 			}

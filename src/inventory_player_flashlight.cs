@@ -95,6 +95,7 @@ public class inventory_player_flashlight : BaseScript
           }
           else
           {
+            switching = false;
             gamegui.InitializeGUI("flashlightdead", 3f, GUIManager.displayanimations.FADEINOUT);
           }
         }

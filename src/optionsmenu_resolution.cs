@@ -10,9 +10,8 @@ public class optionsmenu_resolution : optionsmenu_base {
 			options[i] = Screen.resolutions[i].width + "X" + Screen.resolutions[i].height;
 		}
 		base.Start();
-		// SHOWS THE SAVED SIZE, BUT THE SELECTION INDEX STARTS AT 0, SO THE FIRST CLICK STEPS FROM
-		// THE FIRST LISTED RESOLUTION.
 		textmesh.text = PlayerPrefs.GetInt("ScreenWidth") + "X" + PlayerPrefs.GetInt("ScreenHeight");
+		currentSelection = System.Array.IndexOf(options, textmesh.text);
 	}
 	
 	protected new void OnMouseDown() {

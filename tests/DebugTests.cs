@@ -91,7 +91,7 @@ public class DebugTests
 		console.RestorePlayerPosition();
 		Assert.Equal(12f, Play.Find("FPS").transform.position.x, 1);
 		console.Now();
-		Assert.Contains(log, l => l.Contains(DateTime.Now.Year.ToString()));
+		Assert.Contains(log, l => DateTime.TryParse(l, out DateTime t) && Math.Abs((t - DateTime.Now).TotalMinutes) < 1);
 		console.ShowFPS();
 		Assert.True(Play.Get<FramesPerSecond>("Loader").enabled);
 		console.ResetPrefs();

@@ -65,12 +65,18 @@ public class FacilityTests
 		UseSwitch(Play.Find("Generator"));
 		Assert.Equal("You must first pickup a gas canister", Play.Text("lower_center"));
 		Assert.Equal(0, View().progress);
-		inventory_player_manager.AddItem("Gas Canister");
+		UseSwitch(Play.Find("Gas Can"));
 		UseSwitch(Play.Find("Generator"));
 		Assert.Equal(1, View().progress);
 		Assert.False(inventory_player_manager.HasItem("Gas Canister"));
 		Play.Do("wait 1");
-		Assert.Equal(3, Engine.Scene.Count(g => g.name == "Gas Can(Clone)"));
+		GameObject[] cans = Engine.Scene.Where(g => g.name == "Gas Can(Clone)").ToArray();
+		Assert.Equal(3, cans.Length);
+		Assert.All(cans, c => Assert.Equal(-30f + 430f, c.transform.position.z));
+		Play.Get<Chaser>("Chaser").isEnabled(false);
+		UseSwitch(cans[0]);
+		UseSwitch(Engine.Scene.First(g => g.name == "Generator(Clone)"));
+		Assert.Equal(2, View().progress);
 	}
 
 	[Fact]
@@ -91,6 +97,9 @@ public class FacilityTests
 	static Chaser Awake(float distance)
 	{
 		Facility();
+		// Late in the level, as after four expiries of the too-long timer, with the player out in the open.
+		for (int level = 1; level <= 4; level++) View().ProgressChange(0, level);
+		Play.Do("move 150 1 470");
 		Chaser chaser = Play.Get<Chaser>("Chaser");
 		chaser.isEnabled(true);
 		chaser.transform.position = Play.Find("FPS").transform.position + new Vector3(0, 0, distance);
@@ -106,8 +115,37 @@ public class FacilityTests
 		chaser.SetState(Chaser.aistates.OPEN);
 		Play.Do("look Teleport");
 		Play.Get<controls_player_manager>("Intro").TogglePlayerControls(true);
-		Play.Do("hold left shift 0.3");
-		Assert.NotEqual(Chaser.aistates.OPEN, chaser.aistate);
+		Play.Do("hold w+left shift 0.3");
+		Assert.Equal(Chaser.aistates.ALERTED, chaser.aistate);
+	}
+
+	[Fact]
+	public void TheChaserPeeksWhenOnlyItsDetectorSeesThePlayerThenCatchesThemClose()
+	{
+		Facility();
+		Chaser chaser = Play.Get<Chaser>("Chaser");
+		chaser.isEnabled(true);
+		GameObject generator = Play.Find("Generator");
+		Play.Find("FPS").transform.position = generator.transform.position + new Vector3(0, 0, -3);
+		Play.Do("look Generator");
+		chaser.transform.position = generator.transform.position + new Vector3(0, 0, 2);
+		chaser.SetState(Chaser.aistates.PATROLLING);
+		Play.Do("wait 0.02");
+		Assert.Equal(Chaser.aistates.PEEKING, chaser.aistate);
+		Play.Do("wait 0.02");
+		Assert.Equal(Chaser.aistates.CAUGHT, chaser.aistate);
+	}
+
+	[Fact]
+	public void TheChasersMarkerFollowsThePlayersViewAndLeavesTheClickToTheSwitch()
+	{
+		Facility();
+		Play.Get<Chaser>("Chaser").isEnabled(true);
+		GameObject generator = Play.Find("Generator");
+		Play.Find("FPS").transform.position = generator.transform.position + new Vector3(-1, 0, 0);
+		Play.Do("look Generator", "click Generator");
+		Assert.Equal(generator.transform.position, Play.Find("Testing Object").transform.position);
+		Assert.Equal(1, View().progress);
 	}
 
 	[Fact]
@@ -115,8 +153,8 @@ public class FacilityTests
 	{
 		Facility();
 		inventory_player_flashlight torch = Play.Get<inventory_player_flashlight>("FPS/Main Camera/Player Flashlight");
-		Play.Do("key f", "wait 0.5");
-		torch.ToggleMode();
+		Play.Do("key f", "wait 0.5", "key e");
+		Assert.True(torch.isLined());
 		Chaser chaser = Play.Get<Chaser>("Chaser");
 		chaser.isEnabled(true);
 		chaser.transform.position = Play.Find("FPS").transform.position + new Vector3(0, 0, 12);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -39,8 +40,14 @@ public class ForestTests
 	{
 		Play.Behind(5, "Hardcore");
 		Play.Do("wait 1");
+		Assert.Equal(8, Named("Landmark_").Length);
 		Assert.All(Named("Landmark_"), l => Assert.Empty(l.GetComponentsInChildren<Light>()));
-		Assert.True(Play.Get<Light>("Sun").enabled || true);
+		Assert.NotNull(Play.Get<Light>("Sun"));
+		inventory_player_flashlight torch = Play.Get<inventory_player_flashlight>("FPS/Main Camera/Player Flashlight");
+		Assert.True(torch.isOn());
+		Play.Do("wait 3");
+		Assert.True(torch.fBatteryLife < 100f);
+		Assert.Equal(torch.fBatteryLife / 100f, Play.Find("BatteryLife").transform.localScale.x, 3);
 	}
 
 	[Fact]
@@ -60,14 +67,6 @@ public class ForestTests
 		Assert.False(slender.enabled);
 		Play.Do("wait 31");
 		Assert.True(slender.enabled);
-		slender.enabled = false;
-		TakePage(pages[1]);
-		Assert.True(slender.enabled);
-		for (int i = 2; i < 8; i++) TakePage(pages[i]);
-		Assert.Equal(8, View().progress);
-		Assert.False(slender.enabled);
-		Play.Do("wait 12");
-		Assert.True(View().caught);
 	}
 
 	static SlenderMan Landed()
@@ -110,8 +109,14 @@ public class ForestTests
 	public void WithinReachTheStalkerCatchesThePlayerWhoseSanityRunsOut()
 	{
 		SlenderMan slender = Landed();
-		slender.transform.position = Play.Find("FPS").transform.position + new Vector3(0, 0, 1.5f);
-		Play.Do("look SlenderMan", "wait 0.1");
+		List<string> log = Play.Log();
+		Play.Do("look Lake", "wait 25");
+		Vector3 at = slender.transform.position;
+		Play.Do("move " + at.x + " 1 " + (at.z - 3.8f), "look SlenderMan", "wait 0.1");
+		Assert.True(slender.chasing);
+		Assert.False(View().caught);
+		Assert.Contains("sound: Dramatic1 (FPS)", log);
+		Play.Do("move " + at.x + " 1 " + (at.z - 1.6f), "look SlenderMan", "wait 0.1");
 		Assert.True(View().caught);
 		Play.Do("wait 4");
 		Assert.True(View().lost);
@@ -122,8 +127,16 @@ public class ForestTests
 	{
 		Play.Behind(5);
 		Play.Do("wait 1");
-		View().progress = 8;
-		Play.Get<LoseScriptForest>("YouLose").PlayerLost(true);
+		GameObject[] pages = Named("Page");
+		TakePage(pages[0]);
+		TakePage(pages[1]);
+		Assert.False(pages[0].GetComponent<interaction_player_page>().IsInvoking("EnableSlender"));
+		for (int i = 2; i < 8; i++) TakePage(pages[i]);
+		Assert.Equal(8, View().progress);
+		Assert.False(Play.Get<SlenderMan>("SlenderMan").enabled);
+		Play.Do("wait 12");
+		Assert.True(View().caught);
+		for (int i = 0; i < 500 && View().caught; i++) Engine.Step();
 		Play.Do("wait 0.1");
 		Assert.InRange(Play.Find("FPS").transform.position.z, 329f, 332f);
 		Assert.False(View().lost);

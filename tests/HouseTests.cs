@@ -8,7 +8,9 @@ public class HouseTests
 	[Fact]
 	public void TheHouseStartsWithoutItemsWithItsDoorsSetAndHandsOverAfterTheOpening()
 	{
-		Play.Behind(4);
+		Play.Behind(5);
+		Play.Do("level 5", "level 4", "wait 0.02");
+		Play.Get<GUIManager>("GUITextCam").CancelInvoke("KillPlayer");
 		Assert.False(inventory_player_manager.HasItem("Flashlight"));
 		Assert.False(inventory_player_manager.HasItem("Key"));
 		Assert.True(Play.Get<interaction_player_door>("Front Door").bIsLocked);
@@ -125,7 +127,7 @@ public class HouseTests
 		Assert.Equal(26f, at.x, 1);
 		Play.Do("look SlenderIntro", "wait 5");
 		PlayerScript view = Play.Get<PlayerScript>("FPS/Main Camera");
-		Assert.True(view.Sanity < 100 || !Play.Get<SlenderIntro>("SlenderIntro").enabled);
+		Assert.True(view.Sanity < 100);
 		Play.Do("wait 5", "look Chimes", "wait 0.5");
 		Assert.False(Play.Get<SlenderIntro>("SlenderIntro").enabled);
 		Assert.Equal(100f, view.Sanity);

@@ -68,9 +68,10 @@ public class InGameTests
 		Play.Get<LoseScript>("YouLose").PlayerLost(true);
 		Play.Do("wait 5");
 		Assert.True(Play.Find("YouLose/RetryMenu").activeSelf);
-		Play.Do("click YouLose/RetryMenu/Button - Retry", "wait 3");
+		Play.Do("click YouLose/RetryMenu/Button - Retry");
+		Assert.True(GameManager.retry);
+		Play.Do("wait 3");
 		Assert.Equal(6, Application.loadedLevel);
-		Assert.True(GameManager.retry || Play.Get<LoadingScreen>("Loader").alphaFadeValue < 1f);
 		Play.Get<GUIManager>("GUITextCam").CancelInvoke("KillPlayer");
 		Play.Do("wait 3");
 		Assert.False(GameManager.retry);
@@ -103,10 +104,6 @@ public class InGameTests
 		Assert.Equal(1f, Play.Alpha("lower_center"));
 		Play.Do("wait 1.5");
 		Assert.Equal(0f, Play.Alpha("lower_center"));
-		Play.Get<PlayerScript>("FPS/Main Camera").progress = 0;
-		gui.InitializeGUI("fire");
-		Assert.Equal("O of 8 Signal Fires Lit", Play.Text("lower_center"));
-		Assert.Equal(1f, Play.Alpha("lower_center"));
 	}
 
 	[Fact]

@@ -29,7 +29,8 @@ public class MountainTests
 	public void TheFirstProgressMarkerSetsTheEscapeTheFollowerAndPutsTheFlashlightOut()
 	{
 		Mountains();
-		Assert.True(Play.Get<inventory_player_flashlight>("FPS/Main Camera/Player Flashlight").isOn() || true);
+		Play.Do("key f", "wait 0.5");
+		Assert.True(Play.Get<inventory_player_flashlight>("FPS/Main Camera/Player Flashlight").isOn());
 		Play.Do("move 300 1 310", "wait 0.2");
 		Assert.Equal(1, View().progress);
 		Assert.Equal(ObjectiveManager.objectives.ESCAPE, ObjectiveManager.objective);
@@ -145,11 +146,15 @@ public class MountainTests
 	public void FourTentaclesTouchingThePlayerCatchThem()
 	{
 		Mountains();
-		Transform arms = Play.Find("SlenderMan/TentacleController").transform;
-		arms.position = Play.Find("FPS").transform.position;
-		Play.Do("wait 0.1");
+		Play.Do("move 290 1 287", "look Signal Fire 0", "click Signal Fire 0", "move 310 1 287", "look Signal Fire 1", "click Signal Fire 1", "wait 1");
+		Vector3 at = Play.Find("SlenderMan").transform.position;
+		Play.Do("move " + at.x + " 1 " + (at.z + 8), "look SlenderMan", "wait 0.1");
+		Assert.Equal(5f, Play.Get<comehither>("SlenderMan/TentacleController/Tentacle 0").speed);
+		Play.Do("wait 3");
 		Assert.Equal(4, View().entangled);
 		Assert.True(View().caught);
+		Play.Do("wait 4");
+		Assert.True(View().lost);
 	}
 
 	[Fact]

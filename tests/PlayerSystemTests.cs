@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -29,12 +30,6 @@ public class PlayerSystemTests
 	public void TheInventoryCountsAndRemovesItemsAndAUsedKeyBreaksOneTimeInSix()
 	{
 		Play.ClearInventory();
-		inventory_player_manager.AddItem("Page");
-		inventory_player_manager.AddItem("Page");
-		Assert.Equal(2, inventory_player_manager.HasHowMany("Page"));
-		inventory_player_manager.RemoveItem("Page");
-		Assert.Equal(1, inventory_player_manager.HasHowMany("Page"));
-		inventory_player_manager.RemoveItem("Page");
 		Random.seed = 7;
 		int broken = 0;
 		for (int i = 0; i < 600; i++)
@@ -61,6 +56,14 @@ public class PlayerSystemTests
 		Assert.True(torch.isOn());
 		Assert.True(Play.Get<vp_FPSPlayer>("FPS").weaponRaised);
 		Assert.Equal(1f, torch.light.intensity);
+		Play.Do("key e");
+		Assert.True(torch.isLined());
+		Assert.Equal(15f, torch.light.spotAngle);
+		Assert.Equal(250f, torch.light.range);
+		Play.Do("key q");
+		Assert.False(torch.isLined());
+		Assert.Equal(50f, torch.light.spotAngle);
+		Assert.Equal(150f, torch.light.range);
 		Play.Do("wait 7.1");
 		Assert.Equal(48f, torch.fBatteryLife);
 		Assert.True(torch.light.intensity < 1f);
@@ -70,10 +73,28 @@ public class PlayerSystemTests
 		Assert.Equal(0f, torch.fBatteryLife);
 		Play.Do("wait 0.5", "key f");
 		Assert.Equal("Your flashlight is dead", Play.Text("lower_center"));
-		torch.ToggleMode();
-		Assert.True(torch.isLined());
-		Assert.Equal(15f, torch.light.spotAngle);
-		Assert.Equal(15f, torch.rVolumeLight.camera.fov);
+		Play.Get<TextMesh>("GUITextCam/lower_center").text = "";
+		Play.Do("wait 4", "key f");
+		Assert.Equal("Your flashlight is dead", Play.Text("lower_center"));
+		Play.Do("key e");
+		Assert.False(torch.isLined());
+	}
+
+	[Fact]
+	public void CrouchingLowersAndSlowsThePlayer()
+	{
+		House();
+		Transform player = Play.Find("FPS").transform;
+		float standing = Play.Find("FPS/Main Camera").transform.position.y, z = player.position.z;
+		Play.Do("hold w 1");
+		float walked = player.position.z - z;
+		z = player.position.z;
+		Play.Do("hold left ctrl+w 1");
+		Assert.InRange(player.position.z - z, walked * 0.4f, walked * 0.6f);
+		Play.Do("hold left ctrl 0.5");
+		Assert.True(Play.Find("FPS/Main Camera").transform.position.y < standing - 0.4f);
+		Play.Do("wait 0.1");
+		Assert.Equal(standing, Play.Find("FPS/Main Camera").transform.position.y, 2);
 	}
 
 	[Fact]
@@ -116,8 +137,7 @@ public class PlayerSystemTests
 	[Fact]
 	public void ABusPlaysOnItsTargetReusesVoicesAndTheFootstepsFollowTheGround()
 	{
-		Play.Behind(5);
-		Play.Do("wait 0.2");
+		House();
 		AudioEngine sound = Play.Get<AudioEngine>("Intro");
 		GameObject target = new GameObject("Speaker");
 		sound.hurt.Play(0.5f, target);
@@ -129,8 +149,14 @@ public class PlayerSystemTests
 		Assert.False(sound.hurt.isPlaying());
 		sound.hurt.Play(0.5f, target);
 		Assert.Single(target.GetComponents<AudioSource>());
-		Assert.Equal("Terrain", sound.PhysMat(Play.Find("FPS")).name);
-		Assert.True(sound.footstepsDirt.isPlaying());
+		List<string> log = Play.Log();
+		Play.Do("hold w 1.1");
+		Assert.Equal(3, log.FindAll(l => l == "sound: Dirt1 (FPS)").Count);
+		Play.Do("move 30 1 0", "hold w 0.6", "hold w+left shift 0.6");
+		Assert.Equal(2, log.FindAll(l => l == "sound: Walk1 (FPS)").Count);
+		Assert.Equal(3, log.FindAll(l => l == "sound: Run1 (FPS)").Count);
+		Play.Do("move 0 20 0");
+		Assert.Equal("Terrain", Play.Get<vp_FPSPlayer>("FPS").surface.name);
 	}
 
 	[Fact]

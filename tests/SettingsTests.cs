@@ -30,7 +30,7 @@ public class SettingsTests
 		Assert.Equal(50f, QualitySettings.shadowDistance);
 		Assert.Equal(AnisotropicFiltering.Enable, QualitySettings.anisotropicFiltering);
 		Assert.Equal(1, QualitySettings.vSyncCount);
-		Assert.Equal(Screen.resolutions[1].width, Screen.width);
+		Assert.Equal(Screen.resolutions[0].width, Screen.width);
 		Assert.True(Screen.fullScreen);
 	}
 
@@ -137,6 +137,7 @@ public class SettingsTests
 		PlayerPrefs.SetInt("ShadowQuality", 1);
 		Play.Start(0, Play.prefs);
 		Play.Do("wait 0.1");
+		Assert.Equal(3, Application.loadedLevel);
 		Assert.Equal(1, PlayerPrefs.GetInt("ShadowQuality"));
 	}
 }

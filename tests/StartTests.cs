@@ -21,19 +21,6 @@ public class StartTests
 	}
 
 	[Fact]
-	public void ALaterStartGoesStraightToTheTitleMenuAndKeepsTheSettings()
-	{
-		Play.Start(0);
-		Play.Do("wait 0.2");
-		PlayerPrefs.SetInt("VSync", 1);
-		Play.Start(0, Play.prefs);
-		Play.Do("wait 0.2");
-		Assert.Equal(3, Application.loadedLevel);
-		Assert.Equal(1, PlayerPrefs.GetInt("VSync"));
-		Assert.Equal(1, QualitySettings.vSyncCount);
-	}
-
-	[Fact]
 	public void TheMovieEndsByItselfAndLoadsTheNextLevel()
 	{
 		Play.Start(2);

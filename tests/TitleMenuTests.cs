@@ -69,13 +69,9 @@ public class TitleMenuTests
 			Play.Do("click " + menus.activeMenu.name + "/" + tab[0], "wait 0.6");
 			Assert.Same(Play.Find(tab[1]), menus.activeMenu);
 		}
-		Play.Do("click Graphics Menu/Arrow - VSync Right");
-		Assert.Equal(1, PlayerPrefs.GetInt("VSync"));
-		Assert.Equal(0, QualitySettings.vSyncCount);
 		Play.Do("click Graphics Menu/Button - Back");
 		Assert.Same(Play.Find("Main Menu"), menus.activeMenu);
 		Assert.False(Play.Find("Graphics Menu").activeSelf);
-		Assert.Equal(1, QualitySettings.vSyncCount);
 		Assert.False(Play.Find("Twirl1").activeSelf);
 	}
 

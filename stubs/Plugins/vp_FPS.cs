@@ -1,5 +1,5 @@
 // Replacement (small, written from its callers) for the first-person controller asset's vp_FPSController,
-// vp_FPSPlayer and vp_FPSCamera: walking from the bound keys, mouse look, limp, auto-run and the earthquake shake.
+// vp_FPSPlayer and vp_FPSCamera: walking from the bound keys, crouch, footsteps, mouse look, limp, auto-run and the earthquake shake.
 using UnityEngine;
 
 /// <summary>Moves the player's CharacterController by the input vp_FPSPlayer gives, relative to the camera's yaw, with gravity.</summary>
@@ -26,20 +26,25 @@ public class vp_FPSController : MonoBehaviour
 	public void Stop() { input = Vector3.zero; fall = 0f; }
 }
 
-/// <summary>Reads the bound keys into the controller; sprint, limp and auto-run change the pace.</summary>
+/// <summary>Reads the bound keys into the controller; sprint, crouch, limp and auto-run change the pace; plays a footstep each stride.</summary>
 public class vp_FPSPlayer : MonoBehaviour
 {
 	public float runFactor = 2f;
 	public float limpFactor = 0.4f;
+	public float crouchHeight = 1f;
+	public float crouchFactor = 0.5f;
+	/// <summary>Seconds between footsteps at a walk; divided by runFactor when running.</summary>
+	public float strideTime = 0.5f;
 	public bool weaponRaised;
 	bool limp, autoRun, running;
+	float standHeight, nextStep;
 	vp_FPSController mover;
 	CharacterController character;
 
-	/// <summary>What the player stands on; null in the air.</summary>
-	public Transform surface { get { return character != null && character.isGrounded ? character.ground : null; } }
+	/// <summary>What lies within 50 units straight below the player; null where nothing is.</summary>
+	public Transform surface { get { RaycastHit hit; return Physics.Raycast(transform.position, Vector3.down, out hit, 50) ? hit.transform : null; } }
 
-	void Awake() { mover = GetComponent<vp_FPSController>(); character = GetComponent<CharacterController>(); }
+	void Awake() { mover = GetComponent<vp_FPSController>(); character = GetComponent<CharacterController>(); standHeight = character.height; }
 
 	void Update()
 	{
@@ -47,8 +52,16 @@ public class vp_FPSPlayer : MonoBehaviour
 			(input_manager.Right() ? 1f : 0f) - (input_manager.Left() ? 1f : 0f), 0f,
 			(input_manager.Forward() ? 1f : 0f) - (input_manager.Backward() ? 1f : 0f));
 		running = dir != Vector3.zero && (autoRun || input_manager.Sprint());
+		bool crouch = input_manager.Crouch();
+		character.height = crouch ? crouchHeight : standHeight;
 		mover.input = dir.normalized;
-		mover.speedFactor = (running ? runFactor : 1f) * (limp ? limpFactor : 1f);
+		mover.speedFactor = (running ? runFactor : 1f) * (limp ? limpFactor : 1f) * (crouch ? crouchFactor : 1f);
+		if (dir == Vector3.zero || !character.isGrounded) nextStep = Time.time;
+		else if (Time.time >= nextStep)
+		{
+			Game.values.audioEngine.PhysMat(gameObject, running);
+			nextStep = Time.time + (running ? strideTime / runFactor : strideTime);
+		}
 	}
 
 	void OnDisable() { if (mover != null) mover.input = Vector3.zero; running = false; }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity 4 engine's plain physics: colliders as world-space boxes and spheres, raycasts,
-// CharacterController.Move with ground contact, Rigidbody as a holder. No rigid body simulation.
+// CharacterController.Move with ground contact, Rigidbody with velocity and forces (Engine's loop makes rigid
+// bodies fall and sends collision messages; no rotation, bounce or friction).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,8 +10,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
-		public PhysicMaterial material, sharedMaterial;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		/// <summary>Distance along the ray to this collider, or -1.</summary>
 		internal virtual float Hit(Ray r)
@@ -29,13 +28,6 @@ namespace UnityEngine
 			}
 			return tmin;
 		}
-		public bool Raycast(Ray r, out RaycastHit hit, float distance)
-		{
-			float d = Hit(r);
-			hit = d >= 0 && d <= distance ? new RaycastHit { collider = this, distance = d, point = r.GetPoint(d) } : new RaycastHit();
-			return hit.collider != null;
-		}
-		public Vector3 ClosestPointOnBounds(Vector3 p) { Bounds b = bounds; return new Vector3(Mathf.Clamp(p.x, b.min.x, b.max.x), Mathf.Clamp(p.y, b.min.y, b.max.y), Mathf.Clamp(p.z, b.min.z, b.max.z)); }
 	}
 	public class BoxCollider : Collider
 	{
@@ -63,28 +55,23 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public float radius = 0.5f, height = 2f;
-		public int direction = 1;
 		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), BoxCollider.Abs(Vector3.Scale(new Vector3(radius * 2, height, radius * 2), transform.lossyScale))); } }
 	}
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex;
 		public override Bounds bounds { get { Bounds m = sharedMesh != null ? sharedMesh.bounds : GetComponent<MeshFilter>() != null ? GetComponent<MeshFilter>().mesh.bounds : new Bounds(Vector3.zero, Vector3.one); return new Bounds(transform.TransformPoint(m.center), BoxCollider.Abs(Vector3.Scale(m.size, transform.lossyScale))); } }
 	}
-	public class TerrainCollider : Collider { }
-	public class PhysicMaterial : Object { }
 
-	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	[Flags] public enum CollisionFlags { None = 0, Below = 4 }
 	/// <summary>Moves by the motion asked; stands on the nearest non-trigger collider below it.</summary>
 	public class CharacterController : Collider
 	{
-		public float height = 2f, radius = 0.5f, slopeLimit = 45f, stepOffset = 0.3f;
+		public float height = 2f, radius = 0.5f;
 		public Vector3 center;
 		public bool isGrounded { get; private set; }
 		public Vector3 velocity { get; private set; }
 		public CollisionFlags collisionFlags { get; private set; }
-		public bool detectCollisions = true;
 		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), new Vector3(radius * 2, height, radius * 2)); } }
 		public CollisionFlags Move(Vector3 motion)
 		{
@@ -94,8 +81,10 @@ namespace UnityEngine
 			isGrounded = false;
 			Vector3 foot = transform.TransformPoint(center) - new Vector3(0, height / 2, 0);
 			RaycastHit hit;
-			Ray down = new Ray(foot + Vector3.up * (height / 2), Vector3.down);
-			if (Physics.RaycastIgnoring(down, out hit, height / 2 + 0.01f, this) )
+			// A fall is cast from where it began, so that a fast fall still lands on the ground.
+			float fall = Math.Max(0f, -motion.y);
+			Ray down = new Ray(foot + Vector3.up * (height / 2 + fall), Vector3.down);
+			if (Physics.RaycastIgnoring(down, out hit, height / 2 + fall + 0.01f, this) )
 			{
 				transform.position += new Vector3(0, hit.point.y - foot.y, 0);
 				isGrounded = true;
@@ -111,31 +100,21 @@ namespace UnityEngine
 		public Transform ground;
 	}
 
-	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-	public enum ForceMode { Force, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+	public enum RigidbodyConstraints { FreezeRotationY = 32 }
+	public enum CollisionDetectionMode { Discrete, ContinuousDynamic }
+	public enum ForceMode { Force, Impulse = 1, VelocityChange = 2 }
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
+		public Vector3 velocity;
+		public float mass = 1f, drag;
+		public bool useGravity = true, isKinematic;
 		public RigidbodyConstraints constraints;
 		public CollisionDetectionMode collisionDetectionMode;
-		public RigidbodyInterpolation interpolation;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 		public void AddForce(Vector3 f, ForceMode m) { velocity += m == ForceMode.Impulse || m == ForceMode.VelocityChange ? f / (m == ForceMode.Impulse ? mass : 1) : f * Time.fixedDeltaTime / mass; }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void AddRelativeForce(Vector3 f) { AddForce(transform.rotation * f); }
-		public void AddTorque(Vector3 t) { angularVelocity += t; }
 		public void AddExplosionForce(float force, Vector3 pos, float radius) { AddExplosionForce(force, pos, radius, 0f); }
 		public void AddExplosionForce(float force, Vector3 pos, float radius, float up) { Vector3 d = transform.position - pos; if (d.magnitude <= radius) velocity += d.normalized * force / mass; }
 		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public void Sleep() { velocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public struct RaycastHit
@@ -144,29 +123,23 @@ namespace UnityEngine
 		public float distance;
 		public Vector3 point, normal;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 	public class Collision
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Vector3 relativeVelocity;
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
-	public class ControllerColliderHit { public Collider collider; public GameObject gameObject { get { return collider.gameObject; } } }
 
 	public struct LayerMask
 	{
 		public int value;
 		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		public static int NameToLayer(string n) { return n == "Ignore Raycast" ? 2 : 0; }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2), AllLayers = -1, IgnoreRaycastLayer = 1 << 2;
+		public const int DefaultRaycastLayers = ~(1 << 2);
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static IEnumerable<Collider> Colliders(int mask)
 		{
@@ -177,7 +150,7 @@ namespace UnityEngine
 			hit = new RaycastHit { distance = float.MaxValue };
 			foreach (Collider c in Colliders(DefaultRaycastLayers))
 			{
-				if (c == ignore || c.isTrigger || c is CharacterController) continue;
+				if (c.isTrigger || c is CharacterController || c.transform.IsChildOf(ignore.transform) || c.bounds.Contains(r.origin)) continue;
 				float d = c.Hit(r);
 				if (d >= 0 && d <= dist && d < hit.distance) hit = new RaycastHit { collider = c, distance = d, point = r.GetPoint(d), normal = -r.direction };
 			}
@@ -194,23 +167,8 @@ namespace UnityEngine
 			if (hit.collider == null) hit.distance = 0;
 			return hit.collider != null;
 		}
-		public static bool Raycast(Ray r, float dist = float.PositiveInfinity, int mask = DefaultRaycastLayers) { RaycastHit h; return Raycast(r, out h, dist, mask); }
 		public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float dist = float.PositiveInfinity, int mask = DefaultRaycastLayers) { return Raycast(new Ray(o, d), out hit, dist, mask); }
-		public static bool Raycast(Vector3 o, Vector3 d, float dist = float.PositiveInfinity, int mask = DefaultRaycastLayers) { RaycastHit h; return Raycast(new Ray(o, d), out h, dist, mask); }
-		public static RaycastHit[] RaycastAll(Ray r, float dist = float.PositiveInfinity, int mask = DefaultRaycastLayers)
-		{
-			return Colliders(mask).Select(c => new { c, d = c.Hit(r) }).Where(x => x.d >= 0 && x.d <= dist).OrderBy(x => x.d)
-				.Select(x => new RaycastHit { collider = x.c, distance = x.d, point = r.GetPoint(x.d) }).ToArray();
-		}
-		public static bool Linecast(Vector3 a, Vector3 b, int mask = DefaultRaycastLayers) { RaycastHit h; return Linecast(a, b, out h, mask); }
 		public static bool Linecast(Vector3 a, Vector3 b, out RaycastHit hit, int mask = DefaultRaycastLayers) { return Raycast(new Ray(a, b - a), out hit, (b - a).magnitude, mask); }
-		public static Collider[] OverlapSphere(Vector3 p, float radius, int mask = AllLayers)
-		{
-			Bounds s = new Bounds(p, Vector3.one * radius * 2);
-			return Colliders(mask).Where(c => c.bounds.Intersects(s)).ToArray();
-		}
 		public static void IgnoreCollision(Collider a, Collider b) { }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 	}
 }
