@@ -167,7 +167,6 @@ namespace UnityEngine
 		public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f, dopplerLevel = 1f;
 		public bool loop, playOnAwake = true;
 		float startedAt = -1;
-		bool paused;
 		public static Action<AudioSource, AudioClip> started;
 		public float time
 		{
@@ -178,7 +177,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (startedAt < 0 || clip == null || paused) return false;
+				if (startedAt < 0 || clip == null) return false;
 				if (loop) return true;
 				return (Time.realtimeSinceStartup - startedAt) * Mathf.Abs(pitch == 0 ? 1 : pitch) < clip.length;
 			}
@@ -187,7 +186,6 @@ namespace UnityEngine
 		public void Play()
 		{
 			startedAt = Time.realtimeSinceStartup;
-			paused = false;
 			if (clip != null) Tell(clip);
 		}
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }

@@ -89,15 +89,11 @@ namespace UnityEngine
 				transform.position += new Vector3(0, hit.point.y - foot.y, 0);
 				isGrounded = true;
 				collisionFlags = CollisionFlags.Below;
-				ground = hit.transform;
 			}
-			else ground = null;
 			velocity = Time.deltaTime > 0 ? (transform.position - before) / Time.deltaTime : Vector3.zero;
 			return collisionFlags;
 		}
 		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime + Vector3.down * 9.81f * Time.deltaTime); return isGrounded; }
-		/// <summary>What the controller stands on, or null in the air.</summary>
-		public Transform ground;
 	}
 
 	public enum RigidbodyConstraints { FreezeRotationY = 32 }
