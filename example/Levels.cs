@@ -65,11 +65,15 @@ public static partial class Setups
 		return Add<interaction_player_door>(g, init);
 	}
 
+	/// <summary>The AIs' sight (hiddenMask) leaves out this layer, which holds the "Testing Object" alone.</summary>
+	const int MarkerLayer = 8;
+
 	/// <summary>The "Testing Object" the AI scripts use as their landing probe and marker: small, so that it hides
 	/// neither the stalker from the player's rays nor the object it marks from the player's click.</summary>
 	static void TestingObject()
 	{
 		GameObject probe = Obj("Testing Object", null, new Vector3(0, -100, 0));
+		probe.layer = MarkerLayer;
 		Add<CharacterController>(probe, c => { c.height = 0.2f; c.radius = 0.1f; });
 		Add<Seeker>(probe);
 		Add<MeshRenderer>(probe);
@@ -121,7 +125,7 @@ public static partial class Setups
 		Add<CharacterController>(slender);
 		Add<SkinnedMeshRenderer>(Obj("Slender", slender.transform));
 		Obj("TentacleController", slender.transform);
-		Add<SlenderIntro>(slender).hiddenMask = -1;
+		Add<SlenderIntro>(slender).hiddenMask = ~(1 << MarkerLayer);
 	}
 
 	static readonly Vector3 woods = new Vector3(300, 0, 280);
@@ -201,7 +205,7 @@ public static partial class Setups
 		Animation anim = Add<Animation>(model);
 		foreach (string clip in new[] { "idle", "idle2", "dramatic1", "dramatic2", "walk" }) anim.AddClip(new AnimationClip { length = 1f }, clip);
 		Obj("TentacleController", slender.transform);
-		Add<T>(slender).hiddenMask = -1;
+		Add<T>(slender).hiddenMask = ~(1 << MarkerLayer);
 		return slender;
 	}
 
@@ -263,7 +267,7 @@ public static partial class Setups
 		Add<AIAnimationEvents>(mesh);
 		Obj("Detector", chaser.transform, new Vector3(0, 1.5f, 0.5f));
 		Add<MoveWithAnimation>(chaser);
-		Add<Chaser>(chaser).hiddenMask = -1;
+		Add<Chaser>(chaser).hiddenMask = ~(1 << MarkerLayer);
 
 		GameObject stinger = Obj("Stinger", null, plant + new Vector3(30, 1, -10));
 		Add<MeshRenderer>(stinger);

@@ -257,6 +257,7 @@ public class Chaser : AIBaseScript
 				audioEngine.chasermusic2.Play();
 			}
 
+			CancelInvoke("ResetState");
 			view.timeshurt ++;
 			lookAtPlayer();
 			nav.anim.CrossFade("pounce_start");
@@ -542,7 +543,7 @@ public class Chaser : AIBaseScript
 		var hit = new RaycastHit ();
 		if (Physics.Raycast(player.transform.position, cam.transform.forward, out hit))
 		{
-			tos.transform.position = hit.transform.position;
+			tos.transform.position = hit.point;
 
 			var lighthit = new RaycastHit ();
 

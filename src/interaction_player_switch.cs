@@ -120,9 +120,9 @@ public class interaction_player_switch : interaction_player_object
         {
           if (!chaser.enabled)
           {
-            // CancelInvoke also drops any pending EnableSwitch, but EnableSwitch is scheduled
-            // again below.
-            CancelInvoke();
+            // The second switch's pending EnableChaser is on its own copy.
+            foreach (interaction_player_switch one in FindObjectsOfType(typeof(interaction_player_switch)))
+              one.CancelInvoke("EnableChaser");
             EnableChaser();
           }
         }

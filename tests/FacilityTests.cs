@@ -51,7 +51,8 @@ public class FacilityTests
 		int n = 0;
 		foreach (GameObject g in Engine.Scene.Where(g => g.name == "Generator(Clone)").ToList()) { g.name = "Generator " + ++n; UseSwitch(g); Play.Get<Chaser>("Chaser").isEnabled(false); }
 		Assert.Equal(4, View().progress);
-		Play.Do("wait 6");
+		Play.Do("wait 26");
+		Assert.False(Play.Get<Chaser>("Chaser").enabled);
 		Assert.Equal(4, halls.Count(l => l.intensity > 0));
 		Assert.All(halls, l => Assert.Equal(LightShadows.None, l.shadows));
 		Assert.Equal(ObjectiveManager.objectives.ELEVATORESCAPE, ObjectiveManager.objective);
@@ -134,6 +135,9 @@ public class FacilityTests
 		Assert.Equal(Chaser.aistates.PEEKING, chaser.aistate);
 		Play.Do("wait 0.02");
 		Assert.Equal(Chaser.aistates.CAUGHT, chaser.aistate);
+		Play.Do("wait 7");
+		Assert.Equal(1, View().timeshurt);
+		Assert.True(Play.Get<controls_player_manager>("Intro").hasControl());
 	}
 
 	[Fact]
@@ -143,8 +147,11 @@ public class FacilityTests
 		Play.Get<Chaser>("Chaser").isEnabled(true);
 		GameObject generator = Play.Find("Generator");
 		Play.Find("FPS").transform.position = generator.transform.position + new Vector3(-1, 0, 0);
-		Play.Do("look Generator", "click Generator");
-		Assert.Equal(generator.transform.position, Play.Find("Testing Object").transform.position);
+		Play.Do("look Generator");
+		Vector3 marker = Play.Find("Testing Object").transform.position;
+		Assert.Equal(generator.transform.position.x - 0.5f, marker.x, 2);
+		Assert.Equal(generator.transform.position.z, marker.z, 2);
+		Play.Do("click Generator");
 		Assert.Equal(1, View().progress);
 	}
 

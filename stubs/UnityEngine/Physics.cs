@@ -1,4 +1,4 @@
-// Stand-in for the Unity 4 engine's plain physics: colliders as world-space boxes and spheres, raycasts,
+// Stand-in for the Unity 4 engine's plain physics: colliders as world-space boxes, raycasts,
 // CharacterController.Move with ground contact, Rigidbody with velocity and forces (Engine's loop makes rigid
 // bodies fall and sends collision messages; no rotation, bounce or friction).
 using System;
@@ -12,7 +12,7 @@ namespace UnityEngine
 		public bool enabled = true, isTrigger;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		/// <summary>Distance along the ray to this collider, or -1.</summary>
-		internal virtual float Hit(Ray r)
+		internal float Hit(Ray r)
 		{
 			Bounds b = bounds;
 			Vector3 mn = b.min, mx = b.max;
@@ -34,33 +34,6 @@ namespace UnityEngine
 		public Vector3 center, size = Vector3.one;
 		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Abs(Vector3.Scale(size, transform.lossyScale))); } }
 		internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
-	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
-		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * 2 * WorldRadius); } }
-		internal override float Hit(Ray r)
-		{
-			Vector3 oc = r.origin - transform.TransformPoint(center);
-			float b = Vector3.Dot(oc, r.direction), c = oc.sqrMagnitude - WorldRadius * WorldRadius, disc = b * b - c;
-			if (disc < 0) return -1;
-			float t = -b - Mathf.Sqrt(disc);
-			if (t < 0) t = c <= 0 ? 0 : -1;
-			return t;
-		}
-	}
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f, height = 2f;
-		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), BoxCollider.Abs(Vector3.Scale(new Vector3(radius * 2, height, radius * 2), transform.lossyScale))); } }
-	}
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh;
-		public override Bounds bounds { get { Bounds m = sharedMesh != null ? sharedMesh.bounds : GetComponent<MeshFilter>() != null ? GetComponent<MeshFilter>().mesh.bounds : new Bounds(Vector3.zero, Vector3.one); return new Bounds(transform.TransformPoint(m.center), BoxCollider.Abs(Vector3.Scale(m.size, transform.lossyScale))); } }
 	}
 
 	[Flags] public enum CollisionFlags { None = 0, Below = 4 }
