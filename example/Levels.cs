@@ -332,6 +332,7 @@ public static partial class Setups
 		Trigger<KillPiano>("Piano Zone", new Vector3(-6, 1, 3), new Vector3(3, 3, 3), house);
 		Trigger<PlayExploreMusic>("Explore Music", new Vector3(0, 1, 8), new Vector3(3, 3, 3), house);
 		FlashbackTransitionLoad load = Trigger<FlashbackTransitionLoad>("Window Break", new Vector3(6, 1, -10), new Vector3(3, 3, 1), house);
+		load.gameObject.layer = 2;
 		GameObject bedroom = Obj("Bedroom", house, new Vector3(5, 1, -7));
 		BoxCollider zone = Add<BoxCollider>(bedroom);
 		zone.size = new Vector3(4, 3, 3);

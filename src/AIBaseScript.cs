@@ -191,13 +191,13 @@ public class AIBaseScript : BaseScript {
 	}
 
 	/// <summary>
-	/// Returns the destination itself when the network has no nodes. The sentinel at -500 on each
-	/// axis loses to any node closer than that.
+	/// Returns the destination itself when there is no network or it has no nodes. The sentinel at
+	/// -500 on each axis loses to any node closer than that.
 	/// </summary>
 	public Vector3 GetNodeNear(Vector3 destination){
 		Vector3 nearest = new Vector3(-500f,-500f,-500f);
 		int no = 0;
-		if(pathnetwork.transform.GetChildCount() == 0)
+		if(pathnetwork == null || pathnetwork.transform.GetChildCount() == 0)
 			return destination;
 		foreach(Transform n in pathnetwork.transform){
 			no++;

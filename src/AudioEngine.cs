@@ -365,9 +365,7 @@ public class Sequence
             if (!start.isPlaying())
             {
                 loop.Play(volume, customTarget);
-                // Stops every coroutine on the AudioEngine component, not just this loop, which
-                // also ends this coroutine after the loop starts.
-                audioEngine.StopAllCoroutines();
+                yield break;
             }
             yield return null;
         }
@@ -617,7 +615,8 @@ public class ClipManager
 
     public bool isPlaying()
     {
-        if (channel != null && channel.audioSource != null && channel.audioSource.isPlaying)
+        // A channel that another clip has taken over no longer plays this one.
+        if (channel != null && channel.clip == this && channel.audioSource != null && channel.audioSource.isPlaying)
         {
             return true;
         }
@@ -664,7 +663,7 @@ public class ClipManager
 
     public void stopPlaying()
     {
-        if (channel != null)
+        if (channel != null && channel.clip == this)
         {
             channel.audioSource.loop = false;
             channel.audioSource.Stop();

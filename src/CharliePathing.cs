@@ -11,8 +11,7 @@ public class CharliePathing : MonoBehaviour {
 	private bool paused = true;
 	
 	void OnEnable(){
-		// OnEnable fires again on every enable, including from TrackPlayer, starting a fresh path
-		// after one second.
+		// OnEnable fires again on every enable; TrackPlayer cancels the fresh path it schedules.
 		Invoke("PathAround", 1f);
 	}
 	
@@ -42,6 +41,7 @@ public class CharliePathing : MonoBehaviour {
 		iTween.StopByName("CharliePath");
 		trackplayer = true;
 		enabled = true;
+		CancelInvoke("PathAround");
 	}
 	
 	void Update(){

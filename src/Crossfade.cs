@@ -87,10 +87,6 @@ public class Crossfade : MonoBehaviour {
 					if(audioBus.AudioChannels[i].audioSource.volume <= 0f)
 					{
 						audioBus.AudioChannels[i].audioSource.Stop();
-						// Cancels the whole fade out as soon as any one channel reaches zero, so
-						// other channels may stay partly faded.
-						CancelInvoke("fadeOutAll");
-						break;
 					}
 				}
 			}

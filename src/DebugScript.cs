@@ -317,8 +317,7 @@ public class DebugScript : BaseScript
 			return;
 
 		unlockscrapbook = false;
-		GameObject[] list = Resources.LoadAll("Prefabs/Collectable", typeof(GameObject)) 
-			as GameObject[];
+		Object[] list = Resources.LoadAll("Prefabs/Collectable", typeof(GameObject));
 		
 		for (int i = 0; i < list.Length; i++)
 		{
@@ -362,11 +361,11 @@ public class DebugScript : BaseScript
 
 			case 7:
 				Print("I've had enough of this, good luck trying to enter your precious cheat codes.");
-				// Zeroed so ToggleDebug passes its llama check and turns debug off, then set to 7
-				// to lock it.
+				// Zeroed so ToggleDebug passes its llama check and turns debug off if it is on, then
+				// set to 7 to lock it.
 				llamai = 0;
 
-				ToggleDebug();
+				if (enabled) ToggleDebug();
 				llamai = 7;
 				break;
 

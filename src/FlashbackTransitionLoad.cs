@@ -35,6 +35,9 @@ public class FlashbackTransitionLoad : MonoBehaviour {
 	}
 	
 	IEnumerator StartLoad () {
+		// Both the trigger and the window break start this; the trigger is turned off so it runs once.
+		if (!collider.enabled) yield break;
+		collider.enabled = false;
 		Game.values.glitch.GlitchEffect(0.25f, 500);
 		yield return new WaitForSeconds(0.25f);
 		// The screen goes black after the 0.25 s glitch.

@@ -8,7 +8,8 @@ using System.Collections;
 public class FlashbackTransitionScript : MonoBehaviour {
 	
 	/// <summary>
-	/// Static, so FlashbackTransitionLoad can check that the run has started.
+	/// Static, so FlashbackTransitionLoad can check that the run has started; cleared at Start for
+	/// each new load of the level.
 	/// </summary>
 	public static bool running = false;
 	
@@ -20,6 +21,7 @@ public class FlashbackTransitionScript : MonoBehaviour {
 	interaction_player_window winscript;
 	
 	void Start () {
+		running = false;
 		winscript = window.GetComponent<interaction_player_window>();
 	}
 	
@@ -71,6 +73,8 @@ public class FlashbackTransitionScript : MonoBehaviour {
 						window.transform.localPosition = new Vector3(window.transform.localPosition.x, winscript.fMinClosed, window.transform.localPosition.z);
 						Game.values.glitch.GlitchEffect(0.4f, 500);
 						StopAllCoroutines();
+						// Run now takes the place of the pending one.
+						CancelInvoke("Run");
 						Run();
 					}
 				}

@@ -49,6 +49,7 @@ public class GUIManager : BaseScript {
         // INSTEAD OF OVERLAPPING IT.
         Reset();
         fadeoutdelay = pshowforseconds;
+        displayanimation = pdisplayanimation;
         // DEFAULTS THAT THE CASES BELOW MAY OVERRIDE. THEY ARE RESET ON EVERY CALL SO ONE
         // MESSAGE'S STYLE DOES NOT CARRY INTO THE NEXT.
         currentTarget = lower_center.gameObject;
@@ -255,12 +256,11 @@ public class GUIManager : BaseScript {
 	}
 	
 	/// <summary>
-	/// CALLED BY ITWEEN WHEN THE FADE IN ENDS. IT CHECKS THE INSPECTOR FIELD DISPLAYANIMATION, NOT
-	/// THE ANIMATION PASSED TO INITIALIZEGUI, SO THE FADE OUT ONLY HAPPENS WHEN THAT FIELD ALLOWS
-	/// IT.
+	/// CALLED BY ITWEEN WHEN THE FADE IN ENDS. DISPLAYANIMATION HOLDS THE ANIMATION PASSED TO
+	/// INITIALIZEGUI, SO ONLY FADEINOUT FADES OUT AGAIN.
 	/// </summary>
 	public void FadeComplete() {
-		if(displayanimation != displayanimations.NONE && displayanimation != displayanimations.FADEOUT) {
+		if(displayanimation == displayanimations.FADEINOUT) {
 			iTween.FadeTo(currentTarget, iTween.Hash("alpha", 0, "time", animtime, "delay", fadeoutdelay, "easetype", fadetype));
 		}
 	}

@@ -356,6 +356,8 @@ public static class GameManager
 			//low quality shaders
 			if(PlayerPrefs.GetInt("ShaderQuality")==0)	{
 				
+				// What an earlier pass swapped is put back first, so it is recorded again below.
+				if(materials!=null) for(int i=0; i<materials.Length; i++) if(materials[i]!=null) materials[i].shader = shaders[i];
 				//search fresh for entire scene
 				GameObject[] allObjects = (GameObject[]) UnityEngine.Object.FindObjectsOfTypeIncludingAssets(typeof(GameObject));
 				
@@ -543,7 +545,9 @@ public static class GameManager
 		//shadow quality
 		if(PlayerPrefs.GetInt("ShadowQuality")==3)	{
 			// This flag records that shadows are off, so the restore branch runs only once and
-			// after a save.
+			// after a save. Lights that an earlier pass turned off get their shadows back first, so
+			// they are recorded as they were.
+			if(!shadows) for(int i=0;i<gamelights.Length;i++) if(gamelights[i]!=null) gamelights[i].shadows = gamelightshadows[i];
 			shadows = false;
 			Light[] lights = (Light[]) UnityEngine.Object.FindObjectsOfType(typeof(Light));	
 			
@@ -570,7 +574,8 @@ public static class GameManager
 			shadows = true;
 			
 			for(int i=0;i<gamelights.Length;i++)	{
-				gamelights[i].shadows = gamelightshadows[i];	
+				// A light of an earlier scene is gone.
+				if(gamelights[i]!=null) gamelights[i].shadows = gamelightshadows[i];	
 			}
 			
 			switch(Application.loadedLevel)	{

@@ -162,9 +162,10 @@ public class Glitch : ImageEffectsBaseScript
 			return;
 		}
 		// Layers build up: san1 always follows intensity, san2 comes in above 30, san3 above 60.
-		// At 80, san1 is 0.8, san2 is left at its last value and san3 is 0.5.
+		// At 80, san1 is 0.8, san2 is 0.71 and san3 is 0.5.
 		if (glitchIntensity > 60f)
 		{
+			san2 = (glitchIntensity - 30f) / 70f;
 			san3 = (glitchIntensity - 60f) / 40f;
 		}
 		else if (glitchIntensity > 30f)

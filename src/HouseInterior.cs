@@ -29,7 +29,7 @@ public class HouseInterior : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        // This fires for any collider that leaves, not only the player.
-        Game.values.ambiance.ToggleOutside(true);
+        if (other.gameObject == Game.values.player)
+            Game.values.ambiance.ToggleOutside(true);
     }
 }

@@ -16,7 +16,7 @@ public class IntroFlashbackSharedAudio : AudioEngine {
 
 		// Setup Audio Busses and Channels
 		JarringEffects		= new AudioBus (amaxVoices:20, abusVolume:1.0f, 
-			achannelTarget:ambientsounds, amaxDistance:20, aminDistance:500);
+			achannelTarget:ambientsounds, amaxDistance:500, aminDistance:20);
 
 
 		doorHandle 			= new ClipContainer(

@@ -20,8 +20,8 @@ public class LightsOn : BaseScript {
 		
 		for (int i = 0; i < lights.Length; i++) {
 			// Lights in the exception list, under "ElevatorLights" or under a "Switch"-tagged
-			// parent are set to null and never touched again.
-			if (!isException(lights[i]) && lights[i].transform.parent.name != "ElevatorLights" && lights[i].transform.parent.tag != "Switch") {
+			// parent are set to null and never touched again; a light with no parent is darkened.
+			if (!isException(lights[i]) && (lights[i].transform.parent == null || lights[i].transform.parent.name != "ElevatorLights" && lights[i].transform.parent.tag != "Switch")) {
 				intensities[i] = lights[i].intensity;
 				lights[i].intensity = 0;
 			}

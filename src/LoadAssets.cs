@@ -30,6 +30,7 @@ public class LoadAssets : MonoBehaviour
 			if (ld.GetChild(i).gameObject.activeSelf)
 			{
 				i++;
+				DebugConsole.Print("Assets Percentage Loaded: " + (i/(float)ld.GetChildCount())*100);
 				
 				// LoadScripts stops this coroutine and resets i, so the child pass ends here.
 				if (i >= ld.GetChildCount())
@@ -37,7 +38,6 @@ public class LoadAssets : MonoBehaviour
 					LoadScripts();
 				}
 				
-				DebugConsole.Print("Assets Percentage Loaded: " + (i/(float)ld.GetChildCount())*100);
 				yield return null;
 			}
 			else

@@ -44,7 +44,8 @@ public class LoseScriptForest : LoseScript {
 			view.caught = false;
 			controls.TogglePlayerControls(true);
 			controller.AutoRun();
-			StartCoroutine(RunPath());
+			// A catch while the escape runs leaves that run going.
+			if (pathsRun == 0) StartCoroutine(RunPath());
 		}
 		else {
 			StopAllCoroutines();

@@ -4,6 +4,7 @@ using Pathfinding;
 public class MoveInstantly : AIBaseScript 
 {
 	private Seeker seeker;
+	private Path requested;
 	public Path path;
 	public float speed = 100;
 	public float nextWaypointDistance = 3;
@@ -18,11 +19,12 @@ public class MoveInstantly : AIBaseScript
 	}
 
 	/// <summary>
-	/// busy is true until the path ends or fails; a path search already running may be replaced.
+	/// busy is true until the path ends or fails; a path search already running may be replaced,
+	/// and Stop drops it.
 	/// </summary>
 	public void SetDestination (Vector3 destination)
 	{
-		seeker.StartPath (transform.position, destination, OnPathComplete);
+		requested = seeker.StartPath (transform.position, destination, OnPathComplete);
 		busy = true;
 	}
 
@@ -33,12 +35,14 @@ public class MoveInstantly : AIBaseScript
 
 	public void Stop()
 	{
+		requested = null;
 		path = null;
 		busy = false;
 		charcontroller.Move(Vector3.zero);
 	}
 
 	private void OnPathComplete (Path p) {
+		if (p != requested) return;
 		if (!p.error) 
 		{
 			path = p;

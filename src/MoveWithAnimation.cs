@@ -51,7 +51,8 @@ public class MoveWithAnimation : AIBaseScript
 		busy = false;
 		if (chaser.aistate != Chaser.aistates.STUNNED && chaser.aistate != Chaser.aistates.PEEKING && chaser.aistate != Chaser.aistates.CAUGHT)
 		{
-			anim.CrossFade("idle", 0.2F);
+			if (anim != null)
+				anim.CrossFade("idle", 0.2F);
 			chaser.SetState(Chaser.aistates.OPEN);
 		}
 	}

@@ -34,6 +34,7 @@ public class SlenderFlashback : SlenderMan
 
 			if (model.isVisible && PlayerConeTest () && isVisible)			 
 			{
+				seen = true;
 				// The hide objective fires once: when it is seen inside at the chosen progress,
 				// and it sets progress to the goal.
 				if (!hide && view.progress >= ComeInsideProgress && isInside() && !ObjectiveManager.hideInstruct)

@@ -10,6 +10,7 @@ public class SpawnController : BaseScript {
 	AstarPath nav;
 	int pageindex;
 	int landmarkindex;
+	int cullindex;
 	Object[] largelandmarks;
 	Object[] smalllandmarks;
 	Object[] pages;
@@ -88,7 +89,7 @@ public class SpawnController : BaseScript {
 				}
 				// Reaching the end means every remaining prefab was either taken or disallowed for
 				// this point.
-				if (landmarkindex >= smalllandmarks.Length){
+				if (impossible && landmarkindex >= smalllandmarks.Length){
 					if (ArrayIsEmpty(smalllandmarks)){
 						Debug.LogWarning ("Spawn Failure: No more landmarks to spawn. Destroying spawn point.");
 					}else{
@@ -217,8 +218,7 @@ public class SpawnController : BaseScript {
 		}
 	}
 	/// <summary>
-	/// landmarkindex is read after the wait, so the cull slot is whatever the index is by then;
-	/// arrays hold 20 entries and a higher index throws.
+	/// Each landmark takes the next cull slot; arrays hold 20 entries and a 21st landmark throws.
 	/// </summary>
 	IEnumerator SetHardcore(GameObject SpawnedLandMark){
 		yield return new WaitForSeconds(0.2f);
@@ -240,8 +240,8 @@ public class SpawnController : BaseScript {
 				Destroy(aSource);
 			}
 		}
-		DistanceCull.dynamicCullGroup[landmarkindex]=SpawnedLandMark;
-		DistanceCull.dynamicCullDistance[landmarkindex]=100f;
+		DistanceCull.dynamicCullGroup[cullindex]=SpawnedLandMark;
+		DistanceCull.dynamicCullDistance[cullindex++]=100f;
 	}
 	/// <summary>
 	/// Keeps only the first two shuffled large landmarks but ensures the info centre survives: if

@@ -26,11 +26,9 @@ public class TreeHitGround : MonoBehaviour
         {
             collided = true;
 
-            // The collapse sound is played once per sibling, not once per collision.
+            Game.values.audioEngine.treecollapse.Play(1, gameObject);
             foreach (Transform child in transform.parent)
             {
-                Game.values.audioEngine.treecollapse.Play(1, gameObject);
-
                 if (child.name == "Fire Small")
                 {
                     // Each fire child becomes an emission point of the matching size with a

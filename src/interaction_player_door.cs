@@ -111,8 +111,8 @@ public class interaction_player_door : interaction_player_doorState {
 			fStoredRotation = transform.localEulerAngles.y; 
 			fAutoSwingDirection = 0f;
 	
-			// IsInvoking looks for Invoke calls, not coroutines, so this check does not stop a
-			// second ControlDoor coroutine from starting.
+			// A swing still running from an earlier grab is stopped, so only one ControlDoor runs.
+			StopCoroutine("ControlDoor");
 			if (!IsInvoking("ControlDoor"))
 			{
 				StartCoroutine ("ControlDoor");

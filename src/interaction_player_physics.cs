@@ -53,7 +53,7 @@ public class interaction_player_physics : interaction_player_object
 			rigidbod.MovePosition(view.transform.position + view.transform.forward * dist); //play interact with bobing
 			// Keeps the grab-time orientation and turns it by how far the view has moved since the
 			// grab.
-			transform.rotation = objectrotation * qtemp; //add the temporary rotation to the objectrotation
+			transform.rotation = qtemp * objectrotation; //add the temporary rotation to the objectrotation
 			
 			lastframeforward = view.transform.forward;
 		}

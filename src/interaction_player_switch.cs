@@ -173,9 +173,10 @@ public class interaction_player_switch : interaction_player_object
 			if (amount >= (view.necessaryprogress - 1)) break;
           foreach (GameObject second in GameObject.FindGameObjectsWithTag("Spawn"))
           {
-            if (Vector3.Distance(second.transform.position, one.transform.position) < 50)
+            // Removed at once, so the outer loop skips it.
+            if (second != one && Vector3.Distance(second.transform.position, one.transform.position) < 50)
             {
-              Destroy(second);
+              DestroyImmediate(second);
             }
           }
         }

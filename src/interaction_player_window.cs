@@ -65,6 +65,8 @@ public class interaction_player_window : interaction_player_object
 
         rigidbody.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
         fStoredTranslate = transform.localPosition.y;
+        // A drag still running from an earlier grab is stopped, so only one ControlWindow runs.
+        StopCoroutine("ControlWindow");
         if (!this.IsInvoking("ControlWindow"))
         {
           StartCoroutine("ControlWindow");

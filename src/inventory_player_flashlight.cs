@@ -155,7 +155,8 @@ public class inventory_player_flashlight : BaseScript
         fBatteryLife--;
         if (fBatteryLife < 50)
         {
-            if (IsInvoking("TweenLightIntensity"))
+            // A tween toward the previous level is still running while the light is above it.
+            if (light.intensity > (fBatteryLife + 1) / 100f * 2f)
             {
                 StopAllCoroutines();
                 // The target is recomputed from the previous percentage before tweening toward the

@@ -18,10 +18,9 @@ public class light_effects_flicker : MonoBehaviour
 	}
 	private void FixedUpdate()
 	{
-		// The start time is never reset, so after the first interval passes this fires on every
-		// fixed step.
 		if (fStartTime + fFlickerSpeed < Time.time)
 		{
+			fStartTime = Time.time;
 			light.intensity = Random.Range(fMinIntensity, fMaxIntensity);
 			fFlickerSpeed = GetFlickerSpeed();
 		}

@@ -75,9 +75,9 @@ public class menu_manager : MonoBehaviour
 		SetActiveMenus(scrapBookMenu, false);
 		SetActiveMenus(bindingsMenu, false);
 
-		// Disabling skips nothing useful here; OnGUI is still invoked on disabled components only
-		// if enabled later, so buttons drive SwitchMenu directly.
-		enabled = false;
+		// OnGUI runs only while enabled: the title menu keeps it on for the menu key, and in a
+		// level the pause turns it on.
+		enabled = Application.loadedLevel == GameManager.lvl_mainMenu;
 	}
 	
 	void OnEnable()
@@ -88,7 +88,6 @@ public class menu_manager : MonoBehaviour
 	// Handles the menu key
 	public void OnGUI()
 	{
-		// OnGUI runs even while the component is disabled by Start, so the menu key still works;
 		// KeyDown filtering stops it firing once per GUI event pass.
 		if (Event.current.type == EventType.KeyDown &&
 			input_manager.MenuKeyDown() && Time.frameCount != enabledFrame)

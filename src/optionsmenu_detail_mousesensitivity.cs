@@ -8,7 +8,7 @@ public class optionsmenu_detail_mousesensitivity : optionsmenu_detail_base {
 		// THE SAVED FLOAT IS THE INDEX PLUS 2. FOR EXAMPLE, 4 SHOWS "HIGH". CLAMPING KEEPS THE
 		// DISPLAY IN RANGE FOR ANY SAVED VALUE.
 		textmesh.text = options[(int)Mathf.Clamp(PlayerPrefs.GetFloat("MouseSensitivity")-2, 0, 3)];
-		currentSelection = (int) PlayerPrefs.GetFloat("MouseSensitivity")-2;
+		currentSelection = (int)Mathf.Clamp(PlayerPrefs.GetFloat("MouseSensitivity")-2, 0, 3);
 	}
 	
 	protected new void OnMouseDown() {

@@ -4,10 +4,11 @@ using System.Diagnostics;
 public class pausemenu_exit : pausemenu_base 
 {
 	/// <summary>
-	/// Ends the process immediately, so PlayerPrefs that have not been saved are not written out
-	/// here.
+	/// Ends the process immediately, after writing out the PlayerPrefs that a normal quit would
+	/// save.
 	/// </summary>
 	void OnMouseDown(){
+		PlayerPrefs.Save();
 		Process.GetCurrentProcess().Kill();
 	}
 }

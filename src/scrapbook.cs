@@ -198,7 +198,7 @@ public class scrapbook_manager : MonoBehaviour
 			iTween.MoveTo(gone, iTween.Hash("name","moveout","x",dir.position.x,"islocal",false,"time",0.2f,"oncomplete","Gone","oncompletetarget",gameObject,"ignoretimescale",true));
 		}
 		else{
-			iTween.MoveTo(gone, iTween.Hash("name","moveout","x",dir.position.x,"islocal",true,"time",0.2f,"oncomplete","Gone","oncompletetarget",gameObject));
+			iTween.MoveTo(gone, iTween.Hash("name","moveout","x",dir.localPosition.x,"islocal",true,"time",0.2f,"oncomplete","Gone","oncompletetarget",gameObject));
 		}
 	}
 	public void Next(){
@@ -225,8 +225,9 @@ public class scrapbook_manager : MonoBehaviour
 public class scrapbook_view : tab_base 
 {
 	void OnMouseDown(){
-		// Forwards the click to whichever item is currently focused, which must not be null.
-		transform.parent.GetComponent<scrapbook_manager>().focused.GetComponent<interaction_player_readable>().OnMouseDown();
+		// Forwards the click to whichever item is currently focused; with nothing unlocked there is none.
+		if(transform.parent.GetComponent<scrapbook_manager>().focused!=null)
+			transform.parent.GetComponent<scrapbook_manager>().focused.GetComponent<interaction_player_readable>().OnMouseDown();
 	}
 }
 

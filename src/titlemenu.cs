@@ -10,6 +10,8 @@ public class menu_credits : menu_base
 public class menu_exit : menu_base 
 {
 	void OnMouseDown(){
+		// Killing skips the engine's quit, which writes the preferences, so they are saved first.
+		PlayerPrefs.Save();
 		System.Diagnostics.Process.GetCurrentProcess().Kill();
 	}
 }

@@ -34,13 +34,28 @@ public class FacilityTests
 	[Fact]
 	public void TheFirstGeneratorSpawnsTheOthersOpensTheDoorsAndEachTurnsOnItsShareOfLights()
 	{
-		Facility();
+		// A light at the root of the scene is darkened with the rest.
+		Play.Start(6);
+		Light lamp = new GameObject("Lamp").AddComponent<Light>();
+		Engine.Step();
+		Play.Get<GUIManager>("GUITextCam").CancelInvoke("KillPlayer");
+		Play.Do("wait 9");
+		Assert.Equal(0f, lamp.intensity);
+		// A spot within 50 units of one that gets a generator stays empty.
+		foreach (GameObject spot in GameObject.FindGameObjectsWithTag("Spawn"))
+		{
+			GameObject near = new GameObject("Near Spot");
+			near.tag = "Spawn";
+			near.transform.position = spot.transform.position + new Vector3(0, 0, 10);
+		}
 		UseSwitch(Play.Find("Generator"));
 		Assert.Equal(1, View().progress);
 		Assert.Equal(ObjectiveManager.objectives.ACTIVATEGENERATORS, ObjectiveManager.objective);
 		Assert.Equal("1 of 4 Generators Activated", Play.Text("lower_center"));
 		Play.Do("wait 4");
-		Assert.Equal(3, Engine.Scene.Count(g => g.name == "Generator(Clone)"));
+		GameObject[] copies = Engine.Scene.Where(g => g.name == "Generator(Clone)").ToArray();
+		Assert.Equal(3, copies.Length);
+		Assert.All(copies, a => Assert.All(copies, b => Assert.True(a == b || Vector3.Distance(a.transform.position, b.transform.position) >= 50)));
 		Assert.Equal(-6.5f, Play.Find("Facility/Sliding Door 1").transform.localPosition.x, 1);
 		Assert.Equal(3.5f, Play.Find("Facility/Sliding Door 2").transform.localPosition.x, 1);
 		Light[] halls = Play.Find("Lights").GetComponentsInChildren<Light>();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -125,6 +126,15 @@ public class FlashbackTests
 	}
 
 	[Fact]
+	public void WithoutAPathingNetworkANodeLookupGivesTheDestination()
+	{
+		Play.Behind(7);
+		Play.Find("Pathing Network").SetActive(false);
+		MoveInstantly mover = new GameObject("Marker").AddComponent<MoveInstantly>();
+		Assert.Equal(new Vector3(1, 2, 3), mover.GetNodeNear(new Vector3(1, 2, 3)));
+	}
+
+	[Fact]
 	public void TheStalkerRelocatesInLightningAndSeenInsideEndsTheSecuring()
 	{
 		Flashback();
@@ -147,8 +157,15 @@ public class FlashbackTests
 	{
 		Flashback();
 		View().progress = View().necessaryprogress;
-		Play.Do("move 305 1 273", "wait 8");
+		List<string> log = Play.Log();
+		Play.Do("move 305 1 273", "wait 0.95");
+		// Seen before the timed run: the run starts at once, in place of the pending one.
+		Assert.True(FlashbackTransitionScript.running);
+		Assert.False(Play.Get<FlashbackTransitionScript>("House/Bedroom").IsInvoking("Run"));
+		Play.Do("wait 7");
 		Assert.Equal(8, Application.loadedLevel);
+		Assert.Single(log, "sound: Window1 (Main Camera)");
+		Assert.Single(log, "Loaded level 8");
 		Play.Start(7, Play.prefs);
 		GameManager.retry = true;
 		GameManager.checkpoint = true;

@@ -30,8 +30,8 @@ public class ForestTests
 		Assert.Contains(Play.Find("FPS").transform.position.x, new[] { 280f, 320f });
 		Assert.Equal(ObjectiveManager.objectives.FINDCLUES, ObjectiveManager.objective);
 		Assert.True(Play.Get<inventory_player_flashlight>("FPS/Main Camera/Player Flashlight").isOn());
-		Assert.Contains(100f, DistanceCull.dynamicCullDistance);
-		Assert.Contains(DistanceCull.dynamicCullGroup, g => g != null && g.name.StartsWith("Landmark_"));
+		Assert.Equal(8, DistanceCull.dynamicCullGroup.Count(g => g != null && g.name.StartsWith("Landmark_")));
+		Assert.Equal(8, DistanceCull.dynamicCullDistance.Count(d => d == 100f));
 		Assert.NotEmpty(Named("Landmark_S_")[0].GetComponentsInChildren<Light>());
 	}
 
@@ -140,6 +140,11 @@ public class ForestTests
 		Play.Do("wait 0.1");
 		Assert.InRange(Play.Find("FPS").transform.position.z, 329f, 332f);
 		Assert.False(View().lost);
+		// Caught again while the escape runs: the run goes on, with no extra teleport.
+		Vector3 running = Play.Find("FPS").transform.position;
+		View().Sanity = 0;
+		Play.Do("wait 0.1");
+		Assert.InRange(Vector3.Distance(running, Play.Find("FPS").transform.position), 0f, 10f);
 		Play.Do("wait 20");
 		Assert.Equal(6, Application.loadedLevel);
 	}

@@ -80,6 +80,13 @@ public class HouseTests
 		Play.Do("mouse 3 0", "hold mouse 0 3", "mouse 0 0");
 		float y = door.localEulerAngles.y;
 		Assert.True(y < 5 || y > 95, "swung to a limit: " + y);
+		// Flicked again while still swinging from the first flick: it swings at the same pace.
+		door.localEulerAngles = new Vector3(0, 50, 0);
+		Reach("Kitchen Door", 31, -1);
+		Play.Do("mouse 1 0", "hold mouse 0 0.02", "mouse 0 0", "wait 0.1", "look Kitchen Door", "mouse 1 0", "hold mouse 0 0.02", "mouse 0 0");
+		float regrabbed = door.localEulerAngles.y;
+		Play.Do("wait 0.1");
+		Assert.InRange(Mathf.Abs(door.localEulerAngles.y - regrabbed), 3f, 6f);
 	}
 
 	[Fact]

@@ -83,7 +83,12 @@ public class MountainTests
 	{
 		Mountains();
 		inventory_player_flashlight torch = Play.Get<inventory_player_flashlight>("FPS/Main Camera/Player Flashlight");
-		Play.Do("move 260 1 370", "wait 2.5");
+		Play.Do("move 260 1 370");
+		// The flicker draws a new intensity every 0.1 to 1 s.
+		int changes = 0;
+		for (int i = 0; i < 95; i++) { float was = torch.light.intensity; Engine.Step(); if (torch.light.intensity != was) changes++; }
+		Assert.InRange(changes, 2, 20);
+		Play.Do("wait 0.6");
 		Assert.Equal(0f, torch.fBatteryLife);
 		Assert.False(torch.isOn());
 	}
@@ -115,6 +120,18 @@ public class MountainTests
 		Assert.True(Play.Get<Charlie>("Charlie").endgame);
 		Play.Do("wait 12");
 		Assert.Equal(9, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void TrackingTheStoppedCharlieBringsItToThePlayer()
+	{
+		Mountains();
+		CharliePathing path = Play.Get<CharliePathing>("Charlie");
+		path.enabled = false;
+		Play.Do("move 300 1 420");
+		path.TrackPlayer();
+		Play.Do("wait 1.5");
+		Assert.InRange(Vector3.Distance(Play.Find("Charlie").transform.position, Play.Find("FPS").transform.position), 0f, 2f);
 	}
 
 	[Fact]

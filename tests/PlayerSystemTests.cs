@@ -149,6 +149,22 @@ public class PlayerSystemTests
 		Assert.False(sound.hurt.isPlaying());
 		sound.hurt.Play(0.5f, target);
 		Assert.Single(target.GetComponents<AudioSource>());
+		// Once its clip is over, the channel that another container takes is no longer the first's.
+		Play.Do("wait 0.5");
+		sound.camwind.Play(1f, target);
+		Assert.False(sound.hurt.isPlaying());
+		sound.hurt.Stop();
+		Assert.True(sound.camwind.isPlaying());
+		// A crossfade fades out every other channel of the bus, down to silence.
+		sound.music1.Play();
+		Play.Do("wait 5");
+		sound.music2.Play();
+		Play.Do("wait 0.5");
+		sound.music3.Play();
+		Play.Do("wait 5");
+		Assert.False(sound.music1.isPlaying());
+		Assert.False(sound.music2.isPlaying());
+		Assert.True(sound.music3.isPlaying());
 		List<string> log = Play.Log();
 		Play.Do("hold w 1.1");
 		Assert.Equal(3, log.FindAll(l => l == "sound: Dirt1 (FPS)").Count);

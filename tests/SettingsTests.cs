@@ -38,6 +38,8 @@ public class SettingsTests
 	public void InGameTheEffectAndControlSettingsAreAppliedOnLeavingTheMenu()
 	{
 		Play.Behind(5);
+		Material bumped = new GameObject("Rock").AddComponent<MeshRenderer>().material;
+		bumped.shader = Shader.Find("Bumped Diffuse");
 		Play.Do("wait 0.5", "key escape", "click GUIPauseCam/Main Menu/Button - Options",
 			"click GUIPauseCam/Gameplay Menu/Arrow - Mouse Invert Right", "click GUIPauseCam/Gameplay Menu/Arrow - Mouse Sensitivity Left",
 			"click GUIPauseCam/Gameplay Menu/Tab - Graphics");
@@ -46,7 +48,11 @@ public class SettingsTests
 		Assert.Equal(new Vector2(4, 4), look.MouseSensitivity);
 		foreach (string row in new[] { "Bloom", "DOF", "SSAO" }) Play.Do("click GUIPauseCam/Graphics Menu/Arrow - " + row + " Right");
 		Assert.Equal(LightShadows.None, Play.Get<Light>("Sun").shadows);
-		Play.Do("click GUIPauseCam/Graphics Menu/Arrow - Shadows Right", "click GUIPauseCam/Graphics Menu/Arrow - Trees Left",
+		// Shadows off and low shaders applied twice on leaving: turning them up later still restores them.
+		Play.Do("click GUIPauseCam/Graphics Menu/Arrow - Shaders Left");
+		for (int i = 0; i < 2; i++) Play.Do("click GUIPauseCam/Graphics Menu/Tab - Audio", "click GUIPauseCam/Audio Menu/Tab - Graphics");
+		Assert.Equal("Diffuse", bumped.shader.name);
+		Play.Do("click GUIPauseCam/Graphics Menu/Arrow - Shaders Right", "click GUIPauseCam/Graphics Menu/Arrow - Shadows Right", "click GUIPauseCam/Graphics Menu/Arrow - Trees Left",
 			"click GUIPauseCam/Graphics Menu/Arrow - Terrain Right", "click GUIPauseCam/Graphics Menu/Arrow - Reflections Right");
 		Play.Do("click GUIPauseCam/Graphics Menu/Arrow - CamBlur Right", "click GUIPauseCam/Graphics Menu/Arrow - MSAA Left",
 			"click GUIPauseCam/Graphics Menu/Tab - Audio");
@@ -57,6 +63,7 @@ public class SettingsTests
 		Assert.False(Play.Get<SSAOEffect>("FPS/Main Camera").enabled);
 		Assert.Equal(8f, Play.Get<CameraMotionBlur>("FPS/Main Camera").maxVelocity);
 		Assert.Equal(LightShadows.Soft, Play.Get<Light>("Sun").shadows);
+		Assert.Equal("Bumped Diffuse", bumped.shader.name);
 		Terrain terrain = Play.Get<Terrain>("Terrain");
 		Assert.Equal(40f, terrain.detailObjectDistance);
 		Assert.Equal(0.5f, terrain.detailObjectDensity);

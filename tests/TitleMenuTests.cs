@@ -63,6 +63,9 @@ public class TitleMenuTests
 		Play.Do("wait 0.1", "click Main Menu/Button - Options");
 		menu_manager menus = Play.Get<menu_manager>("Intro");
 		Assert.Same(Play.Find("Gameplay Menu"), menus.activeMenu);
+		Play.Do("key escape");
+		Assert.Same(Play.Find("Main Menu"), menus.activeMenu);
+		Play.Do("click Main Menu/Button - Options");
 		Assert.True(Play.Find("Twirl1").activeSelf);
 		foreach (string[] tab in new[] { new[] { "Tab - Audio", "Audio Menu" }, new[] { "Tab - Bindings", "KeyBindings Menu" }, new[] { "Tab - Graphics", "Graphics Menu" } })
 		{
@@ -111,11 +114,11 @@ public class TitleMenuTests
 		Assert.Equal(9, Application.loadedLevel);
 	}
 
-	static Process Start(int level, params string[] commands)
+	static Process Start(string prefs, int level, params string[] commands)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "example.dll") + " " + level)
 			{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-		start.Environment["GAME_PREFS_DIR"] = Path.Combine(Path.GetTempPath(), "game-exit-" + Guid.NewGuid().ToString("N"));
+		start.Environment["GAME_PREFS_DIR"] = prefs;
 		Process p = Process.Start(start);
 		foreach (string c in commands) p.StandardInput.WriteLine(c);
 		p.StandardInput.Flush();
@@ -125,12 +128,15 @@ public class TitleMenuTests
 	[Fact]
 	public void ExitEndsTheProgramFromTheTitleMenuAndFromThePauseMenu()
 	{
-		foreach (Process p in new[] { Start(3, "wait 0.1", "click Main Menu/Button - Exit"), Start(5, "wait 0.5", "key escape", "click GUIPauseCam/Main Menu/Button - Exit") })
+		string title = Path.Combine(Path.GetTempPath(), "game-exit-" + Guid.NewGuid().ToString("N")), pause = title + "-pause";
+		foreach (Process p in new[] { Start(title, 3, "wait 0.1", "click Main Menu/Button - Exit"), Start(pause, 5, "wait 0.5", "key escape", "click GUIPauseCam/Main Menu/Button - Exit") })
 		{
 			string output = p.StandardOutput.ReadToEnd();
 			Assert.True(p.WaitForExit(20000));
 			Assert.Contains("Loaded level", output);
 			Assert.NotEqual(0, p.ExitCode);
 		}
+		// The settings seeded at the start are saved before the process ends.
+		foreach (string prefs in new[] { title, pause }) Assert.Contains("ShadowQuality", File.ReadAllText(Path.Combine(prefs, "player.prefs")));
 	}
 }

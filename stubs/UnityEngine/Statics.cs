@@ -52,13 +52,15 @@ namespace UnityEngine
 		public static void LogError(object message) { Engine.output("Error: " + message); }
 	}
 
-	/// <summary>Real int/float/string storage, written through to a file in the folder the host names.</summary>
+	/// <summary>Real int/float/string storage, written by Save (and by the host at quit) to a file in the folder the host names.</summary>
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> values = new Dictionary<string, object>();
 		static string file;
+		/// <summary>Writes what the run before set, as the engine does when it quits, then reads the folder's file.</summary>
 		internal static void Open(string folder)
 		{
+			Save();
 			values.Clear();
 			Directory.CreateDirectory(folder);
 			file = Path.Combine(folder, "player.prefs");
@@ -77,7 +79,7 @@ namespace UnityEngine
 			File.WriteAllLines(file, values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" +
 				Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
 		}
-		static void Set(string key, object v) { values[key] = v; Save(); }
+		static void Set(string key, object v) { values[key] = v; }
 		public static void SetInt(string key, int v) { Set(key, v); }
 		public static void SetFloat(string key, float v) { Set(key, v); }
 		public static void SetString(string key, string v) { Set(key, v); }
@@ -88,8 +90,8 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string d) { object v; return values.TryGetValue(key, out v) && v is string s ? s : d; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
-		public static void DeleteAll() { values.Clear(); Save(); }
+		public static void DeleteKey(string key) { values.Remove(key); }
+		public static void DeleteAll() { values.Clear(); }
 		/// <summary>Every key and value, for the host's "prefs" command.</summary>
 		public static IEnumerable<KeyValuePair<string, object>> All { get { return values.OrderBy(kv => kv.Key, StringComparer.Ordinal); } }
 	}
@@ -137,10 +139,8 @@ namespace UnityEngine
 			var list = Engine.prefabs.Keys.Where(k => k.StartsWith(path + "/") || k == path).OrderBy(k => k).Select(Engine.LoadPrefab).ToList();
 			string dir = Path.Combine(folder, path);
 			if (Directory.Exists(dir)) list.AddRange(Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).Select(LoadFile));
-			Object[] found = list.Where(type.IsInstanceOfType).ToArray();
-			Array typed = Array.CreateInstance(type, found.Length);
-			Array.Copy(found, typed, found.Length);
-			return (Object[])typed;
+			// An Object[] whatever the type asked for, as the engine returns it.
+			return list.Where(type.IsInstanceOfType).ToArray();
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
