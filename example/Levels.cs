@@ -108,6 +108,11 @@ public static partial class Setups
 		Door("Cellar Door", new Vector3(30, 1, 9), d => d.bIsBarricaded = true);
 		Door("Kitchen Door", new Vector3(35, 1, 0), d => { });
 		Thing<interaction_player_readable>("Note", "Readable", new Vector3(25, 1, 5), Obj("Notes").transform).readingMaterial = Tex("Textures/Collectables/Note");
+		GameObject box = Button("Box", null, "Textures/World/Box", new Vector3(25, 1, -5));
+		box.tag = "Physics";
+		box.transform.eulerAngles = new Vector3(90, 0, 0);
+		Add<Rigidbody>(box);
+		Add<interaction_player_physics>(box);
 		Add<DoorStates>(logic).randomBlockedExits = true;
 		MessWithPlayer mess = Add<MessWithPlayer>(logic);
 		mess.radio = Thing<interaction_player_radio>("Radio", "Radio", new Vector3(38, 1, 8)).gameObject;

@@ -90,6 +90,21 @@ public class HouseTests
 	}
 
 	[Fact]
+	public void AHeldPropIsCarriedInFrontAndTurnsWithTheView()
+	{
+		Play.Behind(4);
+		Play.Do("wait 4.5");
+		Transform box = Play.Find("Box").transform;
+		Reach("Box", 25, -8);
+		Play.Do("mouse 1 0", "hold mouse 0 0.3", "mouse 0 0");
+		Assert.True(box.position.x > 26f);
+		// The box lies on its side; turning the view to the right turns its side to the right, about
+		// the world's up axis.
+		Vector3 turned = box.rotation * Vector3.up;
+		Assert.True(turned.x > 0.5f && Mathf.Abs(turned.y) < 0.2f, "turned " + turned);
+	}
+
+	[Fact]
 	public void ANoteOpensFullScreenClosesOnAClickAndIsRecordedForTheScrapbook()
 	{
 		Play.Behind(4);
