@@ -226,8 +226,9 @@ public class scrapbook_view : tab_base
 {
 	void OnMouseDown(){
 		// Forwards the click to whichever item is currently focused; with nothing unlocked there is none.
-		if(transform.parent.GetComponent<scrapbook_manager>().focused!=null)
-			transform.parent.GetComponent<scrapbook_manager>().focused.GetComponent<interaction_player_readable>().OnMouseDown();
+		GameObject focused=transform.parent.GetComponent<scrapbook_manager>().focused;
+		if(focused!=null)
+			focused.GetComponent<interaction_player_readable>().OnMouseDown();
 	}
 }
 
