@@ -119,7 +119,6 @@ public class AIBaseScript : BaseScript {
 	/// </summary>
 	protected bool CanSeePlayer(){
 		RaycastHit hit;
-		hit = new RaycastHit();
 		
 		if(Physics.Raycast(transform.position, (player.transform.position-transform.position).normalized, out hit, 500, hiddenMask)){
 			if(hit.collider.gameObject == player){
@@ -196,11 +195,9 @@ public class AIBaseScript : BaseScript {
 	/// </summary>
 	public Vector3 GetNodeNear(Vector3 destination){
 		Vector3 nearest = new Vector3(-500f,-500f,-500f);
-		int no = 0;
-		if(pathnetwork == null || pathnetwork.transform.GetChildCount() == 0)
+		if(pathnetwork == null || pathnetwork.GetChildCount() == 0)
 			return destination;
-		foreach(Transform n in pathnetwork.transform){
-			no++;
+		foreach(Transform n in pathnetwork){
 			if(Vector3.Distance(n.position, destination) < Vector3.Distance(nearest, destination)){
 				nearest = n.position;
 			}

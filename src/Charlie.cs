@@ -132,6 +132,6 @@ public class Charlie: MonoBehaviour {
 			// EndHitGround.
 			Game.values.cam.rigidbody.velocity = new Vector3(0f,-100f,0f);
 		}else
-			Application.LoadLevel(9);
+			Application.LoadLevel(GameManager.lvl_credits);
 	}
 }

@@ -612,7 +612,7 @@ public class Chaser : AIBaseScript
 		{
 			Vector3 target = new Vector3();
 
-			Vector2 randcircle = (Vector3)Random.insideUnitCircle.normalized;
+			Vector2 randcircle = Random.insideUnitCircle.normalized;
 
 			target = player.transform.position + new Vector3(randcircle.x * view.maxrange, 0, randcircle.y * view.maxrange);
 			Vector3 newpos = GetNodeNear(target) + new Vector3(0, 2, 0);

@@ -61,7 +61,7 @@ public class EndHitGround : MonoBehaviour
 	{
 		// Black is drawn again while scene 9 loads.
 		enabled = true;
-		Application.LoadLevel(9);
+		Application.LoadLevel(GameManager.lvl_credits);
 	}
 	
 	void OnGUI()

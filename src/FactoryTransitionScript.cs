@@ -8,7 +8,7 @@ public class FactoryTransitionScript : BaseScript {
 	void OnTriggerEnter(Collider other) {
 		// Only the player's collider, which is named "FPS", starts the load.
 		if (other.name == "FPS") {
-			Load(7, LoadingScreen.loadScreens.DEFAULT);
+			Load(GameManager.lvl_flashback, LoadingScreen.loadScreens.DEFAULT);
 		}
 	}
 }

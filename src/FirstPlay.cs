@@ -11,7 +11,7 @@ public class FirstPlay : MonoBehaviour {
 			if(!PlayerPrefs.HasKey("FirstPlay")) {
 				PlayerPrefs.SetInt("FirstPlay", 0);
 			} else
-				Application.LoadLevel(3);
+				Application.LoadLevel(GameManager.lvl_mainMenu);
 		}
 	}
 	void OnGUI(){

@@ -49,7 +49,7 @@ public class FlashbackTransitionLoad : MonoBehaviour {
 	
 	void Load () {
 		loading = true;
-		Game.values.Load(8, LoadingScreen.loadScreens.MOUNTAINS);
+		Game.values.Load(GameManager.lvl_mountains, LoadingScreen.loadScreens.MOUNTAINS);
 	}
 	
 	void OnGUI () {

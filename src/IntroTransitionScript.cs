@@ -16,6 +16,6 @@ public class IntroTransitionScript : BaseScript
     {
         GameManager.UpdateTimes();
         // Times are updated before scene 5 (the forest) loads.
-        Load(5, LoadingScreen.loadScreens.FOREST);
+        Load(GameManager.lvl_forest, LoadingScreen.loadScreens.FOREST);
     }
 }

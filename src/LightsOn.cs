@@ -32,7 +32,7 @@ public class LightsOn : BaseScript {
 	public void TurnLightsOn () {
 		// The count is lights.Length times progress over necessaryprogress: 40 lights at 3 of 12
 		// lights the first 10.
-		for (int i = 0; i < Mathf.Clamp((int)(lights.Length * ((float)view.progress/(float)view.necessaryprogress)), 0, lights.Length); i++) {
+		for (int i = 0; i < Mathf.Clamp((int)(lights.Length * ((float)view.progress/view.necessaryprogress)), 0, lights.Length); i++) {
 			if (lights[i] != null && lights[i].intensity != intensities[i])  {
 				StartCoroutine(TurnLightOn(lights[i], intensities[i], delay));
 				// Staggers the lights half a second apart, and delay goes back to 0.5 after the

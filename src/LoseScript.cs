@@ -39,7 +39,7 @@ public class LoseScript : BaseScript {
 		while (true) 
 		{
 			if(input_manager.MenuKeyDown())
-				Load(3, LoadingScreen.loadScreens.DEFAULT);
+				Load(GameManager.lvl_mainMenu, LoadingScreen.loadScreens.DEFAULT);
 			
 			if(AudioListener.volume > 0)
 				AudioListener.volume -= 0.05f;

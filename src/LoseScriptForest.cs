@@ -91,7 +91,7 @@ public class LoseScriptForest : LoseScript {
 				AudioListener.volume = 0;
 				yield return new WaitForSeconds(Random.Range(2, 3));
 				loading = true;
-				Load(6, LoadingScreen.loadScreens.FACILITY);
+				Load(GameManager.lvl_facility, LoadingScreen.loadScreens.FACILITY);
 			}
 			
 			yield return new WaitForSeconds(0.5f);

@@ -11,22 +11,22 @@ public class ScrollTexture : MonoBehaviour
 	public bool bScrollX;
 	private float fScrollY;
 	private float fScrollX;
-	private float i;
+	private float fScrollOffset;
 	private void FixedUpdate()
 	{
-		i += 0.01f;
-		if (i > 1f)
+		fScrollOffset += 0.01f;
+		if (fScrollOffset > 1f)
 		{
-			i = 0f;
+			fScrollOffset = 0f;
 		}
 		if (bScrollY)
 		{
-			fScrollY = i;
+			fScrollY = fScrollOffset;
 		}
 		if (bScrollX)
 		{
-			fScrollX = i;
+			fScrollX = fScrollOffset;
 		}
-		base.renderer.material.SetTextureOffset("_MainTex", new Vector2(fScrollX, fScrollY));
+		renderer.material.SetTextureOffset("_MainTex", new Vector2(fScrollX, fScrollY));
 	}
 }

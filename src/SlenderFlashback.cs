@@ -81,7 +81,7 @@ public class SlenderFlashback : SlenderMan
 						audioEngine.suspended2.Play();
 					}
 
-					Vector2 randcircle = (Vector3)Random.insideUnitCircle.normalized;
+					Vector2 randcircle = Random.insideUnitCircle.normalized;
 					Vector3 target = player.transform.position + new Vector3(randcircle.x * Random.Range(view.minrange, view.maxrange), 0, randcircle.y * Random.Range(view.minrange, view.maxrange));
 
 					transform.position = GetNodeNear(target);

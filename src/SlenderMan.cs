@@ -76,7 +76,7 @@ public class SlenderMan : AIBaseScript {
 		
 		// Tentacle trail, wave and chase arrays are only filled on level 8, and every tentacle
 		// helper checks that level first, except TentacleFullCleanup.
-		if (Application.loadedLevel == 8) {
+		if (Application.loadedLevel == GameManager.lvl_mountains) {
 			tentacleTrails = gameObject.GetComponentsInChildren<TrailRenderer>();
 			tentacleWaveMovement = gameObject.GetComponentsInChildren<oscillator>();
 			tentacleChase = gameObject.GetComponentsInChildren<comehither>();
@@ -135,7 +135,7 @@ public class SlenderMan : AIBaseScript {
 		
 		// Jumps only run on level 8, while the enemy is hidden, or once progress plus level
 		// reaches 6.
-		if (Application.loadedLevel == 8 || isHidden() || view.progress + view.level >= 6) {
+		if (Application.loadedLevel == GameManager.lvl_mountains || isHidden() || view.progress + view.level >= 6) {
 		
 			if (!view.caught) {
 				// The jump interval shrinks by 50 steps per progress plus level; with 550 and a
@@ -194,13 +194,12 @@ public class SlenderMan : AIBaseScript {
 		
 		// The landing is accepted only if the spot stays out of sight, unless the level or
 		// progress overrides that; otherwise the move is retried on the far side of the player.
-		if (Application.loadedLevel == 8 || view.progress + view.level >= 6 || ((tos.isHidden() && (isHidden() || !isVisible)) || !flashlight.isOnAndFocused())){
+		if (Application.loadedLevel == GameManager.lvl_mountains || view.progress + view.level >= 6 || ((tos.isHidden() && (isHidden() || !isVisible)) || !flashlight.isOnAndFocused())){
 			ToggleRenderer( false );
 			DebugScript.DebugConsole.Print("Slender - Moved to: " + tos.transform.position + "Player is at: " + player.transform.position);
 			transform.position = new Vector3( tos.transform.position.x, tos.transform.position.y, tos.transform.position.z );
 
 			RaycastHit hit;
-			hit = new RaycastHit();
 			
 			// Drops onto the ground only when the hit below is named Terrain; other surfaces keep
 			// the marker height.
@@ -356,7 +355,7 @@ public class SlenderMan : AIBaseScript {
 			// At sanity 30 the scale is 0.5, 0.5, 0.3125.
 			tentacles.localScale = new Vector3( ((80 - view.Sanity) * 0.01f), ((80 - view.Sanity) * 0.01f), ((80 - view.Sanity) * .00625f) );
 		}
-		if (view.lost || Application.loadedLevel == 8) {
+		if (view.lost || Application.loadedLevel == GameManager.lvl_mountains) {
 			tentacles.localScale = new Vector3(0.8f, 0.8f, 0.5f);
 		}
 	}
@@ -385,11 +384,11 @@ public class SlenderMan : AIBaseScript {
 		if (toggle) {
 			// Revealing is allowed only if the spot is in view and either progress is at least 6
 			// or this is not level 8.
-			if ((!isHidden() || !tos.isHidden()) && (view.progress >= 6 || Application.loadedLevel != 8)) {
+			if ((!isHidden() || !tos.isHidden()) && (view.progress >= 6 || Application.loadedLevel != GameManager.lvl_mountains)) {
 				isVisible = true;
 				glitch.GlitchEffect(0.16f, 500f);
 				model.material = slendermat;
-			} else if ((!isHidden() || !tos.isHidden()) && view.progress <= 6 && Application.loadedLevel != 7 && Application.loadedLevel != 8) {
+			} else if ((!isHidden() || !tos.isHidden()) && view.progress <= 6 && Application.loadedLevel != GameManager.lvl_flashback && Application.loadedLevel != GameManager.lvl_mountains) {
 				DebugScript.DebugConsole.Print("Slender - Caught a glitchport. Re-calculating move.");
 				// Outside levels 7 and 8 with low progress, appearing in view is cancelled by
 				// porting again.
@@ -429,7 +428,7 @@ public class SlenderMan : AIBaseScript {
 	}
 	
 	private void TentacleChase() {
-		if (Application.loadedLevel == 8) {
+		if (Application.loadedLevel == GameManager.lvl_mountains) {
 			tentaclesChasing = true;
 			foreach(oscillator wave in tentacleWaveMovement) {
 				wave.enabled = true;
@@ -452,7 +451,7 @@ public class SlenderMan : AIBaseScript {
 	}
 	
 	private void TentacleChaseCleanup() {
-		if (Application.loadedLevel == 8) {
+		if (Application.loadedLevel == GameManager.lvl_mountains) {
 			tentaclesChasing = false;
 			foreach(oscillator wave in tentacleWaveMovement) {
 				wave.enabled = false;
@@ -479,7 +478,7 @@ public class SlenderMan : AIBaseScript {
 	}
 	
 	private bool isHidden() {
-		if (Application.loadedLevel == 8) {
+		if (Application.loadedLevel == GameManager.lvl_mountains) {
 			foreach(TrailRenderer t in tentacleTrails) {
 				// On level 8 any visible tentacle trail counts as the enemy being seen.
 				if(t.isVisible) {

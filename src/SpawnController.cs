@@ -32,7 +32,7 @@ public class SpawnController : BaseScript {
 		nav.Scan();
 		SpawnPlayer();
 		// Delayed so scene lights exist and SetHardcore coroutines (0.2s) have already run.
-		this.Invoke("SetLights",0.5f);
+		Invoke("SetLights",0.5f);
 	}
 
 	void SpawnPlayer(){
@@ -98,7 +98,7 @@ public class SpawnController : BaseScript {
 					Destroy (_spawn);
 					break;
 				}
-			}while(impossible==true);
+			}while(impossible);
 			
 		}	
 		// Pages only spawn on placed landmarks, so fewer landmarks than pages leaves some
@@ -208,7 +208,7 @@ public class SpawnController : BaseScript {
 		}
 	}
 	public void SetLights(){
-		if (GameManager.isHardcore()&&Application.loadedLevel==5){	
+		if (GameManager.isHardcore()&&Application.loadedLevel==GameManager.lvl_forest){	
 			Light[] lights=FindObjectsOfType(typeof(Light)) as Light[];
 			foreach (Light light in lights) {
 				if (light.gameObject.name!="Sun"&&light.gameObject.name!="Player Flashlight"&& (light.transform.parent==null||light.transform.parent.name!="YouLose")){	

@@ -22,7 +22,7 @@ public class SpawnSelector : MonoBehaviour {
 		// Counts ticked fields once; zero means the point accepts any landmark.
 		foreach(FieldInfo fi in this.GetType().GetFields(bindingFlags))
 		{
-			if ((bool)fi.GetValue(this)==true){
+			if ((bool)fi.GetValue(this)){
 				landmarkcount+=1;
 			}
 		}
@@ -33,7 +33,7 @@ public class SpawnSelector : MonoBehaviour {
 		}else{
 			foreach (FieldInfo fi in this.GetType().GetFields(bindingFlags))
 			{
-				if (fi.Name.ToString()==landmark){
+				if (fi.Name==landmark){
 					return (bool)fi.GetValue(this);
 				}
 			}

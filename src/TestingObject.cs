@@ -6,6 +6,6 @@ public class TestingObject : AIBaseScript {
 	/// </summary>
 	protected void Awake() {
 		base.Awake();
-		model = (Renderer)transform.renderer;
+		model = transform.renderer;
 	}
 }

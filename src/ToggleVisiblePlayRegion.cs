@@ -24,6 +24,6 @@ public class ToggleVisiblePlayRegion : MonoBehaviour {
 				t.gameObject.SetActive(!toggle);
 		}
 		
-		house.gameObject.SetActive(toggle);
+		house.SetActive(toggle);
 	}
 }

@@ -18,11 +18,11 @@ public class follow : MonoBehaviour
 		{
 			// The step is proportional to the frame time, so the object follows with a lag instead
 			// of snapping.
-			base.transform.position = Vector3.Lerp(base.transform.position, player.position, 1f * Time.deltaTime);
+			transform.position = Vector3.Lerp(transform.position, player.position, 1f * Time.deltaTime);
 		}
 		if (rotation)
 		{
-			base.transform.rotation = player.rotation;
+			transform.rotation = player.rotation;
 		}
 	}
 }

@@ -8,10 +8,9 @@ public class gameObjectOnOff : MonoBehaviour
 	/// </summary>
 	public void ToggleGameObjects(bool toggle)
 	{
-		GameObject[] array = gameObjects;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject listed in gameObjects)
 		{
-			gameObject.SetActive(false);
+			listed.SetActive(false);
 		}
 	}
 }

@@ -7,7 +7,7 @@ public class iSpawnController : MonoBehaviour
 		// Scene 8 also places the key.
 		SpawnFlashlight();
 
-		if(Application.loadedLevel == 8)
+		if(Application.loadedLevel == GameManager.lvl_mountains)
 		{
 			SpawnKey();
 		}
