@@ -65,8 +65,8 @@ public class oscillator : MonoBehaviour {
 	private float theta2;
 	private float theta;
 	private float randomAmplitude;
-	private float b;
-	private float c;
+	private float verticalDrift;
+	private float sidewaysDrift;
 	
  
  	public float offset;
@@ -81,19 +81,19 @@ public class oscillator : MonoBehaviour {
 
  	void OnEnable() {
  		if (UnityEngine.Random.value > 0.5f) {
- 			c = height;
+ 			sidewaysDrift = height;
  		} else {
- 			c = -height;
+ 			sidewaysDrift = -height;
  		}
- 		b = height;
+ 		verticalDrift = height;
  		
  		// Random.Range on ints returns 0 or 1, so the extra height lasts 0 or 1 second.
  		Invoke ("DisableHeight", UnityEngine.Random.Range(0, 2));
  	}
  
  	void DisableHeight() {
- 		b = 0;
- 		c = 0;
+ 		verticalDrift = 0;
+ 		sidewaysDrift = 0;
  	}
  
 	void Start() {
@@ -129,7 +129,7 @@ public class oscillator : MonoBehaviour {
 		
 		// Offsets are added every step, so the position drifts rather than swinging around a fixed
 		// centre.
-		transform.position = transform.position + new Vector3( 0, ((randomAmplitude * Mathf.Sin(theta)) + b), (((randomAmplitude * Mathf.Sin(theta2)) + (c * 0.15f)) / 1.5f));
+		transform.position = transform.position + new Vector3( 0, ((randomAmplitude * Mathf.Sin(theta)) + verticalDrift), (((randomAmplitude * Mathf.Sin(theta2)) + (sidewaysDrift * 0.15f)) / 1.5f));
        	theta += speed;
        	theta2 += speed2;
 	}
