@@ -19,7 +19,7 @@ public class AmbientScript : BaseScript {
 	}
 	public void PlaySound() {
 		if (!view.lost) {
-			Vector3 move = (Vector3)UnityEngine.Random.insideUnitCircle.normalized;
+			Vector3 move = UnityEngine.Random.insideUnitCircle.normalized;
 			// The emitter moves to a random point up to 45 units away; integer Range gives at most
 			// 44 units.
 			transform.position = player.transform.position + new Vector3(move.x * UnityEngine.Random.Range(0, 45), 0, move.y * UnityEngine.Random.Range(0, 45));

@@ -133,19 +133,19 @@ public class PlayerScript : BaseScript
             /* If the right amount of time has passed the AI and Slender's ranges and health
              * are recalculated based on the current progress of the player */
 
-            if (startgame.gamestarted && progress < necessaryprogress && Application.loadedLevel != 7 && Application.loadedLevel != 8)
+            if (startgame.gamestarted && progress < necessaryprogress && Application.loadedLevel != GameManager.lvl_flashback && Application.loadedLevel != GameManager.lvl_mountains)
             {
                 toolongtimer--;
                 if (toolongtimer <= 0)
                 {
                     toolongtimer = toolong;
 
-                    if (slender != null && slender.enabled == false && Application.loadedLevel == 5)
+                    if (slender != null && slender.enabled == false && Application.loadedLevel == GameManager.lvl_forest)
                     {
                         slender.isEnabled(true);
                     }
 
-                    if (chaser != null && chaser.enabled == false && progress >= 1 && Application.loadedLevel == 6)
+                    if (chaser != null && chaser.enabled == false && progress >= 1 && Application.loadedLevel == GameManager.lvl_facility)
                     {
                         chaser.isEnabled(true);
                     }
@@ -212,7 +212,7 @@ public class PlayerScript : BaseScript
 
         if (slender != null)
         {
-            if ((slender.enabled || slender.willbeEnabled) && Application.loadedLevel != 7)
+            if ((slender.enabled || slender.willbeEnabled) && Application.loadedLevel != GameManager.lvl_flashback)
             {
                 // Music tracks start at combined progress plus level of 1, 3, 5 and 7; in between,
                 // whatever is already playing keeps going.

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -102,7 +101,7 @@ public class camera_effects_tween : ImageEffectsBaseScript
 		}
 		else
 		{
-			currentDistance = Vector3.Distance(view.transform.position, base.transform.position);
+			currentDistance = Vector3.Distance(view.transform.position, transform.position);
 		}
 		if (!(currentDistance < activationDistance))
 		{
@@ -112,15 +111,15 @@ public class camera_effects_tween : ImageEffectsBaseScript
 		{
 			Start();
 			// The distance at activation becomes the 100 percent point of the blend.
-			maxDistance = Vector3.Distance(view.transform.position, base.transform.position);
+			maxDistance = Vector3.Distance(view.transform.position, transform.position);
 			activated = true;
 		}
-		float num = currentDistance / maxDistance;
+		float ratio = currentDistance / maxDistance;
 		// One-way blends only move forward; twoWay lets the blend move back as the player
 		// retreats.
-		if (num < distRatio || twoWay)
+		if (ratio < distRatio || twoWay)
 		{
-			distRatio = num;
+			distRatio = ratio;
 		}
 		if (blendedColor3 && color3 != null)
 		{
@@ -165,9 +164,9 @@ public class camera_effects_tween : ImageEffectsBaseScript
 		}
 		// One-way blends switch themselves off once the player is within 5 percent of the start
 		// distance.
-		if (num < 0.05f && !twoWay)
+		if (ratio < 0.05f && !twoWay)
 		{
-			base.enabled = false;
+			enabled = false;
 		}
 	}
 	/// <summary>

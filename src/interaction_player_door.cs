@@ -61,17 +61,17 @@ public class interaction_player_door : interaction_player_doorState {
 			size = m.bounds.size.z;
 		
 		//Creates the rotation points
-		openPoint = base.transform.position + new Vector3(0, -size/2, 0);	
+		openPoint = transform.position + new Vector3(0, -size/2, 0);	
 		// Default closed point lies along +Z; the branches below replace it for the X axis or the
 		// inverted case.
-		closedPoint = base.transform.position + new Vector3(0, -size/2, size);
+		closedPoint = transform.position + new Vector3(0, -size/2, size);
 		
 		if (useX && invert)
-			closedPoint = base.transform.position + new Vector3(-size, -size/2, 0);  
+			closedPoint = transform.position + new Vector3(-size, -size/2, 0);  
 		else if (useX)
-			closedPoint = base.transform.position + new Vector3(size, -size/2, 0);
+			closedPoint = transform.position + new Vector3(size, -size/2, 0);
 		else if (invert) 
-			closedPoint = base.transform.position + new Vector3(0,-size/2, -size); //Then creates the closed rotation point.
+			closedPoint = transform.position + new Vector3(0,-size/2, -size); //Then creates the closed rotation point.
 		
 		//Destroy the door point
 		GameObject doorPoint = GameObject.Find("DoorPoint"); //since we dont need it ANYMORE
@@ -99,7 +99,7 @@ public class interaction_player_door : interaction_player_doorState {
 		if ( pbControllable )
 		{
 			if (isClosed())
-				audioEngine.doorHandle.Play(1, base.gameObject);
+				audioEngine.doorHandle.Play(1, gameObject);
 			else
 				bClosed = false;
 			// Cleared so the squeak can play again on this grab.
@@ -190,7 +190,7 @@ public class interaction_player_door : interaction_player_doorState {
 				if (bSqueeked == false && !(isClosed()) && !(isFullyOpen())) 
 				{
 					bSqueeked = true;
-					audioEngine.doorSqueak.Play(0.3f, base.gameObject);
+					audioEngine.doorSqueak.Play(0.3f, gameObject);
 				}
 			}
 			
@@ -218,7 +218,7 @@ public class interaction_player_door : interaction_player_doorState {
 						if (closedSoundID != string.Empty)
 							audioEngine.rainOutside.Stop(closedSoundID);
 					}
-					audioEngine.doorClosed.Play(1f, base.gameObject);
+					audioEngine.doorClosed.Play(1f, gameObject);
 					if (audioEngine.doorSqueak.isPlaying())
 						audioEngine.doorSqueak.Stop();
 					bClosed = true;
@@ -300,9 +300,9 @@ public class interaction_player_door : interaction_player_doorState {
 	public void SlamDoor()
 	{
 		if (isClosed())
-			audioEngine.doorSlam.Play(1, base.gameObject);
+			audioEngine.doorSlam.Play(1, gameObject);
 		else
-			audioEngine.doorClosed.Play(1, base.gameObject);
+			audioEngine.doorClosed.Play(1, gameObject);
 	}
 	
 	public void Hide()

@@ -50,7 +50,7 @@ public class interaction_player_doorState : interaction_player_object
 					inventory_player_manager.UseItem("Key");
 					// Scene index 4 also swaps the music and swings the gate when its door is
 					// unlocked.
-					if (Application.loadedLevel == 4)
+					if (Application.loadedLevel == GameManager.lvl_intro)
 					{
 						if (audioEngine.nofriendsmusic.isPlaying())
 							audioEngine.nofriendsmusic.Stop();

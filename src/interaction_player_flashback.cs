@@ -142,7 +142,7 @@ public class interaction_player_flashback : interaction_player_object
 	/// </summary>
 	public override bool isHighlightable()
 	{
-		if (Application.loadedLevel == 7) //first subway level
+		if (Application.loadedLevel == GameManager.lvl_flashback) //first subway level
 			return true;
 		return false;
 	}

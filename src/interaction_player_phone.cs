@@ -16,9 +16,9 @@ public class interaction_player_phone : interaction_player_object
 		{
 			// Only in scene 7, with a 50% chance, and at most once, does the phone ring instead of
 			// showing dead.
-			if (Application.loadedLevel == 7 && Random.value > 0.5f && !jarring)
+			if (Application.loadedLevel == GameManager.lvl_flashback && Random.value > 0.5f && !jarring)
 			{
-				audioEngine.jarringphone.Play(1,base.gameObject);
+				audioEngine.jarringphone.Play(1,gameObject);
 				jarring = true;
 			}
 			else

@@ -18,7 +18,7 @@ public class interaction_player_radio : interaction_player_object
 		if (pbClicked)
 		{
 			if (!on)
-				audioEngine.jarringjukebox.Play(1,base.gameObject);
+				audioEngine.jarringjukebox.Play(1,gameObject);
 			else
 				audioEngine.jarringjukebox.Stop();
 			audioEngine.jarringjukeboxhit.Play(1);

@@ -47,7 +47,7 @@ public class inventory_player_flashlight : BaseScript
       // Above 50% the intensity is fixed; below it the intensity is battery/50, so 25% gives 0.5.
       if (fBatteryLife > 50)
       {
-        if (Application.loadedLevel == 7)
+        if (Application.loadedLevel == GameManager.lvl_flashback)
           light.intensity = 0.5f;
         else
           light.intensity = 1;

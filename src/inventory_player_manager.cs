@@ -8,8 +8,6 @@ using static DebugScript;
 /// </summary>
 public static class inventory_player_manager
 {
-  static Dictionary<string, int> ew;
-  
   static List<string> lsInventory = new List<string>();
 
   public static bool HasItem(string psItem)
