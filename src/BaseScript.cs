@@ -61,7 +61,7 @@ public class BaseScript : MonoBehaviour
 	{
 		// Level index 3 is skipped entirely, so every reference below stays null there and
 		// subclasses must not use them in that scene.
-		if (Application.loadedLevel == 3)
+		if (Application.loadedLevel == GameManager.lvl_mainMenu)
 		{
 			return;
 		}
@@ -155,9 +155,9 @@ public class BaseScript : MonoBehaviour
 
 	// This function converts a boolean to an integer
 	// Used with the playerprefs as these work with float and int primitive types.
-	public static int BoolToInt(bool num)
+	public static int BoolToInt(bool value)
 	{
-		if (num)
+		if (value)
 			return 1;
 		else
 			return 0;
@@ -165,10 +165,10 @@ public class BaseScript : MonoBehaviour
 
 	// This function converts an integer to a boolean
 	// Used with the playerprefs as these work with float and int primitive types.
-	public static bool IntToBool(int num)
+	public static bool IntToBool(int value)
 	{
 		// Only 1 maps to true; any other stored value, including 2 or -1, reads as false.
-		if (num == 1)
+		if (value == 1)
 			return true;
 		else
 			return false;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Credits : BaseScript
 {
-    private int i = 1;
+    private int card = 1;
     public float activationDistance;
     public float currentDistance;
     public bool triggerMusic;
@@ -23,19 +23,19 @@ public class Credits : BaseScript
         //get the current distance from the center of both objects
         currentDistance = Vector3.Distance(view.transform.position, this.transform.position);
 
-        if(i <= 6 && currentDistance < activationDistance)
+        if(card <= 6 && currentDistance < activationDistance)
         {
             if(triggerMusic && !audioEngine.nofriendsmusic.isPlaying())
             {
                 audioEngine.nofriendsmusic.Play();
             }
 
-            if(i <= 6)
+            if(card <= 6)
             {
-                gamegui.InitializeGUI("credits"+i, 4, GUIManager.displayanimations.FADEINOUT);
+                gamegui.InitializeGUI("credits"+card, 4, GUIManager.displayanimations.FADEINOUT);
                 // Advancing only after a card is shown means a tick spent out of range does not
                 // skip a card.
-                i++;
+                card++;
             }
             else
             {

@@ -44,7 +44,7 @@ public class Game : MonoBehaviour
 	public void Awake(){
 		// Level 3 skips all lookups and leaves values unassigned, so Game.values must not be used
 		// there.
-		if (Application.loadedLevel == 3){
+		if (Application.loadedLevel == GameManager.lvl_mainMenu){
 			return;
 		}
 		//SINGLETONS
@@ -106,9 +106,9 @@ public class Game : MonoBehaviour
 		loader.Load(index,loadScreen);
 	}
 	//BOOLEAN CONVERSION FUNCTIONS
-	public static int BoolToInt (bool num) 
+	public static int BoolToInt (bool value) 
 	{
-		if (num) {
+		if (value) {
 			return 1;
 		} else {
 			return 0;
@@ -117,9 +117,9 @@ public class Game : MonoBehaviour
 	/// <summary>
 	/// Only 1 maps to true; any other value, including 2 or -1, is false.
 	/// </summary>
-	public static bool IntToBool (int num) 
+	public static bool IntToBool (int value) 
 	{
-		if (num == 1) {
+		if (value == 1) {
 			return true;
 		} else {
 			return false;

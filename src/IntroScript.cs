@@ -33,7 +33,7 @@ public class IntroScript : BaseScript
 		GameManager.ResetTimes(false);
 		
 		input_manager.Initialize();
-		if(Application.loadedLevel == 3) return; //Dont do anything if loaded from loading screen
+		if(Application.loadedLevel == GameManager.lvl_mainMenu) return; //Dont do anything if loaded from loading screen
 		
 		// The stored value is compared with a hash of machine name, processor count and OS
 		// version. A mismatch only shows a message and does not stop setup.
@@ -44,7 +44,7 @@ public class IntroScript : BaseScript
 		Resources.UnloadUnusedAssets();
 		// Camera, cursor, time scale and controls are reset because the lose screen and pauses
 		// change them.
-		cam.gameObject.SetActive(true);
+		cam.SetActive(true);
 		
 		gamestarted = true;
 		Screen.lockCursor = true;
@@ -75,7 +75,7 @@ public class IntroScript : BaseScript
 		}
 		switch (scene)
 		{
-			case (4):
+			case GameManager.lvl_intro:
 				// Controls are turned off slightly later, after Start has turned them on.
 				Invoke("DisableControls", 0.1f);
 				Game.values.controls.pauseable = false;
@@ -87,25 +87,25 @@ public class IntroScript : BaseScript
 				gamelogic.GetComponent<DoorStates>().Init();
 				while (inventory_player_manager.HasItem("Flashlight")) inventory_player_manager.RemoveItem("Flashlight");
 				return;
-			case (5): //Forest
+			case GameManager.lvl_forest:
 				ObjectiveManager.SetObjective(ObjectiveManager.objectives.FINDCLUES);
 				inventory_player_manager.AddItem("Flashlight");
 				// The delay lets the flashlight added above be ready before it is toggled.
 				Invoke("SwitchToFlashlight", 0.5f);
 				return;
-			case (6): //Outside
+			case GameManager.lvl_facility:
 				Game.values.controls.pauseable = false;
 				ObjectiveManager.SetObjective(ObjectiveManager.objectives.EXPLORE);
 				inventory_player_manager.AddItem("Flashlight");
 				return;
-			case (7): //Pond
+			case GameManager.lvl_flashback:
 				ObjectiveManager.hideInstruct = false;
 				ObjectiveManager.instructDoor = true;
 				ObjectiveManager.playedOutsideWarn = false;
 				ObjectiveManager.SetObjective(ObjectiveManager.objectives.EXPLORE);
 				inventory_player_manager.AddItem("Flashlight");
 				return;
-			case (8): //Mountain
+			case GameManager.lvl_mountains:
 				// On retry the music is left out, so it does not restart at the checkpoint.
 				if(!GameManager.retry)
 					Invoke("MountainMusic", 0.2f);
@@ -129,9 +129,9 @@ public class IntroScript : BaseScript
 	/// </summary>
 	public void StartFromCheckPoint()
 	{
-		if(Application.loadedLevel != 7)
+		if(Application.loadedLevel != GameManager.lvl_flashback)
 		{
-			if(Application.loadedLevel == 6 || Application.loadedLevel == 4)
+			if(Application.loadedLevel == GameManager.lvl_facility || Application.loadedLevel == GameManager.lvl_intro)
 			{
 				controls.pauseable = true;
 				if(sun != null)
@@ -149,7 +149,7 @@ public class IntroScript : BaseScript
 					flashlight.ToggleFlashlight();
 				}
 			}
-			else if(Application.loadedLevel == 8)
+			else if(Application.loadedLevel == GameManager.lvl_mountains)
 			{
 				ObjectiveManager.SetObjective(ObjectiveManager.objectives.ESCAPE);
 				GameObject.Find("Fire Emitter Large").GetComponent<FirePoints>().SpawnFire();

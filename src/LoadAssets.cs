@@ -10,7 +10,7 @@ using static DebugScript;
 public class LoadAssets : MonoBehaviour
 {
 	// Private variables
-	private int i;
+	private int loaded;
 
 	void Awake()
 	{
@@ -20,20 +20,20 @@ public class LoadAssets : MonoBehaviour
 	}
 	
 	// Enables all inactive objects in the map, which effectively loads the scripts
-	private IEnumerator EnableAllAssets(Transform ld)
+	private IEnumerator EnableAllAssets(Transform levelDesign)
 	{
-		// i advances only when the child is active, so each inactive child is retried until
+		// loaded advances only when the child is active, so each inactive child is retried until
 		// activation holds.
-		while (i < ld.GetChildCount())
+		while (loaded < levelDesign.GetChildCount())
 		{
 			
-			if (ld.GetChild(i).gameObject.activeSelf)
+			if (levelDesign.GetChild(loaded).gameObject.activeSelf)
 			{
-				i++;
-				DebugConsole.Print("Assets Percentage Loaded: " + (i/(float)ld.GetChildCount())*100);
+				loaded++;
+				DebugConsole.Print("Assets Percentage Loaded: " + (loaded/(float)levelDesign.GetChildCount())*100);
 				
-				// LoadScripts stops this coroutine and resets i, so the child pass ends here.
-				if (i >= ld.GetChildCount())
+				// LoadScripts stops this coroutine and resets loaded, so the child pass ends here.
+				if (loaded >= levelDesign.GetChildCount())
 				{
 					LoadScripts();
 				}
@@ -42,7 +42,7 @@ public class LoadAssets : MonoBehaviour
 			}
 			else
 			{
-				yield return StartCoroutine(EnableAsset(ld.GetChild(i).gameObject));	
+				yield return StartCoroutine(EnableAsset(levelDesign.GetChild(loaded).gameObject));	
 			}
 		}
 	}
@@ -60,7 +60,7 @@ public class LoadAssets : MonoBehaviour
 	private void LoadScripts()
 	{
 		StopAllCoroutines();
-		i = 0;
+		loaded = 0;
 		
 		// The Behaviour list is taken once the children are active, so their components are
 		// included.
@@ -71,18 +71,18 @@ public class LoadAssets : MonoBehaviour
 	// Goes through all the scripts present
 	private IEnumerator EnableAllScripts(Behaviour[] scripts)
 	{
-		while (i < scripts.Length)
+		while (loaded < scripts.Length)
 		{
-			if (scripts[i].enabled)
+			if (scripts[loaded].enabled)
 			{
-				i++;
+				loaded++;
 				
-				DebugConsole.Print("Scripts Percentage Loaded: " + (i/(float)scripts.Length)*100);
+				DebugConsole.Print("Scripts Percentage Loaded: " + (loaded/(float)scripts.Length)*100);
 				yield return null;
 			}
 			else
 			{
-				yield return StartCoroutine(EnableScript(scripts[i]));	
+				yield return StartCoroutine(EnableScript(scripts[loaded]));	
 			}
 		}
 	}

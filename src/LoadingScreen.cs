@@ -67,7 +67,7 @@ public class LoadingScreen : MonoBehaviour
 	  else
 	  {
 	    // Pausing is restored after the fade except in levels 4 and 6.
-	    if (Game.values != null && Application.loadedLevel != 4 && Application.loadedLevel != 6)
+	    if (Game.values != null && Application.loadedLevel != GameManager.lvl_intro && Application.loadedLevel != GameManager.lvl_facility)
 			Game.values.controls.pauseable = true;
 		
 		camera.enabled = false;

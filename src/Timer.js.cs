@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -16,19 +15,19 @@ public class Timer : MonoBehaviour
 	private int seconds;
 	private void Start()
 	{
-		batlife = base.transform.FindChild("GUICam/GUI_BatLife");
+		batlife = transform.FindChild("GUICam/GUI_BatLife");
 		batlifemat = batlife.FindChild("Mesh").renderer.material;
-		text = base.transform.FindChild("GUICam").GetComponentInChildren<TextMesh>();
-		rec = base.transform.FindChild("GUICam/GUI_Rec").renderer.material;
+		text = transform.FindChild("GUICam").GetComponentInChildren<TextMesh>();
+		rec = transform.FindChild("GUICam/GUI_Rec").renderer.material;
 		InvokeRepeating("UpdateTime", 0f, 1f);
 		text.renderer.material.color = new Color(text.renderer.material.color.r, text.renderer.material.color.g, text.renderer.material.color.b, 0.6f);
 		// Continues from the game's running total, offset by this scene's starting seconds.
 		seconds = GameManager.totalseconds + startingseconds;
 		// The battery bar shrinks with the level index: levels up to 5 give full width, level 7
 		// gives a third, and level 9 and above give a fifth.
-		float num = 1f / Mathf.Clamp((float)(Application.loadedLevel - 4), 1f, 5f);
-		batlife.transform.localScale = new Vector3(batlife.transform.localScale.x * num, batlife.transform.localScale.y, batlife.transform.localScale.z);
-		batlifemat.SetTextureScale("_MainTex", new Vector2(num, 1f));
+		float batteryScale = 1f / Mathf.Clamp(Application.loadedLevel - 4, 1f, 5f);
+		batlife.localScale = new Vector3(batlife.localScale.x * batteryScale, batlife.localScale.y, batlife.localScale.z);
+		batlifemat.SetTextureScale("_MainTex", new Vector2(batteryScale, 1f));
 	}
 	private void UpdateTime()
 	{

@@ -75,9 +75,9 @@ public class Video : MonoBehaviour
 				{
 					// From level 9 (the credits) this returns to the title menu; elsewhere it loads the
 					// next level.
-					if (Application.loadedLevel == 9)
+					if (Application.loadedLevel == GameManager.lvl_credits)
 					{
-						Application.LoadLevel(3);
+						Application.LoadLevel(GameManager.lvl_mainMenu);
 					}
 					
 					else if (loadNext)

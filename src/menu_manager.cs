@@ -201,7 +201,7 @@ public class menu_manager : MonoBehaviour
 
 			// The slide-in tween and twirls only run in level index 3; the main menu itself never
 			// slides.
-			if (activeMenu != mainMenu && Application.loadedLevel == 3)
+			if (activeMenu != mainMenu && Application.loadedLevel == GameManager.lvl_mainMenu)
 			{
 				iTween.MoveFrom(activeMenu, iTween.Hash(
 					"position", activeMenu.transform.localPosition + new Vector3(-1f, 0f, 0f), 

@@ -6,6 +6,6 @@ public class pausemenu_mainmenu : pausemenu_base
 	/// Loads scene index 3 using the default loading screen.
 	/// </summary>
 	void OnMouseDown(){
-		Load(3,LoadingScreen.loadScreens.DEFAULT);
+		Load(GameManager.lvl_mainMenu,LoadingScreen.loadScreens.DEFAULT);
 	}
 }

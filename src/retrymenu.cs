@@ -17,7 +17,7 @@ public class retrymenu_quit : pausemenu_base
 		Invoke("Quit",0.16f);
 	}
 	void Quit(){
-		Load(3,LoadingScreen.loadScreens.DEFAULT);
+		Load(GameManager.lvl_mainMenu,LoadingScreen.loadScreens.DEFAULT);
 	}
 }
 
