@@ -18,7 +18,7 @@ public class interaction_player_switch : interaction_player_object
     
     private LightsOn lightson;
 
-    private GameObject self;
+    private GameObject generator;
 
     void Awake()
     {
@@ -33,7 +33,7 @@ public class interaction_player_switch : interaction_player_object
 	{
 		cHighlightColor = cInteractableColor;
 		
-		self = GameObject.Find("Generator");
+		generator = GameObject.Find("Generator");
 		lightson = GameObject.Find("Triggers").GetComponent<LightsOn>();
 		elevator = GameObject.Find("Elevator").GetComponent<ElevatorScript>();
 		
@@ -165,7 +165,7 @@ public class interaction_player_switch : interaction_player_object
         {
           amount++;
 		  // The copy is made after this switch was used, so it is made usable again.
-		  (Instantiate(self, one.transform.position, one.transform.rotation) as GameObject).GetComponent<interaction_player_switch>().bHighlightable = true;
+		  (Instantiate(generator, one.transform.position, one.transform.rotation) as GameObject).GetComponent<interaction_player_switch>().bHighlightable = true;
 		  
           Destroy(one);
 			// Checked before the distance pass, so the last placed spawn does not clear its
