@@ -74,21 +74,21 @@ public class scrapbook_manager : MonoBehaviour
 		right = Resources.LoadAll("Sounds/Player/Effects/PageRight", typeof(AudioClip));
 		disp = Resources.LoadAll("Sounds/Player/Effects/PageGrab", typeof(AudioClip));
 		collectables = Resources.LoadAll("Prefabs/Collectable", typeof(GameObject));
-		int num=collectables.Length;
+		int unlocked=collectables.Length;
 		for(int i=0;i<collectables.Length;i++){
 			if(DebugScript.unlockscrapbook)
 				continue;
 			// A collectable is kept only if a PlayerPrefs key with its name (minus "(Clone)")
 			// exists. DebugScript.unlockscrapbook keeps all of them.
 			if(!PlayerPrefs.HasKey(collectables[i].name.Replace("(Clone)",string.Empty))){
-				num--;
+				unlocked--;
 				collectables[i]=null;
 			}
 		}
 		// Packs the non-null entries to the front in their original order, e.g. [A,null,C] becomes
 		// [A,C]. This also nulls out collectablescache, although its length stays the total count.
 		collectablescache=collectables;
-		collectables=new Object[num];
+		collectables=new Object[unlocked];
 		for(int i=0;i<collectables.Length;i++){
 			for(int j=0;j<collectablescache.Length;j++){
 				if(collectablescache[j]!=null){
